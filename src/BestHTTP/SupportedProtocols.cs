@@ -1,0 +1,12 @@
+namespace BestHTTP
+{
+    /// <summary>
+    /// HTTP is zero and therefore the default protocol.
+    /// </summary>
+    internal enum SupportedProtocols
+    {
+        HTTP,
+
+        WebSocket
+    }
+}

@@ -1,0 +1,44 @@
+using UnityEngine;
+
+/// <summary>
+/// Grenade that deals one blast on impact and leaves a slowing area on the ground.
+/// </summary>
+public class DecelerationGrenade : GrenadeBase
+{
+    public DecelerationGrenade()
+    {
+    }
+
+    public override void Init(int propId)
+    {
+        base.Init(propId);
+
+        int[] gunPartsId = SingletonBase<PlayerData>.Instance.GetGunPartsLevel(SingletonBase<GameData>.Instance.CurWeaponId);
+        damage = SingletonBase<GunPartsAddtionData>.Instance.GetGunCurFire(SingletonBase<GameData>.Instance.CurWeaponId, gunPartsId) * SingletonBase<EqiupmentPropData>.Instance.GetEffectValue(propId);
+    }
+
+    private void OnCollisionEnter(Collision collision)
+    {
+        if (!gameObject.activeSelf)
+        {
+            return;
+        }
+        startMove = false;
+        // Despawned first; the remaining calls in this method still run using the contact data.
+        SingletonBase<GrenadeManager>.Instance.Recycle(transform);
+
+        if (collision.contacts[0].point.y > 0)
+        {
+            MonoSingletonBase<ParticleManager>.Instance.ShowWorldParticle("FX_shoulei_bingshuang02", collision.contacts[0].point, Vector3.zero, 2);
+        }
+        else
+        {
+            MonoSingletonBase<ParticleManager>.Instance.ShowWorldParticle("FX_shoulei_bingshuang02", collision.contacts[0].point, Vector3.zero, 2);
+        }
+        Grenade_AOE_Damage(collision.contacts[0].point, 1);
+
+        Vector3 startPos = new Vector3(collision.contacts[0].point.x, -2.13f, collision.contacts[0].point.z);
+        // Spawns the slowing area at fixed ground height under the impact point.
+        MonoSingletonBase<ParticleManager>.Instance.ShowDecelerationPartice("DecelerationParticle", startPos, 999);
+    }
+}

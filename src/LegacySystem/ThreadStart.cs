@@ -1,0 +1,7 @@
+namespace LegacySystem
+{
+    /// <summary>
+    /// Takes no arguments and returns nothing.
+    /// </summary>
+    public delegate void ThreadStart();
+}

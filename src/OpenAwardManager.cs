@@ -1,0 +1,152 @@
+using System;
+using UnityEngine;
+using System.Collections.Generic;
+using Random = UnityEngine.Random;
+
+/// <summary>
+/// Picks a random prop id for each award slot of a treasure box.
+/// </summary>
+public class OpenAwardManager : SingletonBase<OpenAwardManager>
+{
+    Dictionary<int,int> PropDict = new Dictionary<int, int>();
+
+    private List<int> bulletTypeList = new List<int>();
+    private List<int> coinTypeList = new List<int>();
+    private List<int> jewelTypeList = new List<int>();
+    private List<int> equipNormalTypeList = new List<int>();
+    private List<int> equipRareTypeList = new List<int>();
+    private List<int> equipEpicTypeList = new List<int>();
+    private List<int> equipLegendTypeList = new List<int>();
+    private List<int> amuletNormalTypeList = new List<int>();
+    private List<int> amuletRareTypeList = new List<int>();
+    private List<int> amuletEpicTypeList = new List<int>();
+    private List<int> amuletLegendTypeList = new List<int>();
+
+    /// <summary>
+    /// The lists are only appended to, so a second call adds every id again and changes the odds.
+    /// </summary>
+    public void Init()
+    {
+        var propRowNum = SingletonBase<PropData>.Instance.GetDataRow();
+
+        // Prop ids are 1-based PropData rows. Rare types not listed in the switch are left out.
+        for (int i = 1; i <= propRowNum; i++) 
+        {
+            switch (SingletonBase<PropData>.Instance.GetPropRareType(i))
+            {
+                case PropRareType.Coin:
+                    coinTypeList.Add(i);
+                break;
+
+                case PropRareType.Bullet:
+                    bulletTypeList.Add(i);
+                break;
+
+                case PropRareType.Jewel:
+                    jewelTypeList.Add(i);
+                break;
+
+                case PropRareType.Equip_Normal:
+                    equipNormalTypeList.Add(i);
+                break;
+
+                case PropRareType.Equip_Rare:
+                    equipRareTypeList.Add(i);
+                break;
+
+                case PropRareType.Equip_Epic:
+                    equipEpicTypeList.Add(i);
+                break;
+
+                case PropRareType.Equip_Legend:
+                    equipLegendTypeList.Add(i);
+                break;
+            }
+        }
+
+        // Each amulet list holds a single fixed id, so amulet draws always return that id.
+        amuletNormalTypeList.Add(115);
+        amuletRareTypeList.Add(125);
+        amuletEpicTypeList.Add(135);
+        amuletLegendTypeList.Add(145);
+    }
+
+    /// <summary>
+    /// Returns the same dictionary on every call. The next call clears the previous result.
+    /// </summary>
+    public Dictionary<Int32,Int32> GenerateProp(Int32 treasureType)
+    {
+        PropDict.Clear();
+
+        var awardList = SingletonBase<TreasureBoxData>.Instance.GetAwardType(treasureType);
+        // awardProCount is read in step with awardList and must be at least as long.
+        var awardProCount = SingletonBase<TreasureBoxData>.Instance.GetAwardPropCount(treasureType);
+
+        for (int i = 0; i < awardList.Length; i++) 
+        {
+            switch (awardList[i])
+            {
+                case PropRareType.Coin:
+                    // An int Random.Range excludes the max, so any list index can be drawn. An
+                    // empty list makes the index throw.
+                    int coinIndex = coinTypeList[Random.Range(0,coinTypeList.Count)];
+                    // Add throws if two slots draw the same id, for example two Coin slots when
+                    // only one coin prop exists.
+                    PropDict.Add(coinIndex, awardProCount[i]);
+                break;
+
+                case PropRareType.Bullet:
+                    int bulletIndex = bulletTypeList[Random.Range(0,bulletTypeList.Count)];
+                    PropDict.Add(bulletIndex, awardProCount[i]);
+                break;
+
+                case PropRareType.Jewel:
+                    int jewelIndex = jewelTypeList[Random.Range(0,jewelTypeList.Count)];
+                    PropDict.Add(jewelIndex, awardProCount[i]);
+                break;
+
+                case PropRareType.Equip_Normal:
+                    int equipNormalIndex = equipNormalTypeList[Random.Range(0,equipNormalTypeList.Count)];
+                    PropDict.Add(equipNormalIndex, awardProCount[i]);
+                break;
+
+                case PropRareType.Equip_Rare:
+                    int equipRareIndex = equipRareTypeList[Random.Range(0,equipRareTypeList.Count)];
+                    PropDict.Add(equipRareIndex, awardProCount[i]);
+                break;
+
+                case PropRareType.Equip_Epic:
+                    int equipEpicIndex = equipEpicTypeList[Random.Range(0,equipEpicTypeList.Count)];
+                    PropDict.Add(equipEpicIndex, awardProCount[i]);
+                break;
+
+                case PropRareType.Equip_Legend:
+                    int equipLegendIndex = equipLegendTypeList[Random.Range(0,equipLegendTypeList.Count)];
+                    PropDict.Add(equipLegendIndex, awardProCount[i]);
+                break;
+
+                case PropRareType.Amulet_Normal:
+                    int amuletNormalIndex = amuletNormalTypeList[Random.Range(0,amuletNormalTypeList.Count)];
+                    PropDict.Add(amuletNormalIndex, awardProCount[i]);
+                break;
+
+                case PropRareType.Amulet_Rare:
+                    int amuletRareIndex = amuletRareTypeList[Random.Range(0,amuletRareTypeList.Count)];
+                    PropDict.Add(amuletRareIndex, awardProCount[i]);
+                break;
+
+                case PropRareType.Amulet_Epic:
+                    int amuletEpicIndex = amuletEpicTypeList[Random.Range(0,amuletEpicTypeList.Count)];
+                    PropDict.Add(amuletEpicIndex, awardProCount[i]);
+                break;
+
+                case PropRareType.Amulet_Legend:
+                    int amuletLegendIndex = amuletLegendTypeList[Random.Range(0,amuletLegendTypeList.Count)];
+                    PropDict.Add(amuletLegendIndex, awardProCount[i]);
+                break;
+            }
+        }
+
+        return PropDict;
+    }
+}

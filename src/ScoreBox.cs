@@ -1,0 +1,161 @@
+using UnityEngine;
+using System.Collections;
+using UnityEngine.SceneManagement;
+using System.Collections.Generic;
+
+/// <summary>
+/// End-of-level result screen showing the grade and coin breakdown.
+/// </summary>
+public class ScoreBox : UIBoxBase
+{
+    public tk2dSprite titleSprite;
+
+    public tk2dSprite scoreSprite;
+
+    public tk2dSprite totalGiftSprite;
+
+    public EasyFontTextMesh levelText;
+
+    public EasyFontTextMesh scoreText;
+
+    public EasyFontTextMesh baseGiftText;
+
+    public EasyFontTextMesh attackGiftText;
+
+    public EasyFontTextMesh perfectGiftText;
+
+    public EasyFontTextMesh totalGiftText;
+
+    public EasyFontTextMesh baseGiftDescText;
+
+    public EasyFontTextMesh attackGiftDescText;
+
+    public EasyFontTextMesh perfectGiftDescText;
+
+    public EasyFontTextMesh totalGiftDescText;
+
+    public GameObject BtnRestart;
+
+    private int curLevel;
+
+    private int curChapter;
+
+    private int curDifficulty;
+
+    private int[] coinRange;
+
+    private int baseCoinCount;
+
+    private int attackCoinCount;
+
+    private int perfectCoinCount;
+
+    private int totalCoinCount;
+
+    public override void Init()
+    {
+        base.Init();
+        curLevel = SingletonBase<PlayerData>.Instance.GetCurrentSelectLevel();
+        curChapter = SingletonBase<PlayerData>.Instance.GetCurrentSelectChapter();
+        curDifficulty = SingletonBase<PlayerData>.Instance.GetCurrentSelectDifficulty();
+        // Level key packs difficulty, chapter and level as digits, e.g. 1, 2, 3 gives 123.
+        int tempId = curDifficulty * 100 + curChapter * 10 + curLevel;
+        coinRange = SingletonBase<UILevelData>.Instance.GetCoinRange(tempId);
+    }
+
+    public override void Show()
+    {
+        base.Show();
+        // Game data is cleared first; the reads below assume Clear keeps IsWin, scoreType and the
+        // counters.
+        SingletonBase<GameData>.Instance.Clear();
+        SetGameState(SingletonBase<GameData>.Instance.IsWin);
+        if (SingletonBase<GameData>.Instance.IsWin)
+        {
+            // Int Random.Range excludes the max, so the base coins fall in [min, max).
+            baseCoinCount = Random.Range(coinRange[0], coinRange[1]);
+            // One coin per ten attacks, rounded, e.g. 45 attacks gives 4.
+            attackCoinCount = Mathf.RoundToInt(SingletonBase<GameData>.Instance.AttackCount * 0.1f);
+            perfectCoinCount = SingletonBase<GameData>.Instance.PerfectCount;
+            totalCoinCount = baseCoinCount + attackCoinCount + perfectCoinCount;
+            StartCoroutine("IEShowRewardBox");
+        }
+        else
+        {
+            baseCoinCount = 0;
+            attackCoinCount = 0;
+            perfectCoinCount = 0;
+            totalCoinCount = 0;
+        }
+        scoreSprite.SetSprite("score_" + SingletonBase<GameData>.Instance.scoreType.ToString());
+        levelText.text = "第" + curLevel + "关";
+        baseGiftText.text = baseCoinCount.ToString();
+        attackGiftText.text = attackCoinCount.ToString();
+        perfectGiftText.text = perfectCoinCount.ToString();
+        totalGiftText.text = totalCoinCount.ToString();
+
+        //end level
+        CollectInfoEvent.SendEvent(CollectInfoEventType.Level_End, new string[] { "Level", SingletonBase<PlayerData>.Instance.GetCurrentLevelId().ToString() });
+    }
+
+    /// <summary>
+    /// Blocks input briefly, then rolls rewards before the card box is shown.
+    /// </summary>
+    IEnumerator IEShowRewardBox()
+    {
+        EventLayerManager.Instance.SetEventLayer(EventLayer.Nothing);
+        yield return new WaitForSeconds(0.2f);
+        MonoSingletonBase<RewardManager>.Instance.Init();
+        MonoSingletonBase<GameUIManager>.Instance.Show(UIBoxType.RewardBox);
+    }
+
+    void SetGameState(bool isWin)
+    {
+        Color temp;
+        if (isWin)
+        {
+            temp = new Color(236f / 255f, 121f / 255f, 90f / 255f, 1f);
+        }
+        else
+        {
+            temp = new Color(190f / 255f, 123f / 255f, 255f / 255f);
+        }
+        titleSprite.SetSprite(isWin ? "text_success" : "text_fail");
+        scoreText.OutlineColor = temp;
+        levelText.OutlineColor = temp;
+        baseGiftDescText.OutlineColor = temp;
+        attackGiftDescText.OutlineColor = temp;
+        perfectGiftDescText.OutlineColor = temp;
+        totalGiftDescText.gameObject.SetActive(isWin);
+        totalGiftText.gameObject.SetActive(isWin);
+        totalGiftSprite.gameObject.SetActive(isWin);
+        BtnRestart.SetActive(!isWin);
+    }
+
+    public override void Hide()
+    {
+        base.Hide();
+        this.gameObject.SetActive(false);
+    }
+
+    private void ContinueOnClick()
+    {
+        Global.CurrentSceneName = "UIScene";
+        SceneManager.LoadScene("Loading");
+        Global.FirstShowBox = UIBoxType.LevelBox;
+    }
+
+    private void RestartOnClick()
+    {
+        int curLevelId = SingletonBase<PlayerData>.Instance.GetCurrentLevelId();
+        int levelId = SingletonBase<LevelData>.Instance.GetId(curLevelId);
+        Global.CurrentSceneName = SingletonBase<LevelData>.Instance.GetSceneName(levelId);
+        SceneManager.LoadScene("Loading");
+    }
+
+    private void HomeOnClick()
+    {
+        Global.CurrentSceneName = "UIScene";
+        SceneManager.LoadScene("Loading");
+    }
+}

@@ -1,0 +1,189 @@
+using UnityEngine;
+using DG.Tweening;
+
+public class SettingBox : UIBoxBase
+{
+    public tk2dUIScrollbar musicScrollbar;
+    public tk2dUIScrollbar soundScrollbar;
+    public EasyFontTextMesh musicText;
+    public EasyFontTextMesh soundText;
+    public EasyFontTextMesh sensitiveText;
+    public Transform btnMode;
+
+    public GameObject goAboutButton;
+    public GameObject goMoreButton;
+
+    private int sensitiveValue;
+    private bool isScreenMode;
+
+    private bool isMusicDown;
+    private bool isSoundDown;
+    private bool isSensitiveDown;
+
+    private Vector3 screenModePos = new Vector3(-18, 0, 0);
+    private Vector3 arModePos = new Vector3(18, 0, 0);
+
+    public override void Init()
+    {
+        base.Init();
+        // Saved volumes are applied in Init, so they take effect before this screen is ever
+        // opened.
+        AudioManager.Instance.MusicVolume = SingletonBase<PlayerData>.Instance.GetMusic();
+        AudioManager.Instance.SoundVolume = SingletonBase<PlayerData>.Instance.GetSound();
+
+        musicScrollbar.Value = SingletonBase<PlayerData>.Instance.GetMusic();
+        soundScrollbar.Value = SingletonBase<PlayerData>.Instance.GetSound();
+
+        // Sensitivity is stored as a float and edited as an integer in hundredths: 0.5 shows as
+        // 50.
+        sensitiveValue = Mathf.RoundToInt(SingletonBase<PlayerData>.Instance.GetSensitive() * 100);
+        musicText.text = Mathf.RoundToInt(musicScrollbar.Value * 100) + "%";
+        soundText.text = Mathf.RoundToInt(soundScrollbar.Value * 100) + "%";
+        sensitiveText.text = sensitiveValue.ToString();
+
+        isScreenMode = SingletonBase<PlayerData>.Instance.GetScreenMode();
+        btnMode.localPosition = isScreenMode ? screenModePos : arModePos;
+
+        goMoreButton.SetActive(MonoSingletonBase<PlatformSetting>.Instance.ShowMoreGame);
+        goAboutButton.SetActive(MonoSingletonBase<PlatformSetting>.Instance.ShowAboutInfo);
+
+        // With both buttons shown, "more" sits at x 90 and "about" at x -90. With only one shown,
+        // it is centred. The block below sets the same positions for the both-shown case.
+        if (MonoSingletonBase<PlatformSetting>.Instance.ShowMoreGame)
+        {
+            if (MonoSingletonBase<PlatformSetting>.Instance.ShowAboutInfo)
+            {
+                goMoreButton.transform.localPosition = new Vector3(90f, 0f, 0f);
+                goAboutButton.transform.localPosition = new Vector3(-90f, 0f, 0f);
+            }
+            else
+            {
+                goMoreButton.transform.localPosition = Vector3.zero;
+            }
+        }
+
+        if(MonoSingletonBase<PlatformSetting>.Instance.ShowAboutInfo)
+        {
+            if(MonoSingletonBase<PlatformSetting>.Instance.ShowMoreGame)
+            {
+                goMoreButton.transform.localPosition = new Vector3(90f, 0f, 0f);
+                goAboutButton.transform.localPosition = new Vector3(-90f, 0f, 0f);
+            }
+            else
+            {
+                goAboutButton.transform.localPosition = Vector3.zero;
+            }
+        }
+    }
+
+    public override void Show()
+    {
+        base.Show();
+    }
+
+    public override void Hide()
+    {
+        base.Hide();
+    }
+
+    public override void Back()
+    {
+        base.Back();
+    }
+
+    public void BackOnClick()
+    {
+        AudioManager.Instance.PlaySound(SoundName.Click);
+        UIManager.Instance.Back();
+    }
+
+
+    private void Update()
+    {
+        // While a slider is held, the label and volume follow it every frame. Saving waits for
+        // release.
+        if (isMusicDown)
+        {
+            musicText.text = Mathf.RoundToInt(musicScrollbar.Value * 100) + "%";
+            AudioManager.Instance.MusicVolume = musicScrollbar.Value;
+        }
+        if (isSoundDown)
+        {
+            soundText.text = Mathf.RoundToInt(soundScrollbar.Value * 100) + "%";
+            AudioManager.Instance.SoundVolume = soundScrollbar.Value;
+        }
+    }
+
+    private void MusicOnDown()
+    {
+        isMusicDown = true;
+    }
+
+    private void MusicOnRelease()
+    {
+        isMusicDown = false;
+        musicText.text = Mathf.RoundToInt(musicScrollbar.Value * 100) + "%";
+        SingletonBase<PlayerData>.Instance.SetMusic(musicScrollbar.Value);
+        SingletonBase<PlayerData>.Instance.SaveData();
+        // The volume is re-read from the saved value after SaveData.
+        AudioManager.Instance.MusicVolume = SingletonBase<PlayerData>.Instance.GetMusic();
+    }
+
+    private void SoundOnDown()
+    {
+        isSoundDown = true;
+    }
+
+    private void SoundOnRelease()
+    {
+        isSoundDown = false;
+        soundText.text = Mathf.RoundToInt(soundScrollbar.Value * 100) + "%";
+        SingletonBase<PlayerData>.Instance.SetSound(soundScrollbar.Value);
+        SingletonBase<PlayerData>.Instance.SaveData();
+        AudioManager.Instance.SoundVolume = SingletonBase<PlayerData>.Instance.GetSound();
+    }
+
+    private void SetSensitive(int deltaCount)
+    {
+        // Each click moves the value by 1, which is 0.01 of stored sensitivity, and the value is
+        // saved immediately.
+        sensitiveValue += deltaCount;
+        sensitiveText.text = sensitiveValue.ToString();
+        SingletonBase<PlayerData>.Instance.SetSensitive(sensitiveValue / 100.0f);
+        SingletonBase<PlayerData>.Instance.SaveData();
+    }
+
+    private void AddSensitiveOnClick()
+    {
+        AudioManager.Instance.PlaySound(SoundName.Click);
+        SetSensitive(1);
+    }
+
+    private void ReduceSensitiveOnClick()
+    {
+        AudioManager.Instance.PlaySound(SoundName.Click);
+        SetSensitive(-1);
+    }
+
+    private void ModeOnClick()
+    {
+        AudioManager.Instance.PlaySound(SoundName.Click);
+        // Killing the running slide lets rapid clicks start the new move from the knob's current
+        // position.
+        btnMode.DOKill();
+        isScreenMode = !isScreenMode;
+        SingletonBase<PlayerData>.Instance.SetScreenMode(isScreenMode);
+        Vector3 endPos = isScreenMode ? screenModePos : arModePos;
+        btnMode.DOLocalMove(endPos, 0.15f).SetEase(Ease.OutElastic);
+    }
+
+    private void AboutOnClick()
+    {
+        MonoSingletonBase<PlatformSetting>.Instance.AboutInfo();
+    }
+
+    private void MoreGameOnClick()
+    {
+        MonoSingletonBase<PlatformSetting>.Instance.MoreGame();
+    }
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// Implicit values from zero; PropQuality is the default for an unset field.
+/// </summary>
+public enum SortType
+{
+    PropQuality,
+    PropCount,
+    PropType,
+}

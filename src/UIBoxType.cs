@@ -1,0 +1,36 @@
+/// <summary>
+/// None is zero and is the default for an unset field.
+/// </summary>
+public enum UIBoxType
+{
+    None,
+    HomeBox,
+    PackageBox,
+    MissionBox,
+    FriendBox,
+    ShopBox,
+    PropertyBox,
+    LevelBox,
+    LevelInfoBox,
+    WeaponBox,
+    UpgradeBox,
+    ExitBox,
+    SettingBox,
+    SwitchGunBox,
+    PropNotEnoughBox,
+    EquipmentPropDialog,
+    EquipmentAmuletDialog,
+    MaterialDetailDialog,
+    AwardPropBox,
+    SellDetailDialog,
+    MonthCardBox,
+    MonthCardDetailDialog,
+    MonthCardRewardBox,
+    GamePlayerUI,
+    PauseBox,
+    ScoreBox,
+    RebornBox,
+    RewardBox,
+    GuideBox,
+    WaitForPanel,
+}
