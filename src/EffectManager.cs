@@ -1,5 +1,4 @@
 using UnityEngine;
-using DarkTonic.MasterAudio;
 using DG.Tweening;
 public class EffectManager : MonoSingletonBase<EffectManager>
 {

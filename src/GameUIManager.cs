@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using PathologicalGames;
-using UnityEngine.UI;
 
 /// <summary>
 /// Singleton that owns the in-game dialog boxes, all spawned from the "GameBoxPool" pool, and

@@ -1,7 +1,6 @@
 using DG.Tweening;
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.EventSystems;
 
 /// <summary>
 /// Menu box for choosing chapter, difficulty and level. Chapters are 1 to 3, each holding 7 level

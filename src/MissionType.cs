@@ -7,4 +7,5 @@ public enum MissionType
     Stick,
     Protect,
     Beat,
+    Search,
 }

@@ -1,4 +1,3 @@
-using DarkTonic.MasterAudio;
 using PathologicalGames;
 using System.Collections.Generic;
 using UnityEngine;

@@ -1378,7 +1378,7 @@ public class PlayerData : IJsonData<PlayerData>
 
     public bool GetMonthCardGiftAutoRenewState()
     {
-        return (bool)GetProperty("MonthCardGiftAutoRenewState");
+        return (bool)GetProperty("MonthCard", "MonthCardGiftAutoRenewState");
     } 
     
     public void SetMonthCardGiftRewardsState(bool state)

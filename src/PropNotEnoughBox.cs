@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using System;
 using PayBuild;
-using DataConfigure;
 
 /// <summary>
 /// Popup for a paid gift pack. It lays out the pack's contents for the current PayType, starts

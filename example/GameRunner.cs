@@ -1,0 +1,202 @@
+using System;
+using System.IO;
+using System.Text;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+/// <summary>
+/// Runs the game as Unity would: the scene and prefab tables, the frames, and the typed commands.
+/// The tests drive it the same way.
+/// </summary>
+public class GameRunner
+{
+    public const int ClickFrames = 5;
+
+    private string saveDir;
+
+    public GameRunner(string saveDir)
+    {
+        this.saveDir = saveDir;
+    }
+
+    public void Start()
+    {
+        EngineLoop.Reset();
+        Directory.CreateDirectory(saveDir);
+        Application.persistentDataPath = saveDir;
+        Resources.PrefabFactory = Prefabs.Build;
+        SceneManager.SceneBuilder = Scenes.Build;
+        SceneManager.LoadScene("Loading");
+        RunWhileLoading();
+    }
+
+    /// <summary>
+    /// Runs frames while a loading screen is up, then a few more so the scene's start runs through.
+    /// </summary>
+    public void RunWhileLoading()
+    {
+        EngineLoop.Frame();
+        for (int i = 0; i < 2000 && SceneManager.GetActiveScene().name == "Loading"; i++)
+        {
+            EngineLoop.Frame();
+        }
+        EngineLoop.Frames(30);
+    }
+
+    public string Command(string[] words)
+    {
+        switch (words[0])
+        {
+            case "click":
+                Need(words, 3);
+                Click(words[1], words[2]);
+                return string.Empty;
+            case "frames":
+                Need(words, 2);
+                Frames(int.Parse(words[1]));
+                return string.Empty;
+            case "key":
+                Need(words, 2);
+                Key((KeyCode)Enum.Parse(typeof(KeyCode), words[1]));
+                return string.Empty;
+            case "show":
+                return Show();
+        }
+        throw new ArgumentException("unknown command: " + words[0]);
+    }
+
+    private static void Need(string[] words, int count)
+    {
+        if (words.Length < count)
+        {
+            throw new ArgumentException("usage: click OBJECT METHOD | frames N | key NAME | show | quit");
+        }
+    }
+
+    public void Frames(int count)
+    {
+        EngineLoop.Frames(count);
+        if (SceneManager.GetActiveScene().name == "Loading")
+        {
+            RunWhileLoading();
+        }
+    }
+
+    public void Key(KeyCode key)
+    {
+        Input.PressKey(key);
+        Frames(2);
+    }
+
+    /// <summary>
+    /// What a tap on a button does: the prefab sends the method to the components of the object.
+    /// </summary>
+    public void Click(string objectName, string method)
+    {
+        GameObject target = Find(objectName);
+        if (target == null)
+        {
+            throw new ArgumentException("no active object " + objectName);
+        }
+        target.SendMessage(method);
+        Frames(ClickFrames);
+    }
+
+    public static GameObject Find(string objectName)
+    {
+        foreach (GameObject root in EngineLoop.Roots)
+        {
+            Transform found = Find(root.transform, objectName);
+            if (found != null)
+            {
+                return found.gameObject;
+            }
+        }
+        return null;
+    }
+
+    private static Transform Find(Transform tran, string objectName)
+    {
+        if (!tran.gameObject.activeInHierarchy)
+        {
+            return null;
+        }
+        if (tran.name == objectName)
+        {
+            return tran;
+        }
+        for (int i = 0; i < tran.childCount; i++)
+        {
+            Transform found = Find(tran.GetChild(i), objectName);
+            if (found != null)
+            {
+                return found;
+            }
+        }
+        return null;
+    }
+
+    /// <summary>
+    /// The screen: each active box with the visible texts and sprite names under it.
+    /// </summary>
+    public string Show()
+    {
+        StringBuilder screen = new StringBuilder();
+        foreach (GameObject root in EngineLoop.Roots)
+        {
+            ShowBoxes(root.transform, screen);
+        }
+        return screen.ToString();
+    }
+
+    private static void ShowBoxes(Transform tran, StringBuilder screen)
+    {
+        if (!tran.gameObject.activeInHierarchy)
+        {
+            return;
+        }
+        if (tran.GetComponent<UIBoxBase>() != null || tran.GetComponent<LoadingManager>() != null)
+        {
+            screen.AppendLine("[" + tran.name + "]");
+            ShowContent(tran, screen);
+            return;
+        }
+        for (int i = 0; i < tran.childCount; i++)
+        {
+            ShowBoxes(tran.GetChild(i), screen);
+        }
+    }
+
+    private static void ShowContent(Transform box, StringBuilder screen)
+    {
+        for (int i = 0; i < box.childCount; i++)
+        {
+            Transform child = box.GetChild(i);
+            if (!child.gameObject.activeInHierarchy)
+            {
+                continue;
+            }
+            if (child.GetComponent<UIBoxBase>() != null)
+            {
+                ShowBoxes(child, screen);
+                continue;
+            }
+            EasyFontTextMesh text = child.GetComponent<EasyFontTextMesh>();
+            if (text != null && !string.IsNullOrEmpty(text.text))
+            {
+                screen.AppendLine("  " + child.name + ": " + text.text);
+            }
+            tk2dBaseSprite sprite = child.GetComponent<tk2dBaseSprite>();
+            if (sprite != null && !string.IsNullOrEmpty(sprite.spriteName))
+            {
+                screen.AppendLine("  " + child.name + " <" + sprite.spriteName + ">");
+            }
+            ShowContent(child, screen);
+        }
+    }
+
+    public void Quit()
+    {
+        EngineLoop.Quit();
+    }
+}

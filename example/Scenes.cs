@@ -1,0 +1,28 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// The scene table: the root objects that the game expects in each scene it loads.
+/// </summary>
+public static class Scenes
+{
+    private static readonly Dictionary<string, string[]> table = new Dictionary<string, string[]>
+    {
+        { "Loading", new[] { "LoadingManager" } },
+        { "UIScene", new string[] { } },
+    };
+
+    public static void Build(string sceneName)
+    {
+        string[] roots;
+        if (!table.TryGetValue(sceneName, out roots))
+        {
+            throw new ArgumentException("no scene " + sceneName);
+        }
+        foreach (string root in roots)
+        {
+            UnityEngine.Object.Instantiate(Resources.Load(root));
+        }
+    }
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// The amulet damage reduction properties.
+/// </summary>
+public class AmuletDefenseData : AmuletProppertyDataBase<AmuletDefenseData>
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// The amulet extra loot properties.
+/// </summary>
+public class AmuletExtraHarvestData : AmuletProppertyDataBase<AmuletExtraHarvestData>
+{
+}

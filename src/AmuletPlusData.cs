@@ -1,0 +1,6 @@
+/// <summary>
+/// The amulet damage bonus properties.
+/// </summary>
+public class AmuletPlusData : AmuletProppertyDataBase<AmuletPlusData>
+{
+}

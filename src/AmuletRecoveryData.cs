@@ -1,0 +1,6 @@
+/// <summary>
+/// The amulet healing properties.
+/// </summary>
+public class AmuletRecoveryData : AmuletProppertyDataBase<AmuletRecoveryData>
+{
+}

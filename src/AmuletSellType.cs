@@ -1,0 +1,8 @@
+/// <summary>
+/// Mode of the amulet list: normal, or selecting amulets to sell.
+/// </summary>
+public enum AmuletSellType
+{
+    Normal,
+    Sell,
+}

@@ -1,0 +1,12 @@
+/// <summary>
+/// The daily mission table: row n is DailyType n (by name), with a description whose "N" is the
+/// target count, and one reward prop id and count. DailyCheckManager and MissionBox count
+/// GetDataRow() - 1 rows, so the table ends with one closing row (id 7) that no caller reads.
+/// </summary>
+public class DailyData : DataTableBase<DailyData>
+{
+    public int GetTargetCount(int id)
+    {
+        return GetInt(id, "TargetCount");
+    }
+}

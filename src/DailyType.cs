@@ -1,0 +1,13 @@
+/// <summary>
+/// Daily mission kinds. Value n uses slot n - 1 of DailyCheckManager's six slots and DailyData row
+/// n, so the values start at one.
+/// </summary>
+public enum DailyType
+{
+    Kill_Count = 1,
+    HeadShoot_Count = 2,
+    PassLevel_Count = 3,
+    FullBloodPassLevel_Count = 4,
+    UseBullet_Count = 5,
+    UseProp_Count = 6,
+}

@@ -1,0 +1,19 @@
+/// <summary>
+/// A plain singleton, made on first use.
+/// </summary>
+public class SingletonBase<T> where T : new()
+{
+    private static T instance;
+
+    public static T Instance
+    {
+        get
+        {
+            if (instance == null)
+            {
+                instance = new T();
+            }
+            return instance;
+        }
+    }
+}

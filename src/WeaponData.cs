@@ -1,0 +1,67 @@
+using System.Collections.Generic;
+using System.Globalization;
+using UnityEngine;
+
+/// <summary>
+/// First-person placement of each in-game gun prefab, looked up by prefab name: local position,
+/// rotation and scale under the camera, muzzle effect name and its local position. Vectors are
+/// "x*y*z".
+/// </summary>
+public class WeaponData : DataTableBase<WeaponData>
+{
+    private Dictionary<string, int> nameToId = new Dictionary<string, int>();
+
+    /// <summary>
+    /// Indexes the rows by prefab name; the table itself is loaded when Instance is first read.
+    /// </summary>
+    public void Init()
+    {
+        nameToId.Clear();
+        for (int i = 0; i < ids.Count; i++)
+        {
+            nameToId[GetString(ids[i], "Name")] = ids[i];
+        }
+    }
+
+    public Vector3 GetPosition(string gunPrefabName)
+    {
+        return GetVector3(gunPrefabName, "Position");
+    }
+
+    public Vector3 GetRotation(string gunPrefabName)
+    {
+        return GetVector3(gunPrefabName, "Rotation");
+    }
+
+    public Vector3 GetScale(string gunPrefabName)
+    {
+        return GetVector3(gunPrefabName, "Scale");
+    }
+
+    public string GetFireName(string gunPrefabName)
+    {
+        return GetString(GetRowId(gunPrefabName), "FireName");
+    }
+
+    public Vector3 GetFirePos(string gunPrefabName)
+    {
+        return GetVector3(gunPrefabName, "FirePos");
+    }
+
+    private int GetRowId(string gunPrefabName)
+    {
+        if (nameToId.Count == 0)
+        {
+            Init();
+        }
+        return nameToId[gunPrefabName];
+    }
+
+    private Vector3 GetVector3(string gunPrefabName, string column)
+    {
+        string[] parts = GetString(GetRowId(gunPrefabName), column).Split('*');
+        return new Vector3(float.Parse(parts[0], CultureInfo.InvariantCulture),
+            float.Parse(parts[1], CultureInfo.InvariantCulture),
+            float.Parse(parts[2], CultureInfo.InvariantCulture));
+    }
+}

@@ -1,0 +1,65 @@
+// Stand-in for the Unity engine: Application, SystemInfo and LayerMask.
+using System.Collections.Generic;
+using System.IO;
+
+namespace UnityEngine
+{
+    public static class Application
+    {
+        public static string persistentDataPath { get; set; } = Path.Combine(Path.GetTempPath(), "UnityStandIn");
+        public static int targetFrameRate { get; set; } = -1;
+
+        public static bool isPlaying
+        {
+            get { return true; }
+        }
+
+        public static void Quit()
+        {
+            EngineLoop.Quit();
+        }
+    }
+
+    public static class SystemInfo
+    {
+        public static bool supportsGyroscope
+        {
+            get { return false; }
+        }
+    }
+
+    public struct LayerMask
+    {
+        // Unity's built-in layers and the user layers the game names; any other name gets a free layer from 20 up.
+        private static readonly Dictionary<string, int> layers = new Dictionary<string, int>
+        {
+            { "Default", 0 }, { "TransparentFX", 1 }, { "Ignore Raycast", 2 }, { "Water", 4 }, { "UI", 5 },
+            { "Guide", 8 }, { "First", 9 }
+        };
+
+        public int value;
+
+        public static int NameToLayer(string layerName)
+        {
+            lock (layers)
+            {
+                if (!layers.TryGetValue(layerName, out int layer))
+                {
+                    layer = 20 + layers.Count - 7;
+                    layers[layerName] = layer;
+                }
+                return layer;
+            }
+        }
+
+        public static implicit operator int(LayerMask mask)
+        {
+            return mask.value;
+        }
+
+        public static implicit operator LayerMask(int value)
+        {
+            return new LayerMask { value = value };
+        }
+    }
+}

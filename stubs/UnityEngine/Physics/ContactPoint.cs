@@ -1,0 +1,10 @@
+// Stand-in for the Unity engine: ContactPoint.
+using System;
+
+namespace UnityEngine
+{
+    public struct ContactPoint
+    {
+        public Vector3 point { get; internal set; }
+    }
+}

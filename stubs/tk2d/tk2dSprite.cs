@@ -1,0 +1,4 @@
+// Stand-in for 2D Toolkit: tk2dSprite.
+public class tk2dSprite : tk2dBaseSprite
+{
+}

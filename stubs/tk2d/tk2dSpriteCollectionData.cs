@@ -1,0 +1,4 @@
+// Stand-in for 2D Toolkit: tk2dSpriteCollectionData.
+public class tk2dSpriteCollectionData
+{
+}
