@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 using System.Text;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -14,6 +15,11 @@ public class GameRunner
 
     private string saveDir;
 
+    public string SaveDir
+    {
+        get { return saveDir; }
+    }
+
     public GameRunner(string saveDir)
     {
         this.saveDir = saveDir;
@@ -21,13 +27,22 @@ public class GameRunner
 
     public void Start()
     {
+        Boot();
+        RunWhileLoading();
+    }
+
+    /// <summary>
+    /// Loads the first scene and runs its first frame.
+    /// </summary>
+    public void Boot()
+    {
         EngineLoop.Reset();
         Directory.CreateDirectory(saveDir);
         Application.persistentDataPath = saveDir;
         Resources.PrefabFactory = Prefabs.Build;
         SceneManager.SceneBuilder = Scenes.Build;
         SceneManager.LoadScene("Loading");
-        RunWhileLoading();
+        EngineLoop.Frames(2);
     }
 
     /// <summary>
@@ -35,7 +50,6 @@ public class GameRunner
     /// </summary>
     public void RunWhileLoading()
     {
-        EngineLoop.Frame();
         for (int i = 0; i < 2000 && SceneManager.GetActiveScene().name == "Loading"; i++)
         {
             EngineLoop.Frame();
@@ -61,6 +75,10 @@ public class GameRunner
                 return string.Empty;
             case "show":
                 return Show();
+            case "drag":
+                Need(words, 3);
+                Drag(words[1], float.Parse(words[2], System.Globalization.CultureInfo.InvariantCulture));
+                return string.Empty;
         }
         throw new ArgumentException("unknown command: " + words[0]);
     }
@@ -69,7 +87,7 @@ public class GameRunner
     {
         if (words.Length < count)
         {
-            throw new ArgumentException("usage: click OBJECT METHOD | frames N | key NAME | show | quit");
+            throw new ArgumentException("usage: click OBJECT METHOD | drag SCROLLBAR VALUE | frames N | key NAME | show | quit");
         }
     }
 
@@ -98,7 +116,43 @@ public class GameRunner
         {
             throw new ArgumentException("no active object " + objectName);
         }
-        target.SendMessage(method);
+        if ((EventLayerManager.Instance.EventMask & (1 << target.layer)) == 0)
+        {
+            throw new ArgumentException(objectName + " takes no taps now");
+        }
+        // A button sends its message to the component that handles it: on the button or above it.
+        Transform receiver = target.transform;
+        while (receiver.parent != null && !Handles(receiver, method))
+        {
+            receiver = receiver.parent;
+        }
+        receiver.gameObject.SendMessage(method);
+        Frames(ClickFrames);
+    }
+
+    private static bool Handles(Transform tran, string method)
+    {
+        foreach (MonoBehaviour behaviour in tran.GetComponents<MonoBehaviour>())
+        {
+            if (behaviour.GetType().GetMethod(method, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance) != null)
+            {
+                return true;
+            }
+        }
+        return false;
+    }
+
+    /// <summary>
+    /// Moves a held scrollbar to a value, as a drag along it does.
+    /// </summary>
+    public void Drag(string objectName, float value)
+    {
+        GameObject target = Find(objectName);
+        if (target == null || target.GetComponent<tk2dUIScrollbar>() == null)
+        {
+            throw new ArgumentException("no active scrollbar " + objectName);
+        }
+        target.GetComponent<tk2dUIScrollbar>().Value = value;
         Frames(ClickFrames);
     }
 

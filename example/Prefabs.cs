@@ -16,6 +16,9 @@ public static class Prefabs
 
     private static readonly Dictionary<string, Action<GameObject>> table = new Dictionary<string, Action<GameObject>>
     {
+        { "UICamera", obj => obj.AddComponent<Camera>() },
+        { "tk2dUIManager", obj => obj.AddComponent<tk2dUIManager>() },
+        { "HomeBox", obj => Child(obj, "btnBaoYue", typeof(BoxCollider)) },
     };
 
     public static GameObject Build(string path)
@@ -33,6 +36,11 @@ public static class Prefabs
             if (type != null)
             {
                 obj.AddComponent(type);
+            }
+            UIBoxType boxType;
+            if (typeof(UIBoxBase).IsAssignableFrom(type) && Enum.TryParse(name.Replace("AmuletBox", "AmuletDialog"), out boxType))
+            {
+                obj.layer = EventLayerManager.GetLayer(boxType);
             }
         }
         Action<GameObject> shape;
@@ -60,6 +68,11 @@ public static class Prefabs
     /// </summary>
     public static GameObject Child(GameObject parent, string name, Type type)
     {
+        Transform existing = parent.transform.Find(name);
+        if (existing != null)
+        {
+            return existing.gameObject;
+        }
         GameObject child = new GameObject(name);
         child.layer = parent.layer;
         child.transform.SetParent(parent.transform, false);
@@ -84,7 +97,7 @@ public static class Prefabs
             }
             foreach (FieldInfo field in component.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
             {
-                if (field.IsInitOnly || field.IsDefined(typeof(HideInInspector)) || field.IsNotSerialized)
+                if (field.IsInitOnly || field.IsDefined(typeof(HideInInspector)) || field.IsDefined(typeof(NonSerializedAttribute)))
                 {
                     continue;
                 }
@@ -108,8 +121,12 @@ public static class Prefabs
                 }
                 else if ((type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type)) && !type.IsAbstract && depth < MaxDepth)
                 {
+                    bool made = obj.transform.Find(field.Name) == null;
                     GameObject child = Child(obj, field.Name, type);
-                    Fill(child, depth + 1);
+                    if (made)
+                    {
+                        Fill(child, depth + 1);
+                    }
                     field.SetValue(component, type == typeof(GameObject) ? (object)child : child.GetComponent(type));
                 }
             }

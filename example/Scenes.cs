@@ -10,7 +10,7 @@ public static class Scenes
     private static readonly Dictionary<string, string[]> table = new Dictionary<string, string[]>
     {
         { "Loading", new[] { "LoadingManager" } },
-        { "UIScene", new string[] { } },
+        { "UIScene", new[] { "UICamera", "tk2dUIManager", "UIItemPool", "UIGunPool", "UIBoxPool", "UIManager" } },
     };
 
     public static void Build(string sceneName)
@@ -22,7 +22,7 @@ public static class Scenes
         }
         foreach (string root in roots)
         {
-            UnityEngine.Object.Instantiate(Resources.Load(root));
+            UnityEngine.Object.Instantiate(Resources.Load(root)).name = root;
         }
     }
 }

@@ -58,7 +58,10 @@ public class AchievementCheckManager : MonoSingletonBase<AchievementCheckManager
         {
             for (int i = 0; i < finishStateArr.Length; i++)
             {
-                finishStateHashSet.Add(finishStateArr[i]);
+                if (finishStateArr[i] == 1)
+                {
+                    finishStateHashSet.Add(currentIdArr[i]);
+                }
             }
         }
     }
@@ -75,7 +78,10 @@ public class AchievementCheckManager : MonoSingletonBase<AchievementCheckManager
         {
             for (int i = 0; i < finishStateArr.Length; i++)
             {
-                finishStateHashSet.Add(finishStateArr[i]);
+                if (finishStateArr[i] == 1)
+                {
+                    finishStateHashSet.Add(currentIdArr[i]);
+                }
             }
         }
     }

@@ -1,6 +1,9 @@
+using System.Collections.Generic;
+using UnityEngine;
+
 /// <summary>
-/// Plays the sound effects (by SoundName or by name) and the music, with the music and sound
-/// volumes of the settings.
+/// Plays the sounds by SoundName or by name, and the music, at the set volumes. It is kept across
+/// scenes. The engine here has no audio device, so the sounds playing are only recorded.
 /// </summary>
 public class AudioManager : MonoSingletonBase<AudioManager>
 {
@@ -8,33 +11,50 @@ public class AudioManager : MonoSingletonBase<AudioManager>
 
     public float SoundVolume { get; set; }
 
+    public bool IsSoundPaused { get; private set; }
+
+    public bool IsMusicPlaying { get; private set; }
+
+    public List<string> PlayingSounds = new List<string>();
+
+    void Awake()
+    {
+        MusicVolume = 1;
+        SoundVolume = 1;
+        IsMusicPlaying = true;
+        DontDestroyOnLoad(gameObject);
+    }
+
     public void PlaySound(SoundName soundName, float volume = 1)
     {
-        throw new System.NotImplementedException();
+        PlaySoundByName(soundName.ToString(), volume);
     }
 
     public void PlaySoundByName(string soundName, float volume = 1)
     {
-        throw new System.NotImplementedException();
+        if (!IsSoundPaused && SoundVolume * volume > 0)
+        {
+            PlayingSounds.Add(soundName);
+        }
     }
 
     public void StopSoundByName(string soundName)
     {
-        throw new System.NotImplementedException();
+        PlayingSounds.RemoveAll(name => name == soundName);
     }
 
     public void PauseSound()
     {
-        throw new System.NotImplementedException();
+        IsSoundPaused = true;
     }
 
     public void UnPauseSound()
     {
-        throw new System.NotImplementedException();
+        IsSoundPaused = false;
     }
 
     public void StopMusic()
     {
-        throw new System.NotImplementedException();
+        IsMusicPlaying = false;
     }
 }

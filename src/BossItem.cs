@@ -5,8 +5,22 @@ using UnityEngine;
 /// </summary>
 public class BossItem : MonoBehaviour
 {
+    /// <summary>
+    /// Set in the inspector.
+    /// </summary>
+    public float hp = 1000f;
+
     public void BeAttack(float damage)
     {
-        throw new System.NotImplementedException();
+        hp -= damage;
+        if (hp <= 0f)
+        {
+            Dead();
+        }
+    }
+
+    private void Dead()
+    {
+        gameObject.SetActive(false);
     }
 }

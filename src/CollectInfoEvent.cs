@@ -1,26 +1,22 @@
+using UnityEngine;
+
 /// <summary>
-/// Analytics: logs each event with its key and value pairs.
+/// Analytics: each event is logged as one line with its key and value pairs.
 /// </summary>
 public static class CollectInfoEvent
 {
     public static void Init()
     {
-        throw new System.NotImplementedException();
+        Debug.Log("CollectInfoEvent: Init");
     }
 
-    /// <summary>
-    /// Sends an analytics event with "key", "value" pairs.
-    /// </summary>
     public static void SendEvent(CollectInfoEventType eventType, params string[] keyValues)
     {
-        throw new System.NotImplementedException();
+        Debug.Log("CollectInfoEvent: " + eventType + " " + string.Join(" ", keyValues));
     }
 
-    /// <summary>
-    /// Sends a gift-pack analytics event with "key", "value" pairs.
-    /// </summary>
     public static void SendGiftEvent(CollectInfoEventType eventType, GiftEventType giftEventType, params string[] keyValues)
     {
-        throw new System.NotImplementedException();
+        Debug.Log("CollectInfoEvent: " + eventType + " " + giftEventType + " " + string.Join(" ", keyValues));
     }
 }

@@ -9,4 +9,19 @@ public class DailyData : DataTableBase<DailyData>
     {
         return GetInt(id, "TargetCount");
     }
+
+    public string GetDesc(int id)
+    {
+        return GetString(id, "Desc");
+    }
+
+    public int GetRewardId(int id)
+    {
+        return GetInt(id, "RewardId");
+    }
+
+    public int GetRewardCount(int id)
+    {
+        return GetInt(id, "RewardCount");
+    }
 }

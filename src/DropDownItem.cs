@@ -5,13 +5,18 @@ using UnityEngine;
 /// </summary>
 public class DropDownItem : MonoBehaviour
 {
+    public GameObject lockSprite;
+
     /// <summary>
     /// The difficulty index of this entry, from 0.
     /// </summary>
     public int Index { get; set; }
 
+    /// <summary>
+    /// A locked entry shows its lock.
+    /// </summary>
     public void SetState(bool enabled)
     {
-        throw new System.NotImplementedException();
+        lockSprite.SetActive(!enabled);
     }
 }

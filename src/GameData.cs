@@ -460,7 +460,7 @@ public class GameData : SingletonBase<GameData>
     /// </summary>
     private void SetRecoveryKillValue(int id)
     {
-        AmuletFunProperty property = SingletonBase<AmuletPlusData>.Instance.GetAmuletFunProperty(id);
+        AmuletFunProperty property = SingletonBase<AmuletRecoveryData>.Instance.GetAmuletFunProperty(id);
         switch (property)
         {
             case AmuletFunProperty.AddBloodUpperLimit:
@@ -480,7 +480,7 @@ public class GameData : SingletonBase<GameData>
 
     private void SetReduceSkillValue(int id)
     {
-        AmuletFunProperty property = SingletonBase<AmuletPlusData>.Instance.GetAmuletFunProperty(id);
+        AmuletFunProperty property = SingletonBase<AmuletDefenseData>.Instance.GetAmuletFunProperty(id);
         switch (property)
         {
             case AmuletFunProperty.ForeverReduceDamage:
@@ -497,8 +497,7 @@ public class GameData : SingletonBase<GameData>
     }
 
     /// <summary>
-    /// The property kind always comes from AmuletPlusData, while the effect value comes from the
-    /// table of this group.
+    /// The property kind and the effect value both come from the table of this group.
     /// </summary>
     private void SetPlusSkillValue(int id)
     {
@@ -532,10 +531,8 @@ public class GameData : SingletonBase<GameData>
             case AmuletFunProperty.FullBloodAddDamage:
                 PlusSkill.Instance.FullHpPlusPercent += SingletonBase<AmuletPlusData>.Instance.GetEffectValue(id);
                 break;
-            // The same property kind as in SetReduceSkillValue. Here it adds to a different
-            // PlusSkill field.
-            case AmuletFunProperty.BloodLessThan70ReduceDamage:
-                PlusSkill.Instance.BloodLessThan70ReduceDamage += SingletonBase<AmuletPlusData>.Instance.GetEffectValue(id);
+            case AmuletFunProperty.BloodLessThan70AddDamage:
+                PlusSkill.Instance.HpLess70PlusPercent += SingletonBase<AmuletPlusData>.Instance.GetEffectValue(id);
                 break;
             case AmuletFunProperty.HeadShotAddDamage:
                 PlusSkill.Instance.ShotHeadPlusPercent += SingletonBase<AmuletPlusData>.Instance.GetEffectValue(id);

@@ -223,11 +223,12 @@ public class GamePlayerUI : UIBoxBase
     }
 
     /// <summary>
-    /// Reaching zero ends the game as a win; the label still updates afterwards for timed missions.
+    /// Reaching zero ends the game as a win unless it has already ended; the label still updates
+    /// afterwards for timed missions.
     /// </summary>
     private void MissionCountChange(int missionCount)
     {
-        if (missionCount <= 0)
+        if (missionCount <= 0 && !SingletonBase<GameData>.Instance.IsGameEnd)
         {
             MonoSingletonBase<GameManager>.Instance.GameEnd(true);
         }

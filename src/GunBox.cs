@@ -161,7 +161,7 @@ public class GunBox : UIPackageBase {
 
     private void GunPartsLevelChange(int gunId, int index, int level)
     {
-        SetGunData(gunId);
+        SetGunData(CurGunId);
     }
     #endregion
 

@@ -5,29 +5,51 @@ using UnityEngine;
 /// </summary>
 public class GunTabItem : MonoBehaviour
 {
+    public EasyFontTextMesh nameText;
+    public EasyFontTextMesh levelText;
+    public GameObject selectedSprite;
+
     public int gunPartId;
 
     public int gunPartIndex;
 
     public int gunPartLevel;
 
+    // The parts by index: barrel (damage), trigger (fire rate), magazine (clip), loader (reload),
+    // stock (stability) and scope (range).
+    private static readonly string[] partNames = { "枪管", "扳机", "弹匣", "装填器", "枪托", "瞄准镜" };
+
+    private int tabIndex;
+    private UpgradeBox owner;
+
     public void SetTabId(int gunPartId, int gunPartIndex, int gunPartLevel)
     {
-        throw new System.NotImplementedException();
+        this.gunPartId = gunPartId;
+        this.gunPartIndex = gunPartIndex;
+        this.gunPartLevel = gunPartLevel;
+        nameText.text = GetPartName();
+        levelText.text = gunPartLevel + "/5";
     }
 
     public void SetTabIndex(int tabIndex, UpgradeBox owner)
     {
-        throw new System.NotImplementedException();
+        this.tabIndex = tabIndex;
+        this.owner = owner;
     }
 
     public void SetTabState(bool selected)
     {
-        throw new System.NotImplementedException();
+        selectedSprite.SetActive(selected);
     }
 
     public string GetPartName()
     {
-        throw new System.NotImplementedException();
+        return partNames[gunPartIndex];
+    }
+
+    public void TabOnClick()
+    {
+        AudioManager.Instance.PlaySound(SoundName.Click, 1f);
+        owner.ChangeGunTab(tabIndex);
     }
 }

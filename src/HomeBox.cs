@@ -60,9 +60,9 @@ public class HomeBox : UIBoxBase
 
     public void SetMonthCardButton()
     {
-        // Month card flow. An active card bought in an earlier month either renews (its reward is
-        // reset, and the button shows the claimed look) or expires (its state is cleared and the
-        // button can be bought again).
+        // Month card flow. An active card bought in an earlier month either renews (the current
+        // month is recorded, its reward is reset, and the button shows the claimed look) or expires
+        // (its state is cleared and the button can be bought again).
         btnBaoYue.SetActive(SingletonBase<PlayerData>.Instance.GetIsShowedMonthCardGift());
 
         if (SingletonBase<PlayerData>.Instance.GetMonthCardGiftState())
@@ -73,6 +73,7 @@ public class HomeBox : UIBoxBase
             {
                 if(SingletonBase<PlayerData>.Instance.GetMonthCardGiftAutoRenewState())
                 {
+                    SingletonBase<PlayerData>.Instance.SetBuyMonthCardDate(DateTime.Now.Month);
                     SingletonBase<PlayerData>.Instance.SetMonthCardGiftRewardsState(false);
                     btnBaoYue.GetComponent<BoxCollider>().enabled = false;
                     vipSprite.SetSprite("btn_monthcard_gift_after");

@@ -175,7 +175,7 @@ public class NpcController : MonoBehaviour {
                 {
                     zombieCollider.ShotBody(damage);
                 }
-                MonoSingletonBase<ParticleManager>.Instance.ShowWorldParticle("FX_shouji01", Vector3.zero, hit.point, 2);
+                MonoSingletonBase<ParticleManager>.Instance.ShowWorldParticle("FX_shouji01", hit.point, Vector3.zero, 2);
             }
          }
 
@@ -234,5 +234,6 @@ public class NpcController : MonoBehaviour {
     {
         npcAnimManager.Dead();
         npcState = NpcState.Dead;
+        MonoSingletonBase<GameManager>.Instance.GameEnd(false);
     }
 }

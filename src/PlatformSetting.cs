@@ -1,6 +1,10 @@
+using System;
+using UnityEngine;
+
 /// <summary>
-/// The channel and platform configuration: the pay version, which optional buttons to show, and the
-/// about and more-games actions. Initialised once while loading.
+/// The platform's settings: the pay version of the save, whether the finger guide plays, and which
+/// setting buttons show. About and More games open pages outside the game; here they log what they
+/// would open.
 /// </summary>
 public class PlatformSetting : MonoSingletonBase<PlatformSetting>
 {
@@ -14,22 +18,20 @@ public class PlatformSetting : MonoSingletonBase<PlatformSetting>
 
     public override void Init()
     {
-        throw new System.NotImplementedException();
+        DontDestroyOnLoad(gameObject);
+        PayVersionType = (PayVersionItemType)Enum.Parse(typeof(PayVersionItemType), SingletonBase<PlayerData>.Instance.GetPayVersionType());
+        PlayFingerGuide = SingletonBase<PlayerData>.Instance.GetPlayFingerGuideState();
+        ShowAboutInfo = true;
+        ShowMoreGame = PayVersionType != PayVersionItemType.ShenHe;
     }
 
-    /// <summary>
-    /// Opens the about page of the channel.
-    /// </summary>
     public void AboutInfo()
     {
-        throw new System.NotImplementedException();
+        Debug.Log("PlatformSetting: would open the About page of " + SingletonBase<PlayerData>.Instance.GetPlatformType());
     }
 
-    /// <summary>
-    /// Opens the channel's more-games page.
-    /// </summary>
     public void MoreGame()
     {
-        throw new System.NotImplementedException();
+        Debug.Log("PlatformSetting: would open the More games page of " + SingletonBase<PlayerData>.Instance.GetPlatformType());
     }
 }

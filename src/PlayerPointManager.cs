@@ -1,3 +1,4 @@
+using PathologicalGames;
 using UnityEngine;
 
 /// <summary>
@@ -7,6 +8,18 @@ public class PlayerPointManager : MonoBehaviour
 {
     public void Init(PlayerPointStruct playerPoint)
     {
-        throw new System.NotImplementedException();
+        if (playerPoint.firstPoint)
+        {
+            PlayerController.Instance.InitPosAngle(playerPoint.pointValue, playerPoint.angleValue);
+        }
+        else
+        {
+            // The zombies waiting at this stop are woken when the player arrives
+            // (PlayerController.Update).
+            PlayerController.Instance.MoveToPos(playerPoint.pointValue);
+        }
+        // The first spawn point of the stop starts the ones after it by its advance type.
+        ZombieManager.Instance.NextZombiePoint();
+        PoolManager.Pools["ItemPool"].Despawn(transform);
     }
 }

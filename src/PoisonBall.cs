@@ -1,3 +1,4 @@
+using PathologicalGames;
 using UnityEngine;
 
 /// <summary>
@@ -5,8 +6,18 @@ using UnityEngine;
 /// </summary>
 public class PoisonBall : MonoBehaviour
 {
+    /// <summary>
+    /// Set in the inspector.
+    /// </summary>
+    public float hp = 10f;
+
     public void BeAttack(float damage)
     {
-        throw new System.NotImplementedException();
+        hp -= damage;
+        if (hp <= 0f)
+        {
+            // Shot down: back to the pool it was thrown from.
+            PoolManager.Pools["ItemPool"].Despawn(transform);
+        }
     }
 }

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using UnityEngine;
 
 /// <summary>
 /// Weighted random choice.
@@ -10,6 +11,25 @@ public class ProbabilityTool : SingletonBase<ProbabilityTool>
     /// </summary>
     public int GetSingleRandNum(Dictionary<int, float> weightDict)
     {
-        throw new System.NotImplementedException();
+        float total = 0f;
+        foreach (float weight in weightDict.Values)
+        {
+            total += weight;
+        }
+
+        // The draw falls in the weight band of one key; a draw of exactly the total ends on the
+        // last key.
+        float rand = Random.Range(0f, total);
+        int key = 0;
+        foreach (KeyValuePair<int, float> pair in weightDict)
+        {
+            key = pair.Key;
+            if (rand < pair.Value)
+            {
+                break;
+            }
+            rand -= pair.Value;
+        }
+        return key;
     }
 }

@@ -78,6 +78,7 @@ public class ScoreBox : UIBoxBase
             attackCoinCount = Mathf.RoundToInt(SingletonBase<GameData>.Instance.AttackCount * 0.1f);
             perfectCoinCount = SingletonBase<GameData>.Instance.PerfectCount;
             totalCoinCount = baseCoinCount + attackCoinCount + perfectCoinCount;
+            SingletonBase<PlayerData>.Instance.AddPropCount(PropType.Coin, SingletonBase<PlayerData>.Instance.GetDoubleCoin() ? totalCoinCount * 2 : totalCoinCount);
             StartCoroutine("IEShowRewardBox");
         }
         else

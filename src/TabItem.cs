@@ -5,26 +5,42 @@ using UnityEngine;
 /// </summary>
 public class TabItem : MonoBehaviour
 {
+    public EasyFontTextMesh titleText;
+    public GameObject selectedSprite;
+
+    private int tabIndex;
+    private TabBase owner;
+
     /// <summary>
     /// Sets the index this tab reports to its owner when clicked.
     /// </summary>
     public void SetTabIndex(int tabIndex, TabBase owner)
     {
-        throw new System.NotImplementedException();
+        this.tabIndex = tabIndex;
+        this.owner = owner;
     }
 
     public void SetTabState(bool selected)
     {
-        throw new System.NotImplementedException();
+        selectedSprite.SetActive(selected);
     }
 
     public void SetTabTitle(string title)
     {
-        throw new System.NotImplementedException();
+        titleText.text = title;
     }
 
+    /// <summary>
+    /// Moves the tab onto the layer of the box it is in, so that it takes taps with the box.
+    /// </summary>
     public void SetLayer(UIBoxType boxType)
     {
-        throw new System.NotImplementedException();
+        Util.ChangeLayer(transform, EventLayerManager.GetLayer(boxType), true);
+    }
+
+    public void TabOnClick()
+    {
+        AudioManager.Instance.PlaySound(SoundName.Click, 1f);
+        owner.ChangeTab(tabIndex);
     }
 }

@@ -1,13 +1,15 @@
 /// <summary>
-/// The translucent mask that dims what lies behind the box on top.
+/// The dimming mask drawn behind the box on top, with its opacity.
 /// </summary>
-public class TranslucentUIMaskManager : MonoSingletonBase<TranslucentUIMaskManager>
+public class TranslucentUIMaskManager : SingletonBase<TranslucentUIMaskManager>
 {
-    /// <summary>
-    /// Shows the dimming mask behind the given box with the given alpha.
-    /// </summary>
+    public UIBoxType MaskBoxType { get; private set; }
+
+    public float MaskAlpha { get; private set; }
+
     public void Show(UIBoxType boxType, float alpha)
     {
-        throw new System.NotImplementedException();
+        MaskBoxType = boxType;
+        MaskAlpha = alpha;
     }
 }

@@ -30,8 +30,12 @@ public class UIBoxBase : TabBase
         gameObject.SetActive(false);
     }
 
+    /// <summary>
+    /// Closes the box when the user goes back; it stands in for Hide.
+    /// </summary>
     public virtual void Back()
     {
+        gameObject.SetActive(false);
     }
 
     /// <summary>

@@ -277,10 +277,10 @@ public class UpgradeBox : UIBoxBase {
         if (PlayerData.Instance.GetPropCount(PropType.Coin) >= coinCost) {
             int gunPartIndex = CurGunTabItem.gunPartId % 10 - 1; // 对应PlayerData中GunPartsLevel数组里0-5的index
             int gunPartLevel = CurGunTabItem.gunPartLevel + 1; // 配件等级
-            // The level is written before coins are taken; the level-change event then refreshes
-            // the panel and costs.
-            PlayerData.Instance.SetGunPartsLevel(CurGunId, gunPartIndex, gunPartLevel);
+            // The checked coins are taken before the level is written; the level-change event then
+            // refreshes the panel and costs.
             PlayerData.Instance.ReducePropCount(PropType.Coin, coinCost);
+            PlayerData.Instance.SetGunPartsLevel(CurGunId, gunPartIndex, gunPartLevel);
             AchievementCheckManager.Instance.Check(AchievementType.Upgrade_Count, 1);
             CollectInfoEvent.SendEvent(CollectInfoEventType.Gun_UpgradeTimes, "UpgradeType", "Coin");
             CollectInfoEvent.SendEvent(CollectInfoEventType.Gun_UpgradeID, GunData.Instance.GetGunName(CurGunId), CurGunTabItem.GetPartName());
@@ -301,8 +301,8 @@ public class UpgradeBox : UIBoxBase {
         if (PlayerData.Instance.GetPropCount(PropType.Jewel) >= jewelCost) {
             int gunPartIndex = CurGunTabItem.gunPartId % 10 - 1; // 对应PlayerData中GunPartsLevel数组里0-5的index
             int gunPartLevel = CurGunTabItem.gunPartLevel + 1; // 配件等级
-            PlayerData.Instance.SetGunPartsLevel(CurGunId, gunPartIndex, gunPartLevel);
             PlayerData.Instance.ReducePropCount(PropType.Jewel, jewelCost);
+            PlayerData.Instance.SetGunPartsLevel(CurGunId, gunPartIndex, gunPartLevel);
             AchievementCheckManager.Instance.Check(AchievementType.Upgrade_Count, 1);
             CollectInfoEvent.SendEvent(CollectInfoEventType.Gun_UpgradeTimes, "UpgradeType", "Jewel");
             CollectInfoEvent.SendEvent(CollectInfoEventType.Gun_UpgradeID, GunData.Instance.GetGunName(CurGunId), CurGunTabItem.GetPartName());
@@ -335,8 +335,13 @@ public class UpgradeBox : UIBoxBase {
 
     public void EquiOnClick() {
         AudioManager.Instance.PlaySound(SoundName.Click, 1);
-        SwitchGunBox.Instance.SetEquipGunId(CurGunId);
-        UIManager.Instance.Show(UIBoxType.SwitchGunBox);
+        if (haveEquipWeaponList.Count < 2) {
+            haveEquipWeaponList.Add(CurGunId);
+            PlayerData.Instance.SetWeaponEquip(haveEquipWeaponList);
+        } else {
+            SwitchGunBox.Instance.SetEquipGunId(CurGunId);
+            UIManager.Instance.Show(UIBoxType.SwitchGunBox);
+        }
     }
 
     private void SlideOnDown() {

@@ -1,23 +1,27 @@
 using UnityEngine;
 
 /// <summary>
-/// Helpers that lift a UI subtree to another layer or sorting order, used by the tutorial.
+/// Moves a UI subtree to another layer, or to another drawing order.
 /// </summary>
 public static class Util
 {
-    /// <summary>
-    /// Moves root, and its whole subtree when includeChildren, to the given layer.
-    /// </summary>
     public static void ChangeLayer(Transform root, int layer, bool includeChildren)
     {
-        throw new System.NotImplementedException();
+        root.gameObject.layer = layer;
+        if (includeChildren)
+        {
+            for (int i = 0; i < root.childCount; i++)
+            {
+                ChangeLayer(root.GetChild(i), layer, true);
+            }
+        }
     }
 
-    /// <summary>
-    /// Sets the sorting order of the renderers under root.
-    /// </summary>
     public static void ChangeSortLayer(Transform root, int sortingOrder)
     {
-        throw new System.NotImplementedException();
+        foreach (Renderer renderer in root.GetComponentsInChildren<Renderer>(true))
+        {
+            renderer.sortingOrder = sortingOrder;
+        }
     }
 }

@@ -5,58 +5,70 @@ using UnityEngine;
 /// </summary>
 public class ZombieAnimatorManager : MonoBehaviour
 {
+    private Animator anim;
+
+    /// <summary>
+    /// Must run before any other call; the Animator is looked up only once.
+    /// </summary>
     public void Init()
     {
-        throw new System.NotImplementedException();
+        if (anim == null)
+        {
+            anim = GetComponent<Animator>();
+        }
     }
 
     public void Idle()
     {
-        throw new System.NotImplementedException();
+        anim.SetTrigger("IdleTrigger");
     }
 
     public void Walk()
     {
-        throw new System.NotImplementedException();
+        anim.SetTrigger("WalkTrigger");
     }
 
     public void Run()
     {
-        throw new System.NotImplementedException();
+        anim.SetTrigger("RunTrigger");
     }
 
     public void Move()
     {
-        throw new System.NotImplementedException();
+        anim.SetTrigger("MoveTrigger");
     }
 
+    /// <summary>
+    /// attackBlend 0 or 1 picks the left or right claw in the attack blend tree.
+    /// </summary>
     public void Attack(float attackBlend)
     {
-        throw new System.NotImplementedException();
+        anim.SetFloat("AttackBlend", attackBlend);
+        anim.SetTrigger("AttackTrigger");
     }
 
     public void Hurt()
     {
-        throw new System.NotImplementedException();
+        anim.SetTrigger("HurtTrigger");
     }
 
     public void Dead()
     {
-        throw new System.NotImplementedException();
+        anim.SetTrigger("DeadTrigger");
     }
 
     public void GoBack()
     {
-        throw new System.NotImplementedException();
+        anim.SetTrigger("GoBackTrigger");
     }
 
     public void TuJin()
     {
-        throw new System.NotImplementedException();
+        anim.SetTrigger("TuJinTrigger");
     }
 
     public void SetSpeed(float speed)
     {
-        throw new System.NotImplementedException();
+        anim.speed = speed;
     }
 }

@@ -17,20 +17,22 @@ public class ZombieCollider : MonoBehaviour
 
     public ColliderType colliderType;
 
+    [HideInInspector]
     public ZombieItem selfZombieItem;
 
     public void Init(ZombieItem zombieItem)
     {
-        throw new System.NotImplementedException();
+        selfZombieItem = zombieItem;
     }
 
+    // The hit box's own position stands for the hit point, e.g. where a head kill bursts.
     public void ShotHead(float damage)
     {
-        throw new System.NotImplementedException();
+        selfZombieItem.BeAttack(damage, transform.position, true);
     }
 
     public void ShotBody(float damage)
     {
-        throw new System.NotImplementedException();
+        selfZombieItem.BeAttack(damage, transform.position, false);
     }
 }

@@ -48,8 +48,40 @@ public static class TestGame
 
     public static GameRunner Start()
     {
+        return Start(data => { });
+    }
+
+    /// <summary>
+    /// Starts on a save that the setup has changed, as a player who got there would.
+    /// </summary>
+    public static GameRunner Start(Action<PlayerData> setup)
+    {
         GameRunner runner = new GameRunner(NewSaveDir());
+        setup(PlayerData.Instance);
+        PlayerData.Instance.SaveData();
         runner.Start();
         return runner;
+    }
+
+    public static GameRunner StartWithoutTutorial()
+    {
+        return Start(data => data.SetGuideState(false));
+    }
+
+    /// <summary>
+    /// Quits and starts again on the same save, as the next run of the program does.
+    /// </summary>
+    public static GameRunner Restart(GameRunner runner)
+    {
+        runner.Quit();
+        Fresh(runner.SaveDir);
+        GameRunner next = new GameRunner(runner.SaveDir);
+        next.Start();
+        return next;
+    }
+
+    public static T Box<T>(string name) where T : Component
+    {
+        return GameRunner.Find(name).GetComponent<T>();
     }
 }

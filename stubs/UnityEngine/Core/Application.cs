@@ -30,26 +30,19 @@ namespace UnityEngine
 
     public struct LayerMask
     {
-        // Unity's built-in layers and the user layers the game names; any other name gets a free layer from 20 up.
+        // Unity's built-in layers and the project's own (its layer settings); an unknown name is -1.
         private static readonly Dictionary<string, int> layers = new Dictionary<string, int>
         {
             { "Default", 0 }, { "TransparentFX", 1 }, { "Ignore Raycast", 2 }, { "Water", 4 }, { "UI", 5 },
-            { "Guide", 8 }, { "First", 9 }
+            { "Guide", 8 }, { "First", 13 }, { "Zombie", 15 }, { "Wall", 16 }
         };
 
         public int value;
 
         public static int NameToLayer(string layerName)
         {
-            lock (layers)
-            {
-                if (!layers.TryGetValue(layerName, out int layer))
-                {
-                    layer = 20 + layers.Count - 7;
-                    layers[layerName] = layer;
-                }
-                return layer;
-            }
+            int layer;
+            return layers.TryGetValue(layerName, out layer) ? layer : -1;
         }
 
         public static implicit operator int(LayerMask mask)

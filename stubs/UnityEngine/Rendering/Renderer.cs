@@ -9,6 +9,8 @@ namespace UnityEngine
 
         public bool enabled { get; set; } = true;
 
+        public int sortingOrder { get; set; }
+
         // As in Unity, reading material(s) gives this renderer its own copies (also after Instantiate).
         public Material[] materials
         {
