@@ -156,11 +156,21 @@ public class GameRunner
         Frames(ClickFrames);
     }
 
+    /// <summary>
+    /// The active object of that name; "NAME#N" is the N-th of several (from 1), in screen order.
+    /// </summary>
     public static GameObject Find(string objectName)
     {
+        int skip = 0;
+        int mark = objectName.LastIndexOf('#');
+        if (mark > 0)
+        {
+            skip = int.Parse(objectName.Substring(mark + 1)) - 1;
+            objectName = objectName.Substring(0, mark);
+        }
         foreach (GameObject root in EngineLoop.Roots)
         {
-            Transform found = Find(root.transform, objectName);
+            Transform found = Find(root.transform, objectName, ref skip);
             if (found != null)
             {
                 return found.gameObject;
@@ -169,19 +179,19 @@ public class GameRunner
         return null;
     }
 
-    private static Transform Find(Transform tran, string objectName)
+    private static Transform Find(Transform tran, string objectName, ref int skip)
     {
         if (!tran.gameObject.activeInHierarchy)
         {
             return null;
         }
-        if (tran.name == objectName)
+        if (tran.name == objectName && skip-- == 0)
         {
             return tran;
         }
         for (int i = 0; i < tran.childCount; i++)
         {
-            Transform found = Find(tran.GetChild(i), objectName);
+            Transform found = Find(tran.GetChild(i), objectName, ref skip);
             if (found != null)
             {
                 return found;

@@ -44,7 +44,7 @@ public static class Prefabs
             }
         }
         Action<GameObject> shape;
-        if (table.TryGetValue(name, out shape))
+        if (table.TryGetValue(name, out shape) || LevelPrefabs.Table.TryGetValue(name, out shape))
         {
             shape(obj);
         }

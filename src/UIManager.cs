@@ -16,6 +16,7 @@ public class UIManager : MonoSingletonBase<UIManager>
     private static readonly UIBoxType[] boxTypes =
     {
         UIBoxType.PropertyBox, UIBoxType.HomeBox, UIBoxType.SettingBox, UIBoxType.GuideBox, UIBoxType.FriendBox,
+        UIBoxType.LevelBox, UIBoxType.LevelInfoBox,
     };
 
     public SpawnPool itemPool;
