@@ -79,6 +79,10 @@ public class GameRunner
                 Need(words, 3);
                 Drag(words[1], float.Parse(words[2], System.Globalization.CultureInfo.InvariantCulture));
                 return string.Empty;
+            case "mouse":
+                Need(words, 3);
+                Mouse(float.Parse(words[1], System.Globalization.CultureInfo.InvariantCulture), float.Parse(words[2], System.Globalization.CultureInfo.InvariantCulture));
+                return string.Empty;
         }
         throw new ArgumentException("unknown command: " + words[0]);
     }
@@ -87,7 +91,7 @@ public class GameRunner
     {
         if (words.Length < count)
         {
-            throw new ArgumentException("usage: click OBJECT METHOD | drag SCROLLBAR VALUE | frames N | key NAME | show | quit");
+            throw new ArgumentException("usage: click OBJECT METHOD | drag SCROLLBAR VALUE | mouse X Y | frames N | key NAME | show | quit");
         }
     }
 
@@ -154,6 +158,15 @@ public class GameRunner
         }
         target.GetComponent<tk2dUIScrollbar>().Value = value;
         Frames(ClickFrames);
+    }
+
+    /// <summary>
+    /// Moves the pointer to a point of the screen, as a finger held on it does; a button that
+    /// reads the pointer on its press and release (a swipe) takes it from there.
+    /// </summary>
+    public void Mouse(float x, float y)
+    {
+        Input.SetMouse(new Vector3(x, y, 0f), Input.GetMouseButton(0));
     }
 
     /// <summary>
@@ -253,10 +266,24 @@ public class GameRunner
             tk2dBaseSprite sprite = child.GetComponent<tk2dBaseSprite>();
             if (sprite != null && !string.IsNullOrEmpty(sprite.spriteName))
             {
-                screen.AppendLine("  " + child.name + " <" + sprite.spriteName + ">");
+                screen.AppendLine("  " + child.name + " <" + sprite.spriteName + ">" + Shown(sprite));
             }
             ShowContent(child, screen);
         }
+    }
+
+    /// <summary>
+    /// How much of a clipped sprite (a bar such as the HP bar) shows, e.g. " 70%".
+    /// </summary>
+    private static string Shown(tk2dBaseSprite sprite)
+    {
+        tk2dClippedSprite clipped = sprite as tk2dClippedSprite;
+        if (clipped == null)
+        {
+            return string.Empty;
+        }
+        Rect clip = clipped.ClipRect;
+        return " " + Mathf.RoundToInt((Mathf.Clamp01(clip.x + clip.width) - Mathf.Clamp01(clip.x)) * 100) + "%";
     }
 
     public void Quit()

@@ -19,6 +19,133 @@ public static class Prefabs
         { "UICamera", obj => obj.AddComponent<Camera>() },
         { "tk2dUIManager", obj => obj.AddComponent<tk2dUIManager>() },
         { "HomeBox", obj => Child(obj, "btnBaoYue", typeof(BoxCollider)) },
+        { "LevelBox", LevelPrefabs.LevelBox },
+        { "LevelInfoBox", LevelPrefabs.LevelInfoBox },
+        { "GunCameraManager", obj => obj.AddComponent<Camera>() },
+        {
+            "UpgradeBox", obj =>
+            {
+                GameObject tabs = Child(obj, "gunTabContainer", typeof(Transform));
+                for (int i = 0; i < 6; i++)
+                {
+                    Fill(Child(tabs, "GunTabItem" + i, typeof(GunTabItem)), 1);
+                }
+            }
+        },
+        {
+            "SwitchGunBox", obj =>
+            {
+                GameObject items = Child(obj, "itemContainer", typeof(Transform));
+                for (int i = 0; i < 2; i++)
+                {
+                    Fill(Child(items, "GunItem" + i, typeof(GunItem)), 1);
+                }
+            }
+        },
+        {
+            "PackageBox", obj =>
+            {
+                GameObject tabs = Child(obj, "tabContainer", typeof(Transform));
+                GameObject pages = Child(obj, "itemContainer", typeof(Transform));
+                foreach (string type in Enum.GetNames(typeof(PackageContentType)))
+                {
+                    Fill(Child(tabs, type + "TabItem", typeof(TabItem)), 1);
+                    Fill(Child(pages, type + "Box", GameType(type + "Box")), 0);
+                }
+                // The loadout's two gun slots.
+                GameObject equipBox = pages.transform.Find("EquipBox").gameObject;
+                equipBox.GetComponent<EquipBox>().gunItemArr = Array.ConvertAll(new[] { 0, 1 }, i => Child(equipBox, "GunItem" + i, typeof(GunItem)).GetComponent<GunItem>());
+                foreach (GunItem item in equipBox.GetComponent<EquipBox>().gunItemArr)
+                {
+                    Fill(item.gameObject, 1);
+                }
+            }
+        },
+        {
+            "AwardPropBox", obj =>
+            {
+                GameObject items = Child(obj, "itemContainer", typeof(Transform));
+                for (int i = 0; i < 5; i++)
+                {
+                    Fill(Child(items, "AwardPropItem" + i, typeof(AwardPropItem)), 1);
+                }
+            }
+        },
+        // The bag's pooled tiles sit on the bag's layer.
+        { "PropItem", obj => obj.layer = EventLayerManager.GetLayer(UIBoxType.PackageBox) },
+        { "MaterialItem", obj => obj.layer = EventLayerManager.GetLayer(UIBoxType.PackageBox) },
+        {
+            "AmuletItem", obj =>
+            {
+                obj.layer = EventLayerManager.GetLayer(UIBoxType.PackageBox);
+                Child(obj, "checkboxSprite", typeof(GameObject)).SetActive(false);
+            }
+        },
+        {
+            "ShopBox", obj =>
+            {
+                GameObject tabs = Child(obj, "tabContainer", null);
+                foreach (string shopType in Enum.GetNames(typeof(ShopType)))
+                {
+                    Fill(Child(tabs, shopType + "TabItem", typeof(TabItem)), 1);
+                }
+            }
+        },
+        {
+            "ShopItem", obj =>
+            {
+                obj.layer = EventLayerManager.GetLayer(UIBoxType.ShopBox);
+                obj.AddComponent<UIDotweenEffect>();
+                ShopItem item = obj.GetComponent<ShopItem>();
+                item.iconSpriteArr = Array.ConvertAll(new[] { 0, 1, 2 }, i => Child(obj, "icon" + i, typeof(tk2dSprite)).GetComponent<tk2dSprite>());
+                item.bgSpriteArr = Array.ConvertAll(item.iconSpriteArr, icon => Child(icon.gameObject, "bg", typeof(tk2dSprite)).GetComponent<tk2dSprite>());
+                item.countTextArr = Array.ConvertAll(item.iconSpriteArr, icon => Child(icon.gameObject, "countText", typeof(EasyFontTextMesh)).GetComponent<EasyFontTextMesh>());
+            }
+        },
+        {
+            "PropNotEnoughBox", obj =>
+            {
+                PropNotEnoughBox box = obj.GetComponent<PropNotEnoughBox>();
+                GameObject props = Child(obj, "propContent", null);
+                GameObject guns = Child(obj, "gunContent", null);
+                box.propIconSpriteArr = Array.ConvertAll(new[] { 0, 1, 2 }, i => Child(props, "propIcon" + i, typeof(tk2dSprite)).GetComponent<tk2dSprite>());
+                box.propBgSpriteArr = Array.ConvertAll(box.propIconSpriteArr, icon => Child(icon.gameObject, "propBg", typeof(tk2dSprite)).GetComponent<tk2dSprite>());
+                box.propCountTextArr = Array.ConvertAll(box.propIconSpriteArr, icon => Child(icon.gameObject, "propCountText", typeof(EasyFontTextMesh)).GetComponent<EasyFontTextMesh>());
+                box.gunIconSpriteArr = Array.ConvertAll(new[] { 0, 1 }, i => Child(guns, "gunIcon" + i, typeof(tk2dSprite)).GetComponent<tk2dSprite>());
+                box.gunNameTextArr = Array.ConvertAll(box.gunIconSpriteArr, icon => Child(icon.gameObject, "gunNameText", typeof(EasyFontTextMesh)).GetComponent<EasyFontTextMesh>());
+            }
+        },
+        {
+            "MissionBox", obj =>
+            {
+                MissionBox box = obj.GetComponent<MissionBox>();
+                GameObject tabs = Child(obj, "tabContainer", null);
+                foreach (string type in Enum.GetNames(typeof(MissionContentType)))
+                {
+                    Fill(Child(tabs, type + "TabItem", typeof(TabItem)), 1);
+                }
+                // Each list sits in its scroll area; the achievement one starts hidden behind the daily tab.
+                box.achievementScrollArea = Child(obj, "achievementScrollArea", typeof(tk2dUIScrollableArea)).GetComponent<tk2dUIScrollableArea>();
+                box.achievementItemContainer = Child(box.achievementScrollArea.gameObject, "achievementItemContainer", null).transform;
+                box.achievementScrollArea.gameObject.SetActive(false);
+                box.dailyScrollArea = Child(obj, "dailyScrollArea", typeof(tk2dUIScrollableArea)).GetComponent<tk2dUIScrollableArea>();
+                box.dailyItemContainer = Child(box.dailyScrollArea.gameObject, "dailyItemContainer", null).transform;
+            }
+        },
+        // The missions' pooled rows sit on the missions' layer; an achievement has three reward slots.
+        {
+            "AchievementItem", obj =>
+            {
+                obj.layer = EventLayerManager.GetLayer(UIBoxType.MissionBox);
+                Fill(obj, 0);
+                AchievementItem item = obj.GetComponent<AchievementItem>();
+                item.rewardTranArr = Array.ConvertAll(new[] { 0, 1, 2 }, i => Child(obj, "reward" + i, null).transform);
+                item.iconSpriteArr = Array.ConvertAll(item.rewardTranArr, reward => Child(reward.gameObject, "iconSprite", typeof(tk2dSprite)).GetComponent<tk2dSprite>());
+                item.bgSpriteArr = Array.ConvertAll(item.rewardTranArr, reward => Child(reward.gameObject, "bgSprite", typeof(tk2dSprite)).GetComponent<tk2dSprite>());
+                item.countTextArr = Array.ConvertAll(item.rewardTranArr, reward => Child(reward.gameObject, "countText", typeof(EasyFontTextMesh)).GetComponent<EasyFontTextMesh>());
+            }
+        },
+        { "DailyItem", obj => obj.layer = EventLayerManager.GetLayer(UIBoxType.MissionBox) },
     };
 
     public static GameObject Build(string path)

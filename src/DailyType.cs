@@ -1,6 +1,6 @@
 /// <summary>
-/// Daily mission kinds. Value n uses slot n - 1 of DailyCheckManager's six slots and DailyData row
-/// n, so the values start at one.
+/// Daily mission kinds. Value n uses slot n - 1 of the saved daily counts and DailyData row n, so
+/// the values start at one.
 /// </summary>
 public enum DailyType
 {
@@ -9,5 +9,4 @@ public enum DailyType
     PassLevel_Count = 3,
     FullBloodPassLevel_Count = 4,
     UseBullet_Count = 5,
-    UseProp_Count = 6,
 }

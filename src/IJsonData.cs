@@ -20,7 +20,7 @@ public class IJsonData<T> : SingletonBase<T> where T : new()
     /// <summary>
     /// Starts from the default document (when useDefault) and lays the saved document over it
     /// (when loadSave and a save exists), so keys added to the default since the save was written
-    /// still read. A save that cannot be parsed is logged and ignored.
+    /// still read.
     /// </summary>
     public void InitData(string fileName, bool loadSave, bool useDefault)
     {
@@ -41,14 +41,7 @@ public class IJsonData<T> : SingletonBase<T> where T : new()
         string path = GetSavePath();
         if (loadSave && File.Exists(path))
         {
-            try
-            {
-                Merge(document, JsonMapper.ToObject(File.ReadAllText(path)));
-            }
-            catch (Exception e)
-            {
-                Debug.LogError("Save " + path + " cannot be read, the default is used: " + e.Message);
-            }
+            Merge(document, JsonMapper.ToObject(File.ReadAllText(path)));
         }
     }
 
@@ -80,23 +73,16 @@ public class IJsonData<T> : SingletonBase<T> where T : new()
     }
 
     /// <summary>
-    /// Writes the whole document to the save file, through a temporary file so that a failed
-    /// write leaves the previous save intact.
+    /// Writes the whole document to the save file.
     /// </summary>
     public void SaveData()
     {
         string path = GetSavePath();
-        string folder = Path.GetDirectoryName(path);
-        if (!string.IsNullOrEmpty(folder))
-        {
-            Directory.CreateDirectory(folder);
-        }
+        Directory.CreateDirectory(Path.GetDirectoryName(path));
         JsonWriter writer = new JsonWriter();
         writer.PrettyPrint = true;
         document.ToJson(writer);
-        string temp = path + ".tmp";
-        File.WriteAllText(temp, writer.ToString());
-        File.Move(temp, path, true);
+        File.WriteAllText(path, writer.ToString());
     }
 
     private string GetSavePath()

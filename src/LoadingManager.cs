@@ -20,7 +20,8 @@ public class LoadingManager : MonoBehaviour
     private AsyncOperation Async;
 
     /// <summary>
-    /// The one-time platform and analytics setup runs only on the first load in a process.
+    /// The one-time platform, analytics and mission-progress setup runs only on the first load in a
+    /// process.
     /// </summary>
     void Awake()
     {
@@ -29,7 +30,11 @@ public class LoadingManager : MonoBehaviour
             Global.IsFirstIn = false;
 
             CollectInfoEvent.Init();
+            SingletonBase<AmuletManager>.Instance.Init();
+            SingletonBase<OpenAwardManager>.Instance.Init();
             MonoSingletonBase<PlatformSetting>.Instance.Init();
+            MonoSingletonBase<AchievementCheckManager>.Instance.Init();
+            MonoSingletonBase<DailyCheckManager>.Instance.Init();
         }
     }
 

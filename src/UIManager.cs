@@ -16,7 +16,11 @@ public class UIManager : MonoSingletonBase<UIManager>
     private static readonly UIBoxType[] boxTypes =
     {
         UIBoxType.PropertyBox, UIBoxType.HomeBox, UIBoxType.SettingBox, UIBoxType.GuideBox, UIBoxType.FriendBox,
-        UIBoxType.LevelBox, UIBoxType.LevelInfoBox,
+        UIBoxType.LevelBox, UIBoxType.LevelInfoBox, UIBoxType.WeaponBox, UIBoxType.UpgradeBox, UIBoxType.SwitchGunBox,
+        UIBoxType.PackageBox, UIBoxType.EquipmentPropDialog, UIBoxType.MaterialDetailDialog, UIBoxType.AwardPropBox,
+        UIBoxType.EquipmentAmuletDialog, UIBoxType.SellDetailDialog,
+        UIBoxType.ShopBox, UIBoxType.PropNotEnoughBox, UIBoxType.MonthCardBox, UIBoxType.MonthCardDetailDialog, UIBoxType.MonthCardRewardBox,
+        UIBoxType.MissionBox,
     };
 
     public SpawnPool itemPool;
