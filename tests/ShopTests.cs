@@ -355,4 +355,30 @@ public class ShopTests
         Assert.Equal(0, Count(PropType.BurningGrenade_Normal));
         Assert.Empty(EngineLoop.Exceptions);
     }
+
+    [Fact]
+    public void AWonLevelOpensItsStarPacksAndTheScoreBoxFollowsOnCancelOrPurchase()
+    {
+        GameRunner runner = TestGame.StartWithoutTutorial();
+        runner.Click("HomeBox", "LevelOnClick");
+        runner.Click("LevelItem1", "LevelOnClick");
+        runner.Click("LevelInfoBox", "StarGameOnClick");
+        runner.Frames(100);
+
+        GameManager.Instance.GameEnd(true);
+        runner.Frames(200);
+        Assert.Equal(ScoreType.S, GameData.Instance.scoreType);
+        Assert.Contains("titleText: 五星礼包", runner.Show());
+        Assert.DoesNotContain("[ScoreBox]", runner.Show());
+        runner.Click("PropNotEnoughBox", "CancelOnclick");
+        Assert.Contains("titleText: 三星礼包", runner.Show());
+        Assert.True(PlayerData.Instance.GetATypeBagState());
+
+        PayBuild.PayBuildPayManage.NextResult = "Success";
+        runner.Click("PropNotEnoughBox", "SureOnClick");
+        Assert.Contains("[ScoreBox]", runner.Show());
+        Assert.DoesNotContain("[PropNotEnoughBox]", runner.Show());
+        Assert.False(GameData.Instance.IsPause);
+        Assert.Empty(EngineLoop.Exceptions);
+    }
 }
