@@ -21,7 +21,7 @@ public static class TestGame
     }
 
     /// <summary>
-    /// Drops every plain singleton and the cross-scene state, as a new run of the program would.
+    /// Drops every plain singleton and the game's static state, as a new run of the program would.
     /// </summary>
     public static void Fresh(string saveDir)
     {
@@ -32,6 +32,13 @@ public static class TestGame
             if (type.ContainsGenericParameters)
             {
                 continue;
+            }
+            foreach (FieldInfo field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+            {
+                if (!field.IsLiteral && !field.IsInitOnly)
+                {
+                    field.SetValue(null, field.FieldType.IsValueType ? Activator.CreateInstance(field.FieldType) : null);
+                }
             }
             for (Type baseType = type.BaseType; baseType != null; baseType = baseType.BaseType)
             {
