@@ -140,7 +140,7 @@ public static class LevelPrefabs
     }
 
     /// <summary>
-    /// Three chapter pages of seven level items, the difficulty list (under its menu and the box's
+    /// Three chapter pages of seven level items (the first is the tutorial's), the difficulty list (under its menu and the box's
     /// drop-down background) whose entries are the difficulties 0-2, and a page dot per chapter.
     /// </summary>
     public static void LevelBox(GameObject obj)
@@ -154,6 +154,8 @@ public static class LevelPrefabs
                 item.lockSprite.AddComponent<tk2dSprite>().SetSprite("level_lock");
             }
         }
+        // The tutorial lifts the first level of the first chapter.
+        box.btnLevelTran = box.chapterContainer.Find("Chapter1/LevelItem1");
         box.dropDownMenu = Prefabs.Child(obj, "dropDownMenu", typeof(tk2dUIDropDownMenu)).GetComponent<tk2dUIDropDownMenu>();
         box.dropDownMenu.SendMessageTarget = obj;
         box.dropDownMenu.SelectedItemChangeReceiverMethodName = "DropItemOnClick";
