@@ -77,7 +77,19 @@ public class GameRunner
                 return Show();
             case "drag":
                 Need(words, 3);
-                Drag(words[1], float.Parse(words[2], System.Globalization.CultureInfo.InvariantCulture));
+                float dx;
+                if (float.TryParse(words[1], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out dx))
+                {
+                    Drag(dx, float.Parse(words[2], System.Globalization.CultureInfo.InvariantCulture));
+                }
+                else
+                {
+                    Drag(words[1], float.Parse(words[2], System.Globalization.CultureInfo.InvariantCulture));
+                }
+                return string.Empty;
+            case "gyro":
+                Need(words, 4);
+                Gyro(new Vector3(float.Parse(words[1], System.Globalization.CultureInfo.InvariantCulture), float.Parse(words[2], System.Globalization.CultureInfo.InvariantCulture), float.Parse(words[3], System.Globalization.CultureInfo.InvariantCulture)));
                 return string.Empty;
             case "mouse":
                 Need(words, 3);
@@ -91,7 +103,7 @@ public class GameRunner
     {
         if (words.Length < count)
         {
-            throw new ArgumentException("usage: click OBJECT METHOD | drag SCROLLBAR VALUE | mouse X Y | frames N | key NAME | show | quit");
+            throw new ArgumentException("usage: click OBJECT METHOD | drag SCROLLBAR VALUE | drag DX DY | gyro X Y Z | mouse X Y | frames N | key NAME | show | quit");
         }
     }
 
@@ -158,6 +170,36 @@ public class GameRunner
         }
         target.GetComponent<tk2dUIScrollbar>().Value = value;
         Frames(ClickFrames);
+    }
+
+    /// <summary>
+    /// A finger put on the middle of the screen, moved by dx, dy pixels (at most 20 a frame, as a
+    /// finger moves) and lifted: what turns the view in touch mode.
+    /// </summary>
+    public void Drag(float dx, float dy)
+    {
+        Vector2 at = new Vector2(640f, 360f);
+        Input.SetTouches(new Touch(0, at, Vector2.zero, TouchPhase.Began));
+        EngineLoop.Frame();
+        int steps = Math.Max(1, Mathf.CeilToInt(Mathf.Max(Mathf.Abs(dx), Mathf.Abs(dy)) / 20f));
+        Vector2 step = new Vector2(dx / steps, dy / steps);
+        for (int i = 0; i < steps; i++)
+        {
+            at += step;
+            Input.SetTouches(new Touch(0, at, step, TouchPhase.Moved));
+            EngineLoop.Frame();
+        }
+        Input.SetTouches(new Touch(0, at, Vector2.zero, TouchPhase.Ended));
+        EngineLoop.Frame();
+    }
+
+    /// <summary>
+    /// Holds the device at these euler angles: what turns the view in gyroscope mode.
+    /// </summary>
+    public void Gyro(Vector3 euler)
+    {
+        Input.SetGyroAttitude(Quaternion.Euler(euler));
+        Frames(2);
     }
 
     /// <summary>

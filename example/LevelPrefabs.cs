@@ -43,7 +43,14 @@ public static class LevelPrefabs
                 box.rewardBgSpriteArr = Children<tk2dSprite>(obj, "rewardBgSprite", 0, 3);
             }
         },
-        { "RewardBox", obj => Children<RewardItem>(Prefabs.Child(obj, "itemContainer", null), "RewardItem", 0, 3) },
+        // A card takes taps on its own collider, which its flip turns off.
+        { "RewardBox", obj => Array.ForEach(Children<RewardItem>(Prefabs.Child(obj, "itemContainer", null), "RewardItem", 0, 3), item => item.gameObject.AddComponent<BoxCollider>()) },
+        { "HighExplosiveGrenade", Grenade },
+        { "ClusterGrenade", Grenade },
+        { "BurningGrenade", Grenade },
+        { "DecelerationGrenade", Grenade },
+        { "BurningParticle", Area },
+        { "DecelerationParticle", Area },
     };
 
     /// <summary>
@@ -79,7 +86,7 @@ public static class LevelPrefabs
 
     /// <summary>
     /// The player: a NavMeshAgent on the root, and under a pivot at eye height the camera that the
-    /// guns hang on.
+    /// guns hang on. The pivot shakes on a hit (EffectManager), the camera turns with the look.
     /// </summary>
     private static void PlayerRig(GameObject obj)
     {
@@ -87,10 +94,30 @@ public static class LevelPrefabs
         GameObject pivot = Prefabs.Child(obj, "CameraPivot", null);
         // The eyes: the root stands on the ground.
         pivot.transform.localPosition = new Vector3(0f, 1.6f, 0f);
+        pivot.AddComponent<EffectManager>();
         GameObject camera = Prefabs.Child(pivot, "Camera", typeof(Camera));
         camera.AddComponent<CameraManager>();
-        camera.AddComponent<EffectManager>();
         Prefabs.Fill(camera, 2);
+    }
+
+    /// <summary>
+    /// A grenade: the ball that meets the ground, a wall or a zombie, and its model.
+    /// </summary>
+    private static void Grenade(GameObject obj)
+    {
+        obj.AddComponent<SphereCollider>().radius = 0.1f;
+        Prefabs.Child(obj, "Model", typeof(MeshRenderer));
+    }
+
+    /// <summary>
+    /// The fire or ice patch: spawned 2.13 under the blast, a trigger that reaches from there over
+    /// the heads of the zombies standing on the ground around it.
+    /// </summary>
+    private static void Area(GameObject obj)
+    {
+        BoxCollider area = obj.AddComponent<BoxCollider>();
+        area.isTrigger = true;
+        area.size = new Vector3(4f, 8f, 4f);
     }
 
     private static void Gun<T>(GameObject obj) where T : WeaponBase
@@ -127,11 +154,14 @@ public static class LevelPrefabs
     }
 
     /// <summary>
-    /// The escorted NPC: its animator, and a trigger that notices the zombies coming near.
+    /// The escorted NPC: its animator, the muzzle it shoots from at chest height, and a trigger
+    /// that notices the zombies coming near.
     /// </summary>
     private static void Npc(GameObject obj)
     {
-        obj.AddComponent<NpcController>();
+        Transform muzzle = Prefabs.Child(obj, "targetTran", null).transform;
+        muzzle.localPosition = new Vector3(0f, 1.2f, 0f);
+        obj.AddComponent<NpcController>().targetTran = muzzle;
         obj.AddComponent<Animator>();
         obj.AddComponent<NpcAnimatorManager>();
         SphereCollider sight = obj.AddComponent<SphereCollider>();

@@ -22,10 +22,8 @@ namespace UnityEngine
 
     public static class SystemInfo
     {
-        public static bool supportsGyroscope
-        {
-            get { return false; }
-        }
+        // The device the example stands in for has a gyroscope; its attitude is set through Input.
+        public static bool supportsGyroscope { get; set; } = true;
     }
 
     public struct LayerMask
