@@ -188,12 +188,18 @@ public class DataTests
     }
 
     /// <summary>
-    /// In the gun packs ids below 4 are props and the others gun ids, as PropNotEnoughBox reads them.
+    /// In the gun packs ids below 4 are props and the others gun ids, as PropNotEnoughBox reads them;
+    /// elsewhere ids from 100 are amulets, the tens digit their quality.
     /// </summary>
     private static void AssertPropsOrGuns(int[] ids, bool gunPack = false)
     {
         foreach (int id in ids)
         {
+            if (!gunPack && id >= 100)
+            {
+                Assert.True(Enum.IsDefined(typeof(AmuletQuality), id % 100 / 10));
+                continue;
+            }
             Assert.NotNull(gunPack && id >= 4 ? GunData.Instance.GetGunName(id) : PropData.Instance.GetPropName(id));
         }
     }

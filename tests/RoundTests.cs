@@ -230,6 +230,25 @@ public class RoundTests
     }
 
     [Fact]
+    public void ACardOfTheChaptersLastLevelCanGrantAnAmulet()
+    {
+        GameRunner runner = StartLevel(7, data => data.SetUnlockLevelState(1, 1, 7));
+        UnityEngine.Random.InitState(5);
+        runner.Key(KeyCode.P);
+        CancelPack(runner, "五星礼包");
+        CancelPack(runner, "三星礼包");
+        FramesUntilShown(runner, "[RewardBox]");
+        for (int i = 0; i < 3; i++)
+        {
+            runner.Click("RewardItem" + i, "ItemOnClick");
+        }
+        int amuletCards = UnityEngine.Object.FindObjectsOfType<RewardItem>().Count(card => card.iconSprite.spriteName == "amulet");
+        Assert.True(amuletCards > 0);
+        Assert.Equal(amuletCards, PlayerData.Instance.GetAmulet().Count);
+        Assert.Empty(EngineLoop.Exceptions);
+    }
+
+    [Fact]
     public void ALossOffersAPaidReviveOrTheFailedScoreWithRestart()
     {
         GameRunner runner = StartLevel(1, data => { });
