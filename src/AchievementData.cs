@@ -48,9 +48,4 @@ public class AchievementData : DataTableBase<AchievementData>
     {
         return GetIntArr(id, "RewardCount");
     }
-
-    private int[] GetIntArr(int id, string column)
-    {
-        return Array.ConvertAll(GetString(id, column).Split('|'), int.Parse);
-    }
 }

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Globalization;
 using LitJson;
@@ -47,5 +48,28 @@ public class DataTableBase<T> : SingletonBase<T> where T : new()
     protected bool GetBool(int id, string column)
     {
         return bool.Parse(GetString(id, column));
+    }
+
+    /// <summary>
+    /// A '|'-separated list of ints; an empty cell is an empty list.
+    /// </summary>
+    protected int[] GetIntArr(int id, string column)
+    {
+        string value = GetString(id, column);
+        return value.Length == 0 ? new int[0] : Array.ConvertAll(value.Split('|'), int.Parse);
+    }
+
+    /// <summary>
+    /// A '*'-separated list of numbers, such as a vector "x*y*z" or a colour "r*g*b*a".
+    /// </summary>
+    protected float[] GetFloatArr(int id, string column)
+    {
+        return Array.ConvertAll(GetString(id, column).Split('*'), s => float.Parse(s, CultureInfo.InvariantCulture));
+    }
+
+    protected Vector3 GetVector3(int id, string column)
+    {
+        float[] v = GetFloatArr(id, column);
+        return new Vector3(v[0], v[1], v[2]);
     }
 }

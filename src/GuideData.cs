@@ -1,4 +1,3 @@
-using System.Globalization;
 using UnityEngine;
 
 /// <summary>
@@ -40,13 +39,5 @@ public class GuideData : DataTableBase<GuideData>
     public Vector3 GetArrowRot(int guideType)
     {
         return GetVector3(guideType, "ArrowRot");
-    }
-
-    private Vector3 GetVector3(int id, string column)
-    {
-        string[] parts = GetString(id, column).Split('*');
-        return new Vector3(float.Parse(parts[0], CultureInfo.InvariantCulture),
-            float.Parse(parts[1], CultureInfo.InvariantCulture),
-            float.Parse(parts[2], CultureInfo.InvariantCulture));
     }
 }

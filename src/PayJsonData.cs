@@ -1,5 +1,3 @@
-using System;
-using System.Globalization;
 using UnityEngine;
 
 /// <summary>
@@ -84,23 +82,6 @@ public class PayJsonData : DataTableBase<PayJsonData>
     public int[] GetPropCountArr(PayType payType)
     {
         return GetIntArr((int)payType, "PropCountArr");
-    }
-
-    private int[] GetIntArr(int id, string column)
-    {
-        string value = GetString(id, column);
-        return value.Length == 0 ? new int[0] : Array.ConvertAll(value.Split('|'), int.Parse);
-    }
-
-    private float[] GetFloatArr(int id, string column)
-    {
-        return Array.ConvertAll(GetString(id, column).Split('*'), s => float.Parse(s, CultureInfo.InvariantCulture));
-    }
-
-    private Vector3 GetVector3(int id, string column)
-    {
-        float[] v = GetFloatArr(id, column);
-        return new Vector3(v[0], v[1], v[2]);
     }
 
     private Color GetColor(int id, string column)

@@ -57,10 +57,4 @@ public class ShopData : DataTableBase<ShopData>
     {
         return GetBool(id, "IsOnce");
     }
-
-    private int[] GetIntArr(int id, string column)
-    {
-        string value = GetString(id, column);
-        return value.Length == 0 ? new int[0] : Array.ConvertAll(value.Split('|'), int.Parse);
-    }
 }

@@ -14,6 +14,6 @@ public class TreasureBoxData : DataTableBase<TreasureBoxData>
 
     public int[] GetAwardPropCount(int treasureType)
     {
-        return Array.ConvertAll(GetString(treasureType, "AwardPropCount").Split('|'), int.Parse);
+        return GetIntArr(treasureType, "AwardPropCount");
     }
 }

@@ -36,15 +36,4 @@ public class UILevelData : DataTableBase<UILevelData>
     {
         return GetFloat(levelKey, "KillBossTime");
     }
-
-    private int[] GetIntArr(int levelKey, string column)
-    {
-        string[] parts = GetString(levelKey, column).Split('|');
-        int[] values = new int[parts.Length];
-        for (int i = 0; i < parts.Length; i++)
-        {
-            values[i] = int.Parse(parts[i]);
-        }
-        return values;
-    }
 }

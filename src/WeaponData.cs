@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Globalization;
 using UnityEngine;
 
 /// <summary>
@@ -25,17 +24,17 @@ public class WeaponData : DataTableBase<WeaponData>
 
     public Vector3 GetPosition(string gunPrefabName)
     {
-        return GetVector3(gunPrefabName, "Position");
+        return GetVector3(GetRowId(gunPrefabName), "Position");
     }
 
     public Vector3 GetRotation(string gunPrefabName)
     {
-        return GetVector3(gunPrefabName, "Rotation");
+        return GetVector3(GetRowId(gunPrefabName), "Rotation");
     }
 
     public Vector3 GetScale(string gunPrefabName)
     {
-        return GetVector3(gunPrefabName, "Scale");
+        return GetVector3(GetRowId(gunPrefabName), "Scale");
     }
 
     public string GetFireName(string gunPrefabName)
@@ -45,7 +44,7 @@ public class WeaponData : DataTableBase<WeaponData>
 
     public Vector3 GetFirePos(string gunPrefabName)
     {
-        return GetVector3(gunPrefabName, "FirePos");
+        return GetVector3(GetRowId(gunPrefabName), "FirePos");
     }
 
     private int GetRowId(string gunPrefabName)
@@ -55,13 +54,5 @@ public class WeaponData : DataTableBase<WeaponData>
             Init();
         }
         return nameToId[gunPrefabName];
-    }
-
-    private Vector3 GetVector3(string gunPrefabName, string column)
-    {
-        string[] parts = GetString(GetRowId(gunPrefabName), column).Split('*');
-        return new Vector3(float.Parse(parts[0], CultureInfo.InvariantCulture),
-            float.Parse(parts[1], CultureInfo.InvariantCulture),
-            float.Parse(parts[2], CultureInfo.InvariantCulture));
     }
 }
