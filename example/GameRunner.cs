@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Reflection;
 using System.Text;
@@ -78,25 +79,30 @@ public class GameRunner
             case "drag":
                 Need(words, 3);
                 float dx;
-                if (float.TryParse(words[1], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out dx))
+                if (float.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out dx))
                 {
-                    Drag(dx, float.Parse(words[2], System.Globalization.CultureInfo.InvariantCulture));
+                    Drag(dx, Number(words[2]));
                 }
                 else
                 {
-                    Drag(words[1], float.Parse(words[2], System.Globalization.CultureInfo.InvariantCulture));
+                    Drag(words[1], Number(words[2]));
                 }
                 return string.Empty;
             case "gyro":
                 Need(words, 4);
-                Gyro(new Vector3(float.Parse(words[1], System.Globalization.CultureInfo.InvariantCulture), float.Parse(words[2], System.Globalization.CultureInfo.InvariantCulture), float.Parse(words[3], System.Globalization.CultureInfo.InvariantCulture)));
+                Gyro(new Vector3(Number(words[1]), Number(words[2]), Number(words[3])));
                 return string.Empty;
             case "mouse":
                 Need(words, 3);
-                Mouse(float.Parse(words[1], System.Globalization.CultureInfo.InvariantCulture), float.Parse(words[2], System.Globalization.CultureInfo.InvariantCulture));
+                Mouse(Number(words[1]), Number(words[2]));
                 return string.Empty;
         }
         throw new ArgumentException("unknown command: " + words[0]);
+    }
+
+    private static float Number(string word)
+    {
+        return float.Parse(word, CultureInfo.InvariantCulture);
     }
 
     private static void Need(string[] words, int count)
@@ -164,11 +170,12 @@ public class GameRunner
     public void Drag(string objectName, float value)
     {
         GameObject target = Find(objectName);
-        if (target == null || target.GetComponent<tk2dUIScrollbar>() == null)
+        tk2dUIScrollbar scrollbar = target == null ? null : target.GetComponent<tk2dUIScrollbar>();
+        if (scrollbar == null)
         {
             throw new ArgumentException("no active scrollbar " + objectName);
         }
-        target.GetComponent<tk2dUIScrollbar>().Value = value;
+        scrollbar.Value = value;
         Frames(ClickFrames);
     }
 

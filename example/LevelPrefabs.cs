@@ -35,16 +35,16 @@ public static class LevelPrefabs
         { "ZombieArrow", obj => obj.AddComponent<ZombieArrowManager>() },
         { "npc", Npc },
         { "dankong", obj => obj.AddComponent<MeshRenderer>() },
-        { "GamePlayerUI", obj => Prefabs.Child(obj, "hpSprite", typeof(tk2dClippedSprite)).GetComponent<tk2dClippedSprite>().SetSprite("hp_bar") },
+        { "GamePlayerUI", obj => Prefabs.Child<tk2dClippedSprite>(obj, "hpSprite").SetSprite("hp_bar") },
         { "RebornBox", obj =>
             {
                 RebornBox box = obj.GetComponent<RebornBox>();
-                box.rewardSpriteArr = Children<tk2dSprite>(obj, "rewardSprite", 0, 3);
-                box.rewardBgSpriteArr = Children<tk2dSprite>(obj, "rewardBgSprite", 0, 3);
+                box.rewardSpriteArr = Prefabs.Children<tk2dSprite>(obj, "rewardSprite", 0, 3);
+                box.rewardBgSpriteArr = Prefabs.Children<tk2dSprite>(obj, "rewardBgSprite", 0, 3);
             }
         },
         // A card takes taps on its own collider, which its flip turns off.
-        { "RewardBox", obj => Array.ForEach(Children<RewardItem>(Prefabs.Child(obj, "itemContainer", null), "RewardItem", 0, 3), item => item.gameObject.AddComponent<BoxCollider>()) },
+        { "RewardBox", obj => Array.ForEach(Prefabs.Children<RewardItem>(Prefabs.Child(obj, "itemContainer", null), "RewardItem", 0, 3), item => item.gameObject.AddComponent<BoxCollider>()) },
         { "HighExplosiveGrenade", Grenade },
         { "ClusterGrenade", Grenade },
         { "BurningGrenade", Grenade },
@@ -179,25 +179,25 @@ public static class LevelPrefabs
         box.chapterContainer = Prefabs.Child(obj, "chapterContainer", null).transform;
         for (int i = 1; i <= 3; i++)
         {
-            foreach (LevelItem item in Children<LevelItem>(Prefabs.Child(box.chapterContainer.gameObject, "Chapter" + i, null), "LevelItem", 1, 7))
+            foreach (LevelItem item in Prefabs.Children<LevelItem>(Prefabs.Child(box.chapterContainer.gameObject, "Chapter" + i, null), "LevelItem", 1, 7))
             {
                 item.lockSprite.AddComponent<tk2dSprite>().SetSprite("level_lock");
             }
         }
         // The tutorial lifts the first level of the first chapter.
         box.btnLevelTran = box.chapterContainer.Find("Chapter1/LevelItem1");
-        box.dropDownMenu = Prefabs.Child(obj, "dropDownMenu", typeof(tk2dUIDropDownMenu)).GetComponent<tk2dUIDropDownMenu>();
+        box.dropDownMenu = Prefabs.Child<tk2dUIDropDownMenu>(obj, "dropDownMenu");
         box.dropDownMenu.SendMessageTarget = obj;
         box.dropDownMenu.SelectedItemChangeReceiverMethodName = "DropItemOnClick";
         box.dropDownBg = Prefabs.Child(box.dropDownMenu.gameObject, "dropDownBg", null);
         box.itemContainer = Prefabs.Child(box.dropDownBg, "itemContainer", null).transform;
-        DropDownItem[] items = Children<DropDownItem>(box.itemContainer.gameObject, "DropDownItem", 1, 3);
+        DropDownItem[] items = Prefabs.Children<DropDownItem>(box.itemContainer.gameObject, "DropDownItem", 1, 3);
         for (int i = 0; i < items.Length; i++)
         {
             items[i].Index = i;
             items[i].gameObject.AddComponent<tk2dUIDropDownItem>().Index = i;
         }
-        box.pointArr = Children<Transform>(obj, "point", 0, 3);
+        box.pointArr = Prefabs.Children<Transform>(obj, "point", 0, 3);
     }
 
     /// <summary>
@@ -207,32 +207,16 @@ public static class LevelPrefabs
     public static void LevelInfoBox(GameObject obj)
     {
         LevelInfoBox box = obj.GetComponent<LevelInfoBox>();
-        box.rewardSpriteArr = Children<tk2dSprite>(obj, "rewardSprite", 0, 3);
-        box.rewardBgSpriteArr = Children<tk2dSprite>(obj, "rewardBgSprite", 0, 3);
-        box.commendSpriteArr = Children<tk2dSprite>(obj, "commendSprite", 0, 2);
-        box.commendTextArr = Children<EasyFontTextMesh>(obj, "commendText", 0, 2);
+        box.rewardSpriteArr = Prefabs.Children<tk2dSprite>(obj, "rewardSprite", 0, 3);
+        box.rewardBgSpriteArr = Prefabs.Children<tk2dSprite>(obj, "rewardBgSprite", 0, 3);
+        box.commendSpriteArr = Prefabs.Children<tk2dSprite>(obj, "commendSprite", 0, 2);
+        box.commendTextArr = Prefabs.Children<EasyFontTextMesh>(obj, "commendText", 0, 2);
         box.weaponItem2 = Prefabs.Child(obj, "weaponItem2", null);
         GameObject[] slots = { Prefabs.Child(obj, "weaponItem1", null), box.weaponItem2 };
-        box.gunSpriteArr = Array.ConvertAll(slots, slot => Prefabs.Child(slot, "gunSprite", typeof(tk2dSprite)).GetComponent<tk2dSprite>());
-        box.levelTextArr = Array.ConvertAll(slots, slot => Prefabs.Child(slot, "gunLevelText", typeof(EasyFontTextMesh)).GetComponent<EasyFontTextMesh>());
+        box.gunSpriteArr = Array.ConvertAll(slots, slot => Prefabs.Child<tk2dSprite>(slot, "gunSprite"));
+        box.levelTextArr = Array.ConvertAll(slots, slot => Prefabs.Child<EasyFontTextMesh>(slot, "gunLevelText"));
         box.btnGreenArr = Array.ConvertAll(slots, slot => Prefabs.Child(slot, "btnGreen", null));
         box.btnRedArr = Array.ConvertAll(slots, slot => Prefabs.Child(slot, "btnRed", null));
-    }
-
-    /// <summary>
-    /// Children named name + first, name + (first + 1), … carrying T, their own fields filled as
-    /// Prefabs does.
-    /// </summary>
-    public static T[] Children<T>(GameObject parent, string name, int first, int count) where T : Component
-    {
-        T[] children = new T[count];
-        for (int i = 0; i < count; i++)
-        {
-            GameObject child = Prefabs.Child(parent, name + (first + i), typeof(T));
-            Prefabs.Fill(child, 1);
-            children[i] = child.GetComponent<T>();
-        }
-        return children;
     }
 
     /// <summary>

@@ -22,26 +22,8 @@ public static class Prefabs
         { "LevelBox", LevelPrefabs.LevelBox },
         { "LevelInfoBox", LevelPrefabs.LevelInfoBox },
         { "GunCameraManager", obj => obj.AddComponent<Camera>() },
-        {
-            "UpgradeBox", obj =>
-            {
-                GameObject tabs = Child(obj, "gunTabContainer", typeof(Transform));
-                for (int i = 0; i < 6; i++)
-                {
-                    Fill(Child(tabs, "GunTabItem" + i, typeof(GunTabItem)), 1);
-                }
-            }
-        },
-        {
-            "SwitchGunBox", obj =>
-            {
-                GameObject items = Child(obj, "itemContainer", typeof(Transform));
-                for (int i = 0; i < 2; i++)
-                {
-                    Fill(Child(items, "GunItem" + i, typeof(GunItem)), 1);
-                }
-            }
-        },
+        { "UpgradeBox", obj => Children<GunTabItem>(Child(obj, "gunTabContainer", null), "GunTabItem", 0, 6) },
+        { "SwitchGunBox", obj => Children<GunItem>(Child(obj, "itemContainer", null), "GunItem", 0, 2) },
         {
             "PackageBox", obj =>
             {
@@ -54,23 +36,10 @@ public static class Prefabs
                 }
                 // The loadout's two gun slots.
                 GameObject equipBox = pages.transform.Find("EquipBox").gameObject;
-                equipBox.GetComponent<EquipBox>().gunItemArr = Array.ConvertAll(new[] { 0, 1 }, i => Child(equipBox, "GunItem" + i, typeof(GunItem)).GetComponent<GunItem>());
-                foreach (GunItem item in equipBox.GetComponent<EquipBox>().gunItemArr)
-                {
-                    Fill(item.gameObject, 1);
-                }
+                equipBox.GetComponent<EquipBox>().gunItemArr = Children<GunItem>(equipBox, "GunItem", 0, 2);
             }
         },
-        {
-            "AwardPropBox", obj =>
-            {
-                GameObject items = Child(obj, "itemContainer", typeof(Transform));
-                for (int i = 0; i < 5; i++)
-                {
-                    Fill(Child(items, "AwardPropItem" + i, typeof(AwardPropItem)), 1);
-                }
-            }
-        },
+        { "AwardPropBox", obj => Children<AwardPropItem>(Child(obj, "itemContainer", null), "AwardPropItem", 0, 5) },
         // The bag's pooled tiles sit on the bag's layer.
         { "PropItem", obj => obj.layer = EventLayerManager.GetLayer(UIBoxType.PackageBox) },
         { "MaterialItem", obj => obj.layer = EventLayerManager.GetLayer(UIBoxType.PackageBox) },
@@ -97,9 +66,9 @@ public static class Prefabs
                 obj.layer = EventLayerManager.GetLayer(UIBoxType.ShopBox);
                 obj.AddComponent<UIDotweenEffect>();
                 ShopItem item = obj.GetComponent<ShopItem>();
-                item.iconSpriteArr = Array.ConvertAll(new[] { 0, 1, 2 }, i => Child(obj, "icon" + i, typeof(tk2dSprite)).GetComponent<tk2dSprite>());
-                item.bgSpriteArr = Array.ConvertAll(item.iconSpriteArr, icon => Child(icon.gameObject, "bg", typeof(tk2dSprite)).GetComponent<tk2dSprite>());
-                item.countTextArr = Array.ConvertAll(item.iconSpriteArr, icon => Child(icon.gameObject, "countText", typeof(EasyFontTextMesh)).GetComponent<EasyFontTextMesh>());
+                item.iconSpriteArr = Array.ConvertAll(new[] { 0, 1, 2 }, i => Child<tk2dSprite>(obj, "icon" + i));
+                item.bgSpriteArr = Array.ConvertAll(item.iconSpriteArr, icon => Child<tk2dSprite>(icon.gameObject, "bg"));
+                item.countTextArr = Array.ConvertAll(item.iconSpriteArr, icon => Child<EasyFontTextMesh>(icon.gameObject, "countText"));
             }
         },
         {
@@ -108,11 +77,11 @@ public static class Prefabs
                 PropNotEnoughBox box = obj.GetComponent<PropNotEnoughBox>();
                 GameObject props = Child(obj, "propContent", null);
                 GameObject guns = Child(obj, "gunContent", null);
-                box.propIconSpriteArr = Array.ConvertAll(new[] { 0, 1, 2 }, i => Child(props, "propIcon" + i, typeof(tk2dSprite)).GetComponent<tk2dSprite>());
-                box.propBgSpriteArr = Array.ConvertAll(box.propIconSpriteArr, icon => Child(icon.gameObject, "propBg", typeof(tk2dSprite)).GetComponent<tk2dSprite>());
-                box.propCountTextArr = Array.ConvertAll(box.propIconSpriteArr, icon => Child(icon.gameObject, "propCountText", typeof(EasyFontTextMesh)).GetComponent<EasyFontTextMesh>());
-                box.gunIconSpriteArr = Array.ConvertAll(new[] { 0, 1 }, i => Child(guns, "gunIcon" + i, typeof(tk2dSprite)).GetComponent<tk2dSprite>());
-                box.gunNameTextArr = Array.ConvertAll(box.gunIconSpriteArr, icon => Child(icon.gameObject, "gunNameText", typeof(EasyFontTextMesh)).GetComponent<EasyFontTextMesh>());
+                box.propIconSpriteArr = Array.ConvertAll(new[] { 0, 1, 2 }, i => Child<tk2dSprite>(props, "propIcon" + i));
+                box.propBgSpriteArr = Array.ConvertAll(box.propIconSpriteArr, icon => Child<tk2dSprite>(icon.gameObject, "propBg"));
+                box.propCountTextArr = Array.ConvertAll(box.propIconSpriteArr, icon => Child<EasyFontTextMesh>(icon.gameObject, "propCountText"));
+                box.gunIconSpriteArr = Array.ConvertAll(new[] { 0, 1 }, i => Child<tk2dSprite>(guns, "gunIcon" + i));
+                box.gunNameTextArr = Array.ConvertAll(box.gunIconSpriteArr, icon => Child<EasyFontTextMesh>(icon.gameObject, "gunNameText"));
             }
         },
         {
@@ -125,10 +94,10 @@ public static class Prefabs
                     Fill(Child(tabs, type + "TabItem", typeof(TabItem)), 1);
                 }
                 // Each list sits in its scroll area; the achievement one starts hidden behind the daily tab.
-                box.achievementScrollArea = Child(obj, "achievementScrollArea", typeof(tk2dUIScrollableArea)).GetComponent<tk2dUIScrollableArea>();
+                box.achievementScrollArea = Child<tk2dUIScrollableArea>(obj, "achievementScrollArea");
                 box.achievementItemContainer = Child(box.achievementScrollArea.gameObject, "achievementItemContainer", null).transform;
                 box.achievementScrollArea.gameObject.SetActive(false);
-                box.dailyScrollArea = Child(obj, "dailyScrollArea", typeof(tk2dUIScrollableArea)).GetComponent<tk2dUIScrollableArea>();
+                box.dailyScrollArea = Child<tk2dUIScrollableArea>(obj, "dailyScrollArea");
                 box.dailyItemContainer = Child(box.dailyScrollArea.gameObject, "dailyItemContainer", null).transform;
             }
         },
@@ -140,9 +109,9 @@ public static class Prefabs
                 Fill(obj, 0);
                 AchievementItem item = obj.GetComponent<AchievementItem>();
                 item.rewardTranArr = Array.ConvertAll(new[] { 0, 1, 2 }, i => Child(obj, "reward" + i, null).transform);
-                item.iconSpriteArr = Array.ConvertAll(item.rewardTranArr, reward => Child(reward.gameObject, "iconSprite", typeof(tk2dSprite)).GetComponent<tk2dSprite>());
-                item.bgSpriteArr = Array.ConvertAll(item.rewardTranArr, reward => Child(reward.gameObject, "bgSprite", typeof(tk2dSprite)).GetComponent<tk2dSprite>());
-                item.countTextArr = Array.ConvertAll(item.rewardTranArr, reward => Child(reward.gameObject, "countText", typeof(EasyFontTextMesh)).GetComponent<EasyFontTextMesh>());
+                item.iconSpriteArr = Array.ConvertAll(item.rewardTranArr, reward => Child<tk2dSprite>(reward.gameObject, "iconSprite"));
+                item.bgSpriteArr = Array.ConvertAll(item.rewardTranArr, reward => Child<tk2dSprite>(reward.gameObject, "bgSprite"));
+                item.countTextArr = Array.ConvertAll(item.rewardTranArr, reward => Child<EasyFontTextMesh>(reward.gameObject, "countText"));
             }
         },
         { "DailyItem", obj => obj.layer = EventLayerManager.GetLayer(UIBoxType.MissionBox) },
@@ -208,6 +177,27 @@ public static class Prefabs
             child.AddComponent(type);
         }
         return child;
+    }
+
+    public static T Child<T>(GameObject parent, string name) where T : Component
+    {
+        return Child(parent, name, typeof(T)).GetComponent<T>();
+    }
+
+    /// <summary>
+    /// Children named name + first, name + (first + 1), … carrying T, their own fields filled as
+    /// Build does.
+    /// </summary>
+    public static T[] Children<T>(GameObject parent, string name, int first, int count) where T : Component
+    {
+        T[] children = new T[count];
+        for (int i = 0; i < count; i++)
+        {
+            GameObject child = Child(parent, name + (first + i), typeof(T));
+            Fill(child, 1);
+            children[i] = child.GetComponent<T>();
+        }
+        return children;
     }
 
     /// <summary>
