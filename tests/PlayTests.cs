@@ -13,21 +13,8 @@ public class PlayTests
     // A seed whose first spread draw is almost nil: the next shot flies where the camera looks.
     private const int Steady = 146;
 
-    // Chapter 1 on normal, all open: 1 is Clear, 3 Stick, 5 Protect. The seed places the zombies.
-    private static GameRunner StartLevel(int level, Action<PlayerData> setup = null)
-    {
-        UnityEngine.Random.InitState(level);
-        GameRunner runner = TestGame.Start(data =>
-        {
-            data.SetGuideState(false);
-            data.SetUnlockLevelState(1, 1, 7);
-            setup?.Invoke(data);
-        });
-        runner.Click("HomeBox", "LevelOnClick");
-        runner.Click("LevelItem" + level, "LevelOnClick");
-        runner.Click("LevelInfoBox", "StarGameOnClick");
-        return runner;
-    }
+    // Chapter 1 on normal: 1 is Clear, 3 Stick, 5 Protect.
+    private static readonly Action<PlayerData> OpenAll = data => data.SetUnlockLevelState(1, 1, 7);
 
     private static void Until(GameRunner runner, Func<bool> done)
     {
@@ -41,11 +28,6 @@ public class PlayTests
     private static ZombieItem[] Zombies()
     {
         return UnityEngine.Object.FindObjectsOfType<ZombieItem>();
-    }
-
-    private static float Hp(ZombieItem zombie)
-    {
-        return (float)typeof(ZombieItem).GetField("hp", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(zombie);
     }
 
     private static Transform[] Effects(string name)
@@ -87,7 +69,7 @@ public class PlayTests
     [Fact]
     public void DraggingTurnsTheViewByTheSavedSensitivityWithinThePitchLimits()
     {
-        GameRunner runner = StartLevel(1, data => data.SetSensitive(1.5f));
+        GameRunner runner = TestGame.StartLevel(1, data => data.SetSensitive(1.5f));
         Transform camera = CameraManager.Instance.transform;
 
         runner.Command(new[] { "drag", "60", "0" });
@@ -100,7 +82,7 @@ public class PlayTests
         Assert.Equal(12f, camera.localEulerAngles.y, 2);
 
         // Gyroscope mode follows the gyroscope, and a drag no longer steers.
-        runner = StartLevel(1, data => data.SetScreenMode(false));
+        runner = TestGame.StartLevel(1, data => data.SetScreenMode(false));
         camera = CameraManager.Instance.transform;
         runner.Command(new[] { "gyro", "80", "-30", "0" });
         Assert.Equal(10f, camera.localEulerAngles.x, 2);
@@ -112,7 +94,7 @@ public class PlayTests
     [Fact]
     public void AShotHitsAZombieByTheGunsDamageMoreOnTheHeadAndTheShotgunFiresNinePellets()
     {
-        GameRunner runner = StartLevel(1, data =>
+        GameRunner runner = TestGame.StartLevel(1, data =>
         {
             data.SetHaveGunStr("11|41");
             data.SetWeaponEquipStr("11|41");
@@ -123,24 +105,24 @@ public class PlayTests
 
         Shoot(runner, zombie, 1f);
         // Pistol: 20 damage x (1 + 0.1 for a recommended gun) = 22.
-        Assert.Equal(78f, Hp(zombie), 3);
+        Assert.Equal(78f, TestGame.Hp(zombie), 3);
         Assert.Equal(1, GameData.Instance.AttackCount);
         Assert.Contains("bulletCountText: 7/186", runner.Show());
         Shoot(runner, zombie, 1.7f);
         // A head hit adds 20 x the head-shot rate 1.0.
-        Assert.Equal(36f, Hp(zombie), 3);
+        Assert.Equal(36f, TestGame.Hp(zombie), 3);
         Assert.Equal(1, GameData.Instance.PerfectCount);
         zombie.transform.position = new Vector3(0f, 0f, 16f);
         Shoot(runner, zombie, 1f);
         // Beyond the pistol's 15 m, half.
-        Assert.Equal(25f, Hp(zombie), 3);
+        Assert.Equal(25f, TestGame.Hp(zombie), 3);
         Assert.Contains("bulletCountText: 5/186", runner.Show());
 
         runner.Click("GamePlayerUI", "ExchangeOnClick");
         runner.Frames(70);
         zombie.transform.position = new Vector3(0f, 0f, 2f);
         int body = GameData.Instance.AttackCount, head = GameData.Instance.PerfectCount;
-        float hp = Hp(zombie);
+        float hp = TestGame.Hp(zombie);
         Shoot(runner, zombie, 0.6f);
         body = GameData.Instance.AttackCount - body;
         head = GameData.Instance.PerfectCount - head;
@@ -148,14 +130,14 @@ public class PlayTests
         // 80 x (1 + 0.1 for a gun above the level's grade) = 88, a head hit a ninth of 88 + 40.
         Assert.Equal(9, Effects("FX_shouji01").Length + Effects("FX_shouqiang_zidan01").Length);
         Assert.True(body + head > 1);
-        Assert.Equal((body * 88f + head * 128f) / 9f, hp - Hp(zombie), 3);
+        Assert.Equal((body * 88f + head * 128f) / 9f, hp - TestGame.Hp(zombie), 3);
         Assert.Contains("bulletCountText: 5/186", runner.Show());
     }
 
     [Fact]
     public void AReloadFillsTheClipFromTheStockAfterItsTimeAndWithNoStockTheBulletPackOpens()
     {
-        GameRunner runner = StartLevel(1, data => data.SetPropCount(PropType.Bullet, 11));
+        GameRunner runner = TestGame.StartLevel(1, data => data.SetPropCount(PropType.Bullet, 11));
         Assert.Contains("bulletCountText: 8/3", runner.Show());
         Fire(runner);
         runner.Click("GamePlayerUI", "BulletOnClick");
@@ -183,7 +165,7 @@ public class PlayTests
     [Fact]
     public void SwitchingBringsTheOtherGunWithItsClipCrosshairAndIconAndAnAutomaticFiresWhileHeld()
     {
-        GameRunner runner = StartLevel(1, data =>
+        GameRunner runner = TestGame.StartLevel(1, data =>
         {
             data.SetHaveGunStr("11|21");
             data.SetWeaponEquipStr("11|21");
@@ -213,7 +195,7 @@ public class PlayTests
     [Fact]
     public void ZombiesComeByTheirSpawnPointsAttackWakeAndDieAndAClearedStopStartsTheNext()
     {
-        GameRunner runner = StartLevel(1);
+        GameRunner runner = TestGame.StartLevel(1);
         runner.Frames(30);
         // The first point: three walkers after 1 s; the second waits until they are dead.
         ZombieItem[] first = Zombies();
@@ -257,7 +239,7 @@ public class PlayTests
         runner.Frames(10);
         Assert.Equal(waiting, idle[1].transform.position);
         Shoot(runner, idle[0], 1f);
-        Assert.True(Hp(idle[0]) < 100f);
+        Assert.True(TestGame.Hp(idle[0]) < 100f);
         Assert.All(idle, z => Assert.Equal(ZombieState.Run, z.state));
         Assert.NotEqual(waiting, idle[1].transform.position);
     }
@@ -265,7 +247,7 @@ public class PlayTests
     [Fact]
     public void ClearCountsKillsDownToAWinStickCountsTheTimeAndProtectIsLostWithTheNpc()
     {
-        GameRunner runner = StartLevel(1);
+        GameRunner runner = TestGame.StartLevel(1);
         Assert.Equal(9, GameData.Instance.MissionCount);
         runner.Frames(30);
         Kill(runner, Zombies()[0]);
@@ -283,17 +265,17 @@ public class PlayTests
         Assert.Equal(0, GameData.Instance.MissionCount);
         Assert.True(GameData.Instance.IsGameEnd && GameData.Instance.IsWin);
 
-        runner = StartLevel(3);
+        runner = TestGame.StartLevel(3, OpenAll);
         int left = GameData.Instance.MissionCount;
         runner.Frames(300);
         Assert.Equal(left - 10, GameData.Instance.MissionCount);
         Assert.Contains("missionText: 坚守" + (left - 10) + "秒", runner.Show());
 
         // The NPC shoots the zombies that come near, with a hit effect where it hits.
-        runner = StartLevel(5);
+        runner = TestGame.StartLevel(5, OpenAll);
         NpcController npc = NpcController.Instance;
-        Until(runner, () => Zombies().Any(z => Hp(z) < 140f));
-        ZombieItem target = Zombies().First(z => Hp(z) < 140f);
+        Until(runner, () => Zombies().Any(z => TestGame.Hp(z) < 140f));
+        ZombieItem target = Zombies().First(z => TestGame.Hp(z) < 140f);
         Assert.InRange(Vector3.Distance(Effects("FX_shouji01")[0].position, target.transform.position), 0f, 1.5f);
         Until(runner, () => npc.Hp < 100f);
         Until(runner, () => GameData.Instance.IsGameEnd);

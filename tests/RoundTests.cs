@@ -11,15 +11,6 @@ using Xunit;
 /// </summary>
 public class RoundTests
 {
-    private static GameRunner StartLevel(int level, Action<PlayerData> setup)
-    {
-        GameRunner runner = TestGame.Start(data => { data.SetGuideState(false); setup(data); });
-        runner.Click("HomeBox", "LevelOnClick");
-        runner.Click("LevelItem" + level, "LevelOnClick");
-        runner.Click("LevelInfoBox", "StarGameOnClick");
-        return runner;
-    }
-
     private static Action<PlayerData> Equip(PropType type, int count)
     {
         return data => { data.SetPropEquip(((int)type + 1).ToString()); data.SetPropCount(type, count); };
@@ -33,11 +24,6 @@ public class RoundTests
     private static ZombieItem[] Zombies()
     {
         return UnityEngine.Object.FindObjectsOfType<ZombieItem>().Where(z => z.state != ZombieState.Dead).ToArray();
-    }
-
-    private static float Hp(ZombieItem zombie)
-    {
-        return (float)typeof(ZombieItem).GetField("hp", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(zombie);
     }
 
     private static void FramesUntil(GameRunner runner, Func<bool> done)
@@ -94,7 +80,7 @@ public class RoundTests
     [Fact]
     public void TheEquippedPropCountsDownHealsOrRaisesTheDamageAndEmptiesItsSlot()
     {
-        GameRunner runner = StartLevel(1, Equip(PropType.BloodBag_Normal, 2));
+        GameRunner runner = TestGame.StartLevel(1, Equip(PropType.BloodBag_Normal, 2));
         Assert.Contains("propCountText: x2", runner.Show());
         ZombiesAtThePlayer(runner);
         FramesUntil(runner, () => GameData.Instance.Hp < 70f);
@@ -108,7 +94,7 @@ public class RoundTests
         Assert.DoesNotContain("propIcon", runner.Show());
 
         // A normal magic bullet: +50% of the gun's damage for 10 s.
-        runner = StartLevel(1, Equip(PropType.MagicBullet_Normal, 1));
+        runner = TestGame.StartLevel(1, Equip(PropType.MagicBullet_Normal, 1));
         OnceWeapon gun = UnityEngine.Object.FindObjectOfType<OnceWeapon>();
         Vector3 ahead = PlayerController.Instance.cameraTran.position + Vector3.forward * 2f;
         runner.Click("GamePlayerUI", "PropOnClick");
@@ -128,7 +114,7 @@ public class RoundTests
         // Gun 11 deals 20: a normal high explosive grenade 60, a cluster or burning one 40.
         foreach (PropType type in new[] { PropType.HighExplosivegGrenade_Normal, PropType.ClusterGrenade_Normal, PropType.BurningGrenade_Normal })
         {
-            GameRunner runner = StartLevel(1, Equip(type, 1));
+            GameRunner runner = TestGame.StartLevel(1, Equip(type, 1));
             ZombiesAtThePlayer(runner);
             runner.Click("GamePlayerUI", "PropOnClick");
             runner.Frames(25);
@@ -140,17 +126,17 @@ public class RoundTests
             }
             if (type != PropType.BurningGrenade_Normal)
             {
-                Assert.All(Zombies(), z => Assert.Equal(left, Hp(z)));
+                Assert.All(Zombies(), z => Assert.Equal(left, TestGame.Hp(z)));
             }
             runner.Frames(60);
             // Burning, the three left at 60 by the blast die in the fire.
             Assert.Equal(type == PropType.BurningGrenade_Normal ? 3 : 0, GameData.Instance.KillCount);
-            Assert.Equal(type == PropType.BurningGrenade_Normal ? 0 : 3, Zombies().Count(z => Hp(z) == left));
+            Assert.Equal(type == PropType.BurningGrenade_Normal ? 0 : 3, Zombies().Count(z => TestGame.Hp(z) == left));
             Assert.Empty(EngineLoop.Exceptions);
         }
 
         // Thrown straight ahead at once: the zombies walk through the ice at a quarter of their speed.
-        GameRunner slow = StartLevel(1, Equip(PropType.DecelerationGrenade_Normal, 1));
+        GameRunner slow = TestGame.StartLevel(1, Equip(PropType.DecelerationGrenade_Normal, 1));
         slow.Click("GamePlayerUI", "PropOnClick");
         FramesUntil(slow, () => Zombies().Any(z => z.BDeceleration && z.state == ZombieState.Run));
         ZombieItem zombie = Zombies().First(z => z.BDeceleration);
@@ -167,7 +153,7 @@ public class RoundTests
     {
         // Ids of each group's own table: recovery 1 and 2 (+5% max HP, 1% of HP a second unhurt),
         // defence 1 (-5% damage taken), plus 1 and 10 (+5% with hand guns, +5% under 70% HP).
-        GameRunner runner = StartLevel(1, data =>
+        GameRunner runner = TestGame.StartLevel(1, data =>
         {
             data.AddAmulet(new Amulet { id = 1, qualityId = 1, recoveryId = new[] { 1, 2 }, defenseId = new[] { 1 }, plusId = new[] { 1, 10 } });
             data.SetAmuletEquip("1");
@@ -192,7 +178,7 @@ public class RoundTests
     [Fact]
     public void AWinIsGradedSavedUnlocksTheNextLevelPaysCoinsAndDealsCards()
     {
-        GameRunner runner = StartLevel(1, data => data.SetLevelStarCount(1, 1, 1, 1));
+        GameRunner runner = TestGame.StartLevel(1, data => data.SetLevelStarCount(1, 1, 1, 1));
         runner.Key(KeyCode.P);
         // Full HP (100) and a gun at the recommended level (50) pass 25 a kill with no kills.
         CancelPack(runner, "五星礼包");
@@ -232,7 +218,7 @@ public class RoundTests
     [Fact]
     public void ACardOfTheChaptersLastLevelCanGrantAnAmulet()
     {
-        GameRunner runner = StartLevel(7, data => data.SetUnlockLevelState(1, 1, 7));
+        GameRunner runner = TestGame.StartLevel(7, data => data.SetUnlockLevelState(1, 1, 7));
         UnityEngine.Random.InitState(5);
         runner.Key(KeyCode.P);
         CancelPack(runner, "五星礼包");
@@ -251,7 +237,7 @@ public class RoundTests
     [Fact]
     public void ALossOffersAPaidReviveOrTheFailedScoreWithRestart()
     {
-        GameRunner runner = StartLevel(1, data => { });
+        GameRunner runner = TestGame.StartLevel(1, data => { });
         ZombiesAtThePlayer(runner);
         FramesUntilShown(runner, "[RebornBox]");
         Assert.True(GameData.Instance.Hp <= 0f);
@@ -321,7 +307,7 @@ public class RoundTests
     public void ATimedRoundEndsOnceAndPaysItsCoinsDoubledWithDoubleCoin()
     {
         // Level 3 (hold out 60 s, graded against 20): passed at A, not the newest open one.
-        GameRunner runner = StartLevel(3, data =>
+        GameRunner runner = TestGame.StartLevel(3, data =>
         {
             data.SetUnlockLevelState(1, 1, 7);
             data.SetLevelStarCount(1, 1, 3, 3);

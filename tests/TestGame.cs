@@ -76,6 +76,29 @@ public static class TestGame
     }
 
     /// <summary>
+    /// From home into an open level of chapter 1 on normal; the seed, the level's, places the
+    /// zombies.
+    /// </summary>
+    public static GameRunner StartLevel(int level, Action<PlayerData> setup = null)
+    {
+        UnityEngine.Random.InitState(level);
+        GameRunner runner = Start(data =>
+        {
+            data.SetGuideState(false);
+            setup?.Invoke(data);
+        });
+        runner.Click("HomeBox", "LevelOnClick");
+        runner.Click("LevelItem" + level, "LevelOnClick");
+        runner.Click("LevelInfoBox", "StarGameOnClick");
+        return runner;
+    }
+
+    public static float Hp(ZombieItem zombie)
+    {
+        return (float)typeof(ZombieItem).GetField("hp", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(zombie);
+    }
+
+    /// <summary>
     /// Quits and starts again on the same save, as the next run of the program does.
     /// </summary>
     public static GameRunner Restart(GameRunner runner)
