@@ -1,5 +1,5 @@
 /// <summary>
-/// The rules that decide when a gift pack opens by itself, through PropNotEnoughBox: during a
+/// The rules that decide when a gift pack opens by itself: on entering the home screen, during a
 /// level, at the end of the tutorial and at the end of a won level. The packs opened at a level's
 /// end are star packs, whose cancel or purchase releases GameManager's wait for the score box. Each
 /// Is… check opens at most one pack and returns whether it did. The review build (ShenHe) opens
@@ -9,7 +9,7 @@ public static class AutoGiftChecker
 {
     /// <summary>
     /// Set while a pack of that kind is due on the home screen, which holds the tutorial back. No
-    /// rule here opens a pack on the home screen, so they stay false.
+    /// rule opens the C-type bag, so its flag stays false.
     /// </summary>
     public static bool IsCTypeBagEnabled;
 
@@ -69,6 +69,43 @@ public static class AutoGiftChecker
     public static bool IsShowPassGift()
     {
         return GameData.Instance.scoreType == ScoreType.S && Show(PayType.FiveStar);
+    }
+
+    /// <summary>
+    /// Before the UI scene shows HomeBox as its first box: sets afresh the flag of the one home
+    /// offer that is due, the month card's reward, else the month card, else the ChangXiang gift.
+    /// </summary>
+    public static void CheckHomeGift()
+    {
+        PlayerData data = PlayerData.Instance;
+        bool review = PlatformSetting.Instance.PayVersionType == PayVersionItemType.ShenHe;
+        IsMonthCardGiftRewardEnabled = !review && data.GetMonthCardGiftState() && !data.GetMonthCardGiftRewardsState();
+        IsMonthCardGiftEnabled = !review && !data.GetMonthCardGiftState() && !data.GetIsShowedMonthCardGift();
+        IsChangXiangGiftEnabled = !review && !IsMonthCardGiftRewardEnabled && !IsMonthCardGiftEnabled && !data.GetChangXiangGiftState() && !data.GetIsShowedChangXiangdGift();
+    }
+
+    /// <summary>
+    /// After HomeBox is shown: opens the offer whose flag is set. The month card and ChangXiang
+    /// offers open once, and their home buttons stay from then on.
+    /// </summary>
+    public static void ShowHomeGift()
+    {
+        if (IsMonthCardGiftRewardEnabled)
+        {
+            UIManager.Instance.Show(UIBoxType.MonthCardRewardBox);
+        }
+        else if (IsMonthCardGiftEnabled)
+        {
+            UIManager.Instance.Show(UIBoxType.MonthCardBox);
+            PlayerData.Instance.SetIsShowedMonthCardGift(true);
+            HomeBox.Instance.SetMonthCardButton();
+        }
+        else if (IsChangXiangGiftEnabled)
+        {
+            PropNotEnoughBox.Instance.Show(PayType.ChangXiangGift);
+            PlayerData.Instance.SetIsShowedChangXiangGift(true);
+            HomeBox.Instance.SetChangXiangButton();
+        }
     }
 
     private static bool Show(PayType payType)

@@ -38,6 +38,7 @@ public enum CollectInfoEventType
     Gift_FourStar,
     Gift_OneKeyFullLevel,
     Gift_CoinGift,
+    Gift_SmallCoin,
     Gift_JewelGift,
     Gift_FiveStar,
     Gift_TimeLimit,

@@ -59,7 +59,16 @@ public class UIManager : MonoSingletonBase<UIManager>
         MonoSingletonBase<PublicSceneObject>.Instance.Init();
         MonoSingletonBase<PublicSceneObject>.Instance.AndroidBackKeyEvent = Back;
 
+        bool isHome = Global.FirstShowBox == UIBoxType.HomeBox;
+        if (isHome)
+        {
+            AutoGiftChecker.CheckHomeGift();
+        }
         Show(Global.FirstShowBox);
+        if (isHome)
+        {
+            AutoGiftChecker.ShowHomeGift();
+        }
     }
 
     /// <summary>

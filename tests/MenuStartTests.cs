@@ -106,9 +106,14 @@ public class MenuStartTests
     }
 
     [Fact]
-    public void FirstRunShowsTheStartStepOfTheTutorialOverTheHomeMenu()
+    public void FirstRunOffersTheMonthCardThenShowsTheStartStepOfTheTutorialOverTheHomeMenu()
     {
-        GameRunner runner = TestGame.Start();
+        GameRunner runner = new GameRunner(TestGame.NewSaveDir());
+        runner.Start();
+        Assert.Equal(UIBoxType.MonthCardBox, UIManager.Instance.CurrentUIBoxType);
+        Assert.DoesNotContain("[GuideBox]", runner.Show());
+        runner.Click("btnClose", "CloseOnClick");
+        Assert.True(TestGame.Box<HomeBox>("HomeBox").btnBaoYue.activeSelf);
 
         Assert.Equal(UIBoxType.GuideBox, UIManager.Instance.CurrentUIBoxType);
         Assert.Contains("tipText: " + GuideData.Instance.GetTipContent((int)GuideType.HomeBox_Start), runner.Show());

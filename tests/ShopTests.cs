@@ -77,6 +77,15 @@ public class ShopTests
         Assert.Equal(UIBoxType.PropNotEnoughBox, UIManager.Instance.CurrentUIBoxType);
         runner.Click("PropNotEnoughBox", "CancelOnclick");
         Assert.Equal(UIBoxType.ShopBox, UIManager.Instance.CurrentUIBoxType);
+
+        runner.Click("CoinTabItem", "TabOnClick");
+        runner.Click("ShopItem#4", "BuyOnClick");
+        Assert.Contains("titleText: 金币补给", runner.Show());
+        runner.Click("PropNotEnoughBox", "SureOnClick");
+        Assert.Equal(1000, Count(PropType.Coin));
+        PayBuild.PayBuildPayManage.NextResult = "Success";
+        runner.Click("PropNotEnoughBox", "SureOnClick");
+        Assert.Equal(4000, Count(PropType.Coin));
     }
 
     [Fact]
@@ -85,7 +94,6 @@ public class ShopTests
         GameRunner runner = TestGame.Start(data =>
         {
             data.SetGuideState(false);
-            data.SetIsShowedChangXiangGift(true);
             data.SetPropCount(PropType.Coin, 0);
             data.SetPropCount(PropType.Jewel, 0);
         });
@@ -137,11 +145,7 @@ public class ShopTests
     [Fact]
     public void APaidGiftPackPutsItsContentsAndFlagInTheSaveAndItsButtonHides()
     {
-        GameRunner runner = TestGame.Start(data =>
-        {
-            data.SetGuideState(false);
-            data.SetIsShowedChangXiangGift(true);
-        });
+        GameRunner runner = TestGame.StartWithoutTutorial();
         HomeBox home = TestGame.Box<HomeBox>("HomeBox");
 
         PayBuild.PayBuildPayManage.NextResult = "Success";
@@ -177,11 +181,7 @@ public class ShopTests
     public void TheMonthCardIsUnpaidThenBoughtAndInALaterMonthRenewsOnce()
     {
         int otherMonth = DateTime.Now.Month % 12 + 1;
-        GameRunner runner = TestGame.Start(data =>
-        {
-            data.SetGuideState(false);
-            data.SetIsShowedMonthCardGift(true);
-        });
+        GameRunner runner = TestGame.StartWithoutTutorial();
         HomeBox home = TestGame.Box<HomeBox>("HomeBox");
         Assert.True(home.btnBaoYue.activeSelf);
 
@@ -210,15 +210,13 @@ public class ShopTests
         PlayerData.Instance.SetBuyMonthCardDate(otherMonth);
         runner = TestGame.Restart(runner);
         Assert.Equal(DateTime.Now.Month, PlayerData.Instance.GetBuyMonthCardDate());
-        Assert.False(PlayerData.Instance.GetMonthCardGiftRewardsState());
-        // Nothing in the game opens the reward box yet; it is shown here as a pop-up would be.
-        UIManager.Instance.Show(UIBoxType.MonthCardRewardBox);
+        Assert.Equal(UIBoxType.MonthCardRewardBox, UIManager.Instance.CurrentUIBoxType);
         runner.Click("MonthCardRewardBox", "GetOnClick");
         Assert.Equal(650, Count(PropType.Jewel));
         Assert.Throws<ArgumentException>(() => runner.Click("MonthCardRewardBox", "GetOnClick"));
 
         runner = TestGame.Restart(runner);
-        Assert.True(PlayerData.Instance.GetMonthCardGiftRewardsState());
+        Assert.Equal(UIBoxType.HomeBox, UIManager.Instance.CurrentUIBoxType);
         Assert.Equal(650, Count(PropType.Jewel));
         Assert.Equal("btn_monthcard_gift_after", TestGame.Box<HomeBox>("HomeBox").vipSprite.spriteName);
     }
@@ -267,15 +265,19 @@ public class ShopTests
     }
 
     [Fact]
-    public void CancellingAPackWhileTheTutorialRunsGoesBackToItsHomeStep()
+    public void TheChangXiangOfferOpensOnceOverTheTutorialAndCancelGoesBackToItsHomeStep()
     {
-        GameRunner runner = TestGame.StartWithoutTutorial();
-        runner.Click("HomeBox", "KuangFengOnClick");
-        PlayerData.Instance.SetGuideState(true);
+        GameRunner runner = TestGame.Start(data => data.SetIsShowedChangXiangGift(false));
+        Assert.Contains("titleText: 畅享礼包", runner.Show());
 
         runner.Click("PropNotEnoughBox", "CancelOnclick");
         Assert.Equal(UIBoxType.GuideBox, UIManager.Instance.CurrentUIBoxType);
         Assert.Contains("tipText: 点击这里开始游戏", runner.Show());
+        Assert.True(TestGame.Box<HomeBox>("HomeBox").btnChangXiang.activeSelf);
+
+        runner = TestGame.Restart(runner);
+        Assert.Equal(UIBoxType.GuideBox, UIManager.Instance.CurrentUIBoxType);
+        Assert.True(TestGame.Box<HomeBox>("HomeBox").btnChangXiang.activeSelf);
     }
 
     [Fact]

@@ -64,6 +64,9 @@ public static class TestGame
     public static GameRunner Start(Action<PlayerData> setup)
     {
         GameRunner runner = new GameRunner(NewSaveDir());
+        // Past the home screen's one-time offers, which would open over it.
+        PlayerData.Instance.SetIsShowedMonthCardGift(true);
+        PlayerData.Instance.SetIsShowedChangXiangGift(true);
         setup(PlayerData.Instance);
         PlayerData.Instance.SaveData();
         runner.Start();
