@@ -42,6 +42,12 @@ public class GameRunner
         Application.persistentDataPath = saveDir;
         Resources.PrefabFactory = Prefabs.Build;
         SceneManager.SceneBuilder = Scenes.Build;
+        // The project's layer collision matrix: the grenades' areas ("Ignore Raycast", 2) meet only
+        // the zombies (15) and the walls (16).
+        for (int layer = 0; layer < 32; layer++)
+        {
+            Physics.IgnoreLayerCollision(2, layer, layer != 15 && layer != 16);
+        }
         SceneManager.LoadScene("Loading");
         EngineLoop.Frames(2);
     }

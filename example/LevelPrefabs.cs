@@ -12,8 +12,10 @@ public static class LevelPrefabs
 {
     public static readonly Dictionary<string, Action<GameObject>> Table = new Dictionary<string, Action<GameObject>>
     {
-        { "Ground", obj => Wall(obj, new Vector3(0f, -0.5f, 0f), new Vector3(200f, 1f, 200f)) },
-        { "Wall", obj => Wall(obj, new Vector3(0f, 20f, 60f), new Vector3(200f, 40f, 1f)) },
+        // The ground's top is at -2.13, the height at which the grenades put their blasts and
+        // areas and the level's points put what stands on them.
+        { "Ground", obj => Wall(obj, new Vector3(0f, -2.63f, 0f), new Vector3(200f, 1f, 200f)) },
+        { "Wall", obj => Wall(obj, new Vector3(0f, 17.87f, 60f), new Vector3(200f, 40f, 1f)) },
         { "PlayerController", PlayerRig },
         // The pool makes the NPC at its start, as PoolManager's preload does, so that
         // NpcController.Instance is there when PlayerController.Init hands it the gun.
@@ -110,14 +112,16 @@ public static class LevelPrefabs
     }
 
     /// <summary>
-    /// The fire or ice patch: spawned 2.13 under the blast, a trigger that reaches from there over
-    /// the heads of the zombies standing on the ground around it.
+    /// The fire or ice patch: a trigger on the ground with a kinematic Rigidbody, on the layer
+    /// "Ignore Raycast" (2), which meets only the zombies and the walls (GameRunner.Boot).
     /// </summary>
     private static void Area(GameObject obj)
     {
+        obj.layer = 2;
+        obj.AddComponent<Rigidbody>().isKinematic = true;
         BoxCollider area = obj.AddComponent<BoxCollider>();
         area.isTrigger = true;
-        area.size = new Vector3(4f, 8f, 4f);
+        area.size = new Vector3(4f, 2f, 4f);
     }
 
     private static void Gun<T>(GameObject obj) where T : WeaponBase
@@ -155,7 +159,7 @@ public static class LevelPrefabs
 
     /// <summary>
     /// The escorted NPC: its animator, the muzzle it shoots from at chest height, and a trigger
-    /// that notices the zombies coming near.
+    /// (with a kinematic Rigidbody) that notices the zombies coming near.
     /// </summary>
     private static void Npc(GameObject obj)
     {
@@ -164,6 +168,7 @@ public static class LevelPrefabs
         obj.AddComponent<NpcController>().targetTran = muzzle;
         obj.AddComponent<Animator>();
         obj.AddComponent<NpcAnimatorManager>();
+        obj.AddComponent<Rigidbody>().isKinematic = true;
         SphereCollider sight = obj.AddComponent<SphereCollider>();
         sight.isTrigger = true;
         sight.radius = 10f;

@@ -49,7 +49,7 @@ public class DataTests
         Assert.Equal(26, id);
         Assert.Equal(0, LevelData.Instance.GetId(999));
         Assert.Equal("TrainScene", LevelData.Instance.GetSceneName(id));
-        Assert.Equal("2&60&3*2.367*2&0*0*0&100", LevelData.Instance.GetLevelMission(id));
+        Assert.Equal("2&60&3*0.237*2&0*0*0&100", LevelData.Instance.GetLevelMission(id));
         Assert.Equal("240&True", LevelData.Instance.GetLevelHp(id));
 
         UILevelData card = UILevelData.Instance;

@@ -250,7 +250,7 @@ public class LevelTests
         Assert.Empty(EngineLoop.Exceptions);
         Assert.Equal(MissionType.Protect, GameData.Instance.missionType);
         Assert.True(NpcController.Instance.gameObject.activeInHierarchy);
-        Assert.Equal(new Vector3(3f, 0f, 2f), NpcController.Instance.transform.position);
+        Assert.Equal(new Vector3(3f, -2.13f, 2f), NpcController.Instance.transform.position);
         Assert.Equal(100f, NpcController.Instance.Hp);
         Assert.Contains("missionText: 保护队友", runner.Show());
     }

@@ -101,7 +101,7 @@ public class PlayTests
         });
         runner.Frames(30);
         ZombieItem zombie = Zombies()[0];
-        zombie.transform.position = new Vector3(0f, 0f, 8f);
+        zombie.transform.position = new Vector3(0f, -2.13f, 8f);
 
         Shoot(runner, zombie, 1f);
         // Pistol: 20 damage x (1 + 0.1 for a recommended gun) = 22.
@@ -112,7 +112,7 @@ public class PlayTests
         // A head hit adds 20 x the head-shot rate 1.0.
         Assert.Equal(36f, TestGame.Hp(zombie), 3);
         Assert.Equal(1, GameData.Instance.PerfectCount);
-        zombie.transform.position = new Vector3(0f, 0f, 16f);
+        zombie.transform.position = new Vector3(0f, -2.13f, 16f);
         Shoot(runner, zombie, 1f);
         // Beyond the pistol's 15 m, half.
         Assert.Equal(25f, TestGame.Hp(zombie), 3);
@@ -120,7 +120,7 @@ public class PlayTests
 
         runner.Click("GamePlayerUI", "ExchangeOnClick");
         runner.Frames(70);
-        zombie.transform.position = new Vector3(0f, 0f, 2f);
+        zombie.transform.position = new Vector3(0f, -2.13f, 2f);
         int body = GameData.Instance.AttackCount, head = GameData.Instance.PerfectCount;
         float hp = TestGame.Hp(zombie);
         Shoot(runner, zombie, 0.6f);
@@ -232,7 +232,7 @@ public class PlayTests
 
         // The stop is cleared: the player walks on to the next, where two zombies wait until one
         // is hit.
-        Assert.Equal(new Vector3(0f, 0f, 15f), PlayerController.Instance.GetComponent<UnityEngine.AI.NavMeshAgent>().destination);
+        Assert.Equal(new Vector3(0f, -2.13f, 15f), PlayerController.Instance.GetComponent<UnityEngine.AI.NavMeshAgent>().destination);
         ZombieItem[] idle = Zombies().Where(z => z.state == ZombieState.Idle).ToArray();
         Assert.Equal(2, idle.Length);
         Vector3 waiting = idle[1].transform.position;

@@ -134,9 +134,31 @@ public class RoundTests
             Assert.Equal(type == PropType.BurningGrenade_Normal ? 0 : 3, Zombies().Count(z => TestGame.Hp(z) == left));
             Assert.Empty(EngineLoop.Exceptions);
         }
+    }
 
+    [Fact]
+    public void AClusterGrenadesFollowUpBlastHitsAZombieOutOfTheFirstBlastsReach()
+    {
+        GameRunner runner = TestGame.StartLevel(1, Equip(PropType.ClusterGrenade_Normal, 1));
+        ZombiesAtThePlayer(runner);
+        ZombieItem[] zombies = Zombies();
+        // The grenade falls at (0.5, 2.06) on the ground; with the level's seed two follow-up
+        // blasts land 2.65 and 2.98 behind it, between which the third zombie stands.
+        zombies[0].transform.position += new Vector3(10f, 0f, 0f);
+        zombies[1].transform.position += new Vector3(-10f, 0f, 0f);
+        zombies[2].transform.position = new Vector3(0.5f, zombies[2].transform.position.y, -0.75f);
+        runner.Click("GamePlayerUI", "PropOnClick");
+        runner.Frames(40);
+        Assert.Equal(new[] { 100f, 100f, 60f }, zombies.Select(TestGame.Hp));
+    }
+
+    [Fact]
+    public void TwoSlowingPatchesOnOneSpotAndAFireOnTheEmptyFloorSlowAndBurnTheZombiesThatWalkIn()
+    {
         // Thrown straight ahead at once: the zombies walk through the ice at a quarter of their speed.
-        GameRunner slow = TestGame.StartLevel(1, Equip(PropType.DecelerationGrenade_Normal, 1));
+        GameRunner slow = TestGame.StartLevel(1, Equip(PropType.DecelerationGrenade_Normal, 2));
+        slow.Click("GamePlayerUI", "PropOnClick");
+        slow.Frames(30);
         slow.Click("GamePlayerUI", "PropOnClick");
         FramesUntil(slow, () => Zombies().Any(z => z.BDeceleration && z.state == ZombieState.Run));
         ZombieItem zombie = Zombies().First(z => z.BDeceleration);
@@ -145,6 +167,11 @@ public class RoundTests
         FramesUntil(slow, () => zombie.transform.position.z < 5f);
         Assert.False(zombie.BDeceleration);
         Assert.Equal(1f, zombie.GetComponent<NavMeshAgent>().speed);
+        Assert.Empty(EngineLoop.Exceptions);
+
+        GameRunner fire = TestGame.StartLevel(1, Equip(PropType.BurningGrenade_Normal, 1));
+        fire.Click("GamePlayerUI", "PropOnClick");
+        FramesUntil(fire, () => GameData.Instance.KillCount > 0);
         Assert.Empty(EngineLoop.Exceptions);
     }
 

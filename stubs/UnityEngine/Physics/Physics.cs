@@ -12,6 +12,7 @@ namespace UnityEngine
         public const int AllLayers = ~0;
 
         private static List<Pair> touching = new List<Pair>();
+        private static readonly bool[,] ignoredLayers = new bool[32, 32];
 
         static Physics()
         {
@@ -62,6 +63,12 @@ namespace UnityEngine
             return result.ToArray();
         }
 
+        public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore = true)
+        {
+            ignoredLayers[layer1, layer2] = ignore;
+            ignoredLayers[layer2, layer1] = ignore;
+        }
+
         private static List<Collider> LiveColliders()
         {
             List<Collider> result = new List<Collider>();
@@ -81,7 +88,7 @@ namespace UnityEngine
             return result;
         }
 
-        // Each frame: find the touching pairs, then send Enter/Stay for them and Exit for pairs that stopped
+        // Each frame: find the touching pairs that meet, then send Enter/Stay for them and Exit for pairs that stopped
         // touching. As in Unity, no Exit is sent when a collider was destroyed, disabled or deactivated.
         private static void Step()
         {
@@ -96,7 +103,7 @@ namespace UnityEngine
             {
                 for (int j = i + 1; j < all.Count; j++)
                 {
-                    if (!Related(all[i].transform, all[j].transform) && Overlap(shapes[i], shapes[j]))
+                    if (!Related(all[i].transform, all[j].transform) && Meet(all[i], all[j]) && Overlap(shapes[i], shapes[j]))
                     {
                         now.Add(new Pair(all[i], all[j], ContactBetween(shapes[i], shapes[j])));
                     }
@@ -117,6 +124,14 @@ namespace UnityEngine
                     Dispatch(p, "Exit");
                 }
             }
+        }
+
+        // As in Unity: the layer collision matrix decides which layers meet, and a trigger meets only
+        // where one of the two has a Rigidbody.
+        private static bool Meet(Collider a, Collider b)
+        {
+            return !ignoredLayers[a.gameObject.layer, b.gameObject.layer]
+                && (!a.isTrigger && !b.isTrigger || a.attachedRigidbody != null || b.attachedRigidbody != null);
         }
 
         private static bool Related(Transform a, Transform b)
