@@ -53,10 +53,15 @@ public class GameRunner
     }
 
     /// <summary>
-    /// Runs frames while a loading screen is up, then a few more so the scene's start runs through.
+    /// Prints the loading screen once when one is up, runs frames while it is, then a few more so the
+    /// scene's start runs through.
     /// </summary>
     public void RunWhileLoading()
     {
+        if (SceneManager.GetActiveScene().name == "Loading")
+        {
+            Console.Write(Show());
+        }
         for (int i = 0; i < 2000 && SceneManager.GetActiveScene().name == "Loading"; i++)
         {
             EngineLoop.Frame();
@@ -225,7 +230,8 @@ public class GameRunner
     }
 
     /// <summary>
-    /// The active object of that name; "NAME#N" is the N-th of several (from 1), in screen order.
+    /// The active object of that name; "NAME#N" is the N-th of several (from 1), in the order the
+    /// objects were made, which a sorted list on the screen need not follow.
     /// </summary>
     public static GameObject Find(string objectName)
     {

@@ -18,7 +18,7 @@ public static class Prefabs
     {
         { "UICamera", obj => obj.AddComponent<Camera>() },
         { "tk2dUIManager", obj => obj.AddComponent<tk2dUIManager>() },
-        { "HomeBox", obj => Child(obj, "btnBaoYue", typeof(BoxCollider)) },
+        { "HomeBox", obj => obj.GetComponent<HomeBox>().vipSprite = Child<tk2dSprite>(Child(obj, "btnBaoYue", typeof(BoxCollider)), "vipSprite") },
         { "LevelBox", LevelPrefabs.LevelBox },
         { "LevelInfoBox", LevelPrefabs.LevelInfoBox },
         { "GunCameraManager", obj => obj.AddComponent<Camera>() },

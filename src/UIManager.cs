@@ -109,11 +109,12 @@ public class UIManager : MonoSingletonBase<UIManager>
     }
 
     /// <summary>
-    /// Closes the box on top and gives the one below its focus back. The first box stays.
+    /// Closes the box on top and gives the one below its focus back. The first box stays, and so
+    /// does the tutorial's box.
     /// </summary>
     public void Back()
     {
-        if (stack.Count < 2)
+        if (stack.Count < 2 || CurrentUIBoxType == UIBoxType.GuideBox)
         {
             return;
         }

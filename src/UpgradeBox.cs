@@ -335,7 +335,7 @@ public class UpgradeBox : UIBoxBase {
 
     public void EquiOnClick() {
         AudioManager.Instance.PlaySound(SoundName.Click, 1);
-        if (haveEquipWeaponList.Count < 2) {
+        if (haveEquipWeaponList.Count < 2 && !haveEquipWeaponList.Contains(CurGunId)) {
             haveEquipWeaponList.Add(CurGunId);
             PlayerData.Instance.SetWeaponEquip(haveEquipWeaponList);
         } else {

@@ -300,7 +300,10 @@ public class RoundTests
     public void TheFirstLevelTeachesHpCameraFireAndReloadThenTheTutorialIsOff()
     {
         GameRunner runner = TestGame.Start();
+        // The back key leaves the tutorial's steps as they are.
+        runner.Key(KeyCode.Escape);
         runner.Click("btnStartTran", "LevelOnClick");
+        runner.Key(KeyCode.Escape);
         runner.Click("LevelItem1", "LevelOnClick");
         runner.Click("btnGun", "GunOnClick");
         runner.Click("btnFire", "FireOnClick");

@@ -222,15 +222,22 @@ public class WeaponTests
     }
 
     [Fact]
-    public void EquipOnTheUpgradeScreenWithOneGunEquippedAddsItDirectly()
+    public void EquipOnTheUpgradeScreenWithOneGunEquippedAddsAnotherGunDirectly()
     {
-        // The upgrade screen opens on the first owned gun, 11, which is not equipped.
-        GameRunner runner = Start("11|12", "12", 0, 0);
+        // The upgrade screen opens on the first owned gun, 11, which is the one equipped.
+        GameRunner runner = Start("11|12", "11", 0, 0);
         OpenArmory(runner);
         runner.Click("WeaponBox", "UpgradeOnClick");
-
         runner.Click("UpgradeBox", "EquiOnClick");
-        Assert.Equal(new List<int> { 12, 11 }, PlayerData.Instance.GetWeaponEquip());
+        Assert.Equal(new List<int> { 11 }, PlayerData.Instance.GetWeaponEquip());
+
+        runner = Start("11|12", "11", 0, 0);
+        OpenArmory(runner);
+        runner.Click("WeaponBox", "UpgradeOnClick");
+        // The upgrade screen's tabs, one for each owned gun, come after the armory's five.
+        runner.Click("TabItem#7", "TabOnClick");
+        runner.Click("UpgradeBox", "EquiOnClick");
+        Assert.Equal(new List<int> { 11, 12 }, PlayerData.Instance.GetWeaponEquip());
         Assert.Equal(UIBoxType.UpgradeBox, UIManager.Instance.CurrentUIBoxType);
     }
 
