@@ -2,26 +2,21 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Plays the sounds by SoundName or by name, and the music, at the set volumes. It is kept across
-/// scenes. The engine here has no audio device, so the sounds playing are only recorded.
+/// Plays the sounds by SoundName or by name at the set volumes, and keeps the list of those
+/// playing. It is kept across scenes.
 /// </summary>
 public class AudioManager : MonoSingletonBase<AudioManager>
 {
-    public float MusicVolume { get; set; }
+    public float MusicVolume = 1;
 
-    public float SoundVolume { get; set; }
+    public float SoundVolume = 1;
 
-    public bool IsSoundPaused { get; private set; }
-
-    public bool IsMusicPlaying { get; private set; }
+    private bool isSoundPaused;
 
     public List<string> PlayingSounds = new List<string>();
 
     void Awake()
     {
-        MusicVolume = 1;
-        SoundVolume = 1;
-        IsMusicPlaying = true;
         DontDestroyOnLoad(gameObject);
     }
 
@@ -32,7 +27,7 @@ public class AudioManager : MonoSingletonBase<AudioManager>
 
     public void PlaySoundByName(string soundName, float volume = 1)
     {
-        if (!IsSoundPaused && SoundVolume * volume > 0)
+        if (!isSoundPaused && SoundVolume * volume > 0)
         {
             PlayingSounds.Add(soundName);
         }
@@ -45,16 +40,15 @@ public class AudioManager : MonoSingletonBase<AudioManager>
 
     public void PauseSound()
     {
-        IsSoundPaused = true;
+        isSoundPaused = true;
     }
 
     public void UnPauseSound()
     {
-        IsSoundPaused = false;
+        isSoundPaused = false;
     }
 
     public void StopMusic()
     {
-        IsMusicPlaying = false;
     }
 }

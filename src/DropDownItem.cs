@@ -10,7 +10,7 @@ public class DropDownItem : MonoBehaviour
     /// <summary>
     /// The difficulty index of this entry, from 0.
     /// </summary>
-    public int Index { get; set; }
+    public int Index;
 
     /// <summary>
     /// A locked entry shows its lock.

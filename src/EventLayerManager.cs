@@ -21,21 +21,26 @@ public class EventLayerManager : SingletonBase<EventLayerManager>
     /// <summary>
     /// The layers that take taps now.
     /// </summary>
-    public int EventMask { get; private set; }
+    public int EventMask
+    {
+        get { return eventMask; }
+    }
+
+    private int eventMask;
 
     public void Init()
     {
-        EventMask = 0;
+        eventMask = 0;
     }
 
     public void SetEventLayer(UIBoxType boxType)
     {
-        EventMask = 1 << GetLayer(boxType);
+        eventMask = 1 << GetLayer(boxType);
     }
 
     public void SetEventLayer(EventLayer layer)
     {
-        EventMask = 0;
+        eventMask = 0;
     }
 
     public static int GetLayer(UIBoxType boxType)

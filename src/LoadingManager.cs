@@ -20,7 +20,7 @@ public class LoadingManager : MonoBehaviour
     private AsyncOperation Async;
 
     /// <summary>
-    /// The one-time platform, analytics and mission-progress setup runs only on the first load in a
+    /// The one-time platform, analytics, amulet and chest setup runs only on the first load in a
     /// process.
     /// </summary>
     void Awake()
@@ -33,8 +33,6 @@ public class LoadingManager : MonoBehaviour
             SingletonBase<AmuletManager>.Instance.Init();
             SingletonBase<OpenAwardManager>.Instance.Init();
             MonoSingletonBase<PlatformSetting>.Instance.Init();
-            MonoSingletonBase<AchievementCheckManager>.Instance.Init();
-            MonoSingletonBase<DailyCheckManager>.Instance.Init();
         }
     }
 

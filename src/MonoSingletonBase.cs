@@ -23,5 +23,7 @@ public class MonoSingletonBase<T> : MonoBehaviour where T : MonoSingletonBase<T>
         }
     }
 
-    public virtual void Init() {}
+    public virtual void Init()
+    {
+    }
 }

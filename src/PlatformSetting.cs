@@ -8,13 +8,13 @@ using UnityEngine;
 /// </summary>
 public class PlatformSetting : MonoSingletonBase<PlatformSetting>
 {
-    public PayVersionItemType PayVersionType { get; set; }
+    public PayVersionItemType PayVersionType;
 
-    public bool PlayFingerGuide { get; set; }
+    public bool PlayFingerGuide;
 
-    public bool ShowAboutInfo { get; set; }
+    public bool ShowAboutInfo;
 
-    public bool ShowMoreGame { get; set; }
+    public bool ShowMoreGame;
 
     public override void Init()
     {

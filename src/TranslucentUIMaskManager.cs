@@ -3,9 +3,9 @@
 /// </summary>
 public class TranslucentUIMaskManager : SingletonBase<TranslucentUIMaskManager>
 {
-    public UIBoxType MaskBoxType { get; private set; }
+    public UIBoxType MaskBoxType;
 
-    public float MaskAlpha { get; private set; }
+    public float MaskAlpha;
 
     public void Show(UIBoxType boxType, float alpha)
     {

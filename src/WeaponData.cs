@@ -49,10 +49,6 @@ public class WeaponData : DataTableBase<WeaponData>
 
     private int GetRowId(string gunPrefabName)
     {
-        if (nameToId.Count == 0)
-        {
-            Init();
-        }
         return nameToId[gunPrefabName];
     }
 }

@@ -14,9 +14,6 @@ namespace UnityEngine
         public static float FrameTime = 1f / 30f;
         public static readonly List<Exception> Exceptions = new List<Exception>();
 
-        // Physics subscribes to this from its static constructor; raised after FixedUpdate.
-        internal static event Action AfterFixedUpdate;
-
         private sealed class InvokeEntry
         {
             internal MonoBehaviour owner;
@@ -34,7 +31,6 @@ namespace UnityEngine
         private static readonly Dictionary<(Type, string, int), MethodInfo> methodCache =
             new Dictionary<(Type, string, int), MethodInfo>();
         private static int buildDepth;
-        private static bool physicsLinked;
 
         public static IEnumerable<GameObject> Roots
         {
@@ -95,7 +91,6 @@ namespace UnityEngine
 
         public static void Frame()
         {
-            LinkPhysics();
             Time.Advance(FrameTime);
 
             for (int pass = 0; pass < 100; pass++)
@@ -117,10 +112,8 @@ namespace UnityEngine
             }
 
             CallStarted("FixedUpdate");
-            if (AfterFixedUpdate != null)
-            {
-                Guard(AfterFixedUpdate);
-            }
+            Guard(Physics.Step);
+            Guard(Input.Tick);
             CallStarted("Update");
             RunCoroutines(false);
             RunInvokes();
@@ -129,20 +122,6 @@ namespace UnityEngine
             ProcessDestroys();
             Guard(SceneManager.EndOfFrame);
             ProcessDestroys();
-        }
-
-        private static void LinkPhysics()
-        {
-            if (physicsLinked)
-            {
-                return;
-            }
-            physicsLinked = true;
-            Type physics = typeof(EngineLoop).Assembly.GetType("UnityEngine.Physics");
-            if (physics != null)
-            {
-                System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(physics.TypeHandle);
-            }
         }
 
         private static void CallStarted(string methodName)
@@ -199,12 +178,7 @@ namespace UnityEngine
             buildDepth = 0;
             SceneManager.Reset();
             Time.Reset();
-            MethodInfo inputReset = typeof(EngineLoop).Assembly.GetType("UnityEngine.Input")?.GetMethod("Reset",
-                BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null);
-            if (inputReset != null)
-            {
-                inputReset.Invoke(null, null);
-            }
+            Input.Reset();
             Exceptions.Clear();
         }
 

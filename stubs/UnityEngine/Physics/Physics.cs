@@ -14,12 +14,6 @@ namespace UnityEngine
         private static List<Pair> touching = new List<Pair>();
         private static readonly bool[,] ignoredLayers = new bool[32, 32];
 
-        static Physics()
-        {
-            EngineLoop.AfterFixedUpdate += Step;
-            EngineLoop.AfterFixedUpdate += Input.Tick;
-        }
-
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo,
             float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
         {
@@ -90,7 +84,7 @@ namespace UnityEngine
 
         // Each frame: find the touching pairs that meet, then send Enter/Stay for them and Exit for pairs that stopped
         // touching. As in Unity, no Exit is sent when a collider was destroyed, disabled or deactivated.
-        private static void Step()
+        internal static void Step()
         {
             List<Collider> all = LiveColliders();
             Shape[] shapes = new Shape[all.Count];
