@@ -29,11 +29,6 @@ namespace DG.Tweening
             return KillWhere(t => targetOrId != null && t.target == targetOrId, complete);
         }
 
-        public static int KillAll(bool complete = false)
-        {
-            return KillWhere(t => true, complete);
-        }
-
         internal static int KillWhere(Predicate<Tween> match, bool complete)
         {
             int count = 0;

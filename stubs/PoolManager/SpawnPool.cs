@@ -71,11 +71,6 @@ namespace PathologicalGames
             list.Add(instance);
         }
 
-        public bool IsSpawned(Transform instance)
-        {
-            return spawned.Contains(instance);
-        }
-
         private Transform TakeDespawned(string prefabName)
         {
             List<Transform> list;

@@ -21,16 +21,6 @@ namespace PathologicalGames
             set { pools[key] = value; }
         }
 
-        public int Count
-        {
-            get { return pools.Count; }
-        }
-
-        public bool ContainsKey(string poolName)
-        {
-            return pools.ContainsKey(poolName);
-        }
-
         public void Add(SpawnPool pool)
         {
             pools[pool.poolName] = pool;

@@ -12,11 +12,8 @@ public class tk2dUIDropDownMenu : MonoBehaviour
 
     public int Index { get; set; }
 
-    public bool IsOpen { get; private set; }
-
     public void ExpandButtonPressed()
     {
-        IsOpen = !IsOpen;
     }
 
     /// <summary>
@@ -24,7 +21,6 @@ public class tk2dUIDropDownMenu : MonoBehaviour
     /// </summary>
     public void ItemSelected(tk2dUIDropDownItem item)
     {
-        IsOpen = false;
         Index = item.Index;
         if (SendMessageTarget != null && SelectedItemChangeReceiverMethodName.Length > 0)
         {

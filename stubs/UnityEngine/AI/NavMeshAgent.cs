@@ -9,11 +9,8 @@ namespace UnityEngine.AI
         private bool hasPath;
 
         public float speed { get; set; } = 3.5f;
-        public float stoppingDistance { get; set; }
-        public bool isStopped { get; set; }
         public Vector3 velocity { get; set; }
         public Vector3 destination { get { return target; } set { SetDestination(value); } }
-        public float remainingDistance { get { return hasPath ? Vector3.Distance(transform.position, target) : 0f; } }
 
         public bool SetDestination(Vector3 target)
         {
@@ -27,8 +24,8 @@ namespace UnityEngine.AI
         {
             Vector3 offset = target - transform.position;
             float distance = offset.magnitude;
-            float step = Math.Min(speed * Time.deltaTime, distance - stoppingDistance);
-            if (!hasPath || isStopped || step <= 0f)
+            float step = Math.Min(speed * Time.deltaTime, distance);
+            if (!hasPath || step <= 0f)
             {
                 velocity = Vector3.zero;
                 return;

@@ -8,16 +8,6 @@ namespace UnityEngine
     {
         public static string persistentDataPath { get; set; } = Path.Combine(Path.GetTempPath(), "UnityStandIn");
         public static int targetFrameRate { get; set; } = -1;
-
-        public static bool isPlaying
-        {
-            get { return true; }
-        }
-
-        public static void Quit()
-        {
-            EngineLoop.Quit();
-        }
     }
 
     public static class SystemInfo

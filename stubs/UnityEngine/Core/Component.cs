@@ -35,11 +35,6 @@ namespace UnityEngine
             }
         }
 
-        public bool CompareTag(string value)
-        {
-            return gameObject.tag == value;
-        }
-
         public T GetComponent<T>()
         {
             return gameObject.GetComponent<T>();
@@ -69,16 +64,6 @@ namespace UnityEngine
         {
             return gameObject.GetComponentsInChildren<T>(includeInactive);
         }
-
-        public void SendMessage(string methodName)
-        {
-            gameObject.SendMessage(methodName, null);
-        }
-
-        public void SendMessage(string methodName, object value)
-        {
-            gameObject.SendMessage(methodName, value);
-        }
     }
 
     public class Behaviour : Component
@@ -104,11 +89,6 @@ namespace UnityEngine
                     EngineLoop.CallMessage(this, value ? "OnEnable" : "OnDisable", null);
                 }
             }
-        }
-
-        public bool isActiveAndEnabled
-        {
-            get { return isEnabled && gameObject != null && gameObject.activeInHierarchy; }
         }
     }
 }

@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine: EngineLoop, the stand-in's own frame driver (not a Unity API).
 // The example program and the tests call Frame() once per frame; it runs Start, FixedUpdate, physics,
-// Update, coroutines and Invokes, LateUpdate, end-of-frame coroutines, deferred Destroys and scene loads.
+// Update, coroutines and Invokes, LateUpdate, end-of-frame coroutines and scene loads.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -24,7 +24,6 @@ namespace UnityEngine
         }
 
         private static readonly List<GameObject> roots = new List<GameObject>();
-        private static readonly List<Object> destroyQueue = new List<Object>();
         private static readonly List<Coroutine> coroutines = new List<Coroutine>();
         private static readonly List<InvokeEntry> invokes = new List<InvokeEntry>();
         private static readonly List<Behaviour> builtBehaviours = new List<Behaviour>();
@@ -119,9 +118,7 @@ namespace UnityEngine
             RunInvokes();
             CallStarted("LateUpdate");
             RunCoroutines(true);
-            ProcessDestroys();
             Guard(SceneManager.EndOfFrame);
-            ProcessDestroys();
         }
 
         private static void CallStarted(string methodName)
@@ -151,11 +148,6 @@ namespace UnityEngine
             CallAll("OnApplicationQuit", null);
         }
 
-        public static void Pause(bool paused)
-        {
-            CallAll("OnApplicationPause", paused);
-        }
-
         // Destroys every object at once, without callbacks, and clears all engine state.
         public static void Reset()
         {
@@ -171,7 +163,6 @@ namespace UnityEngine
                 }
             }
             roots.Clear();
-            destroyQueue.Clear();
             coroutines.Clear();
             invokes.Clear();
             builtBehaviours.Clear();
@@ -398,27 +389,6 @@ namespace UnityEngine
         }
 
         // ---- destroying and scene unloading ----
-
-        internal static void QueueDestroy(Object obj)
-        {
-            if (!destroyQueue.Contains(obj))
-            {
-                destroyQueue.Add(obj);
-            }
-        }
-
-        private static void ProcessDestroys()
-        {
-            for (int pass = 0; pass < 100 && destroyQueue.Count > 0; pass++)
-            {
-                Object[] batch = destroyQueue.ToArray();
-                destroyQueue.Clear();
-                foreach (Object obj in batch)
-                {
-                    DestroyNow(obj);
-                }
-            }
-        }
 
         internal static void UnloadScene()
         {

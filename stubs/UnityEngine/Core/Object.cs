@@ -72,15 +72,6 @@ namespace UnityEngine
             return IsNull(this) ? "null" : name + " (" + GetType().FullName + ")";
         }
 
-        public static void Destroy(Object obj)
-        {
-            if (IsNull(obj))
-            {
-                return;
-            }
-            EngineLoop.QueueDestroy(obj);
-        }
-
         public static void DontDestroyOnLoad(Object target)
         {
             GameObject go = target as GameObject;

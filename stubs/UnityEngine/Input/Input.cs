@@ -5,20 +5,20 @@ using System.Collections.Generic;
 namespace UnityEngine
 {
     // Stand-in controls (not Unity API):
-    //   PressKey(key)             GetKeyDown/GetKey true during the next frame, GetKeyUp the frame after.
-    //   SetMouse(position, down)  mousePosition and button 0 now; GetMouseButtonDown/Up on the next frame change.
-    //   SetAxis(name, value)      GetAxis(name) returns value until set again.
+    //   PressKey(key)             GetKeyDown true during the next frame, GetKeyUp the frame after.
+    //   SetMouse(position, down)  mousePosition and button 0 now; the axes "Mouse X" and "Mouse Y" give the
+    //                             move over the next frame.
     //   SetTouches(touches...)    the touches of the next frame; afterwards Began/Moved become Stationary
     //                             (zero delta) and Ended/Canceled disappear, unless set again.
     //   SetGyroAttitude(q)        Input.gyro.attitude.
     // Edges are computed once per frame (Time.frameCount), at the first read or after FixedUpdate.
     public static class Input
     {
-        private static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
         private static HashSet<KeyCode> pendingKeys = new HashSet<KeyCode>();
         private static HashSet<KeyCode> downKeys = new HashSet<KeyCode>();
         private static HashSet<KeyCode> upKeys = new HashSet<KeyCode>();
-        private static readonly bool[] held = new bool[3], wasHeld = new bool[3], down = new bool[3], up = new bool[3];
+        private static readonly bool[] held = new bool[3];
+        private static Vector3 lastMousePosition, mouseDelta;
         private static Touch[] current = new Touch[0];
         private static Touch[] pendingTouches;
         private static int frame;
@@ -29,22 +29,11 @@ namespace UnityEngine
         public static int touchCount { get { Tick(); return current.Length; } }
         public static Touch[] touches { get { Tick(); return (Touch[])current.Clone(); } }
 
-        public static Touch GetTouch(int index)
-        {
-            Tick();
-            return current[index];
-        }
-
+        // The mouse axes: the pointer's move over the last frame, times Unity's default sensitivity 0.1.
         public static float GetAxis(string axisName)
         {
-            float value;
-            return axes.TryGetValue(axisName, out value) ? value : 0f;
-        }
-
-        public static bool GetKey(KeyCode key)
-        {
             Tick();
-            return downKeys.Contains(key);
+            return axisName == "Mouse X" ? mouseDelta.x * 0.1f : axisName == "Mouse Y" ? mouseDelta.y * 0.1f : 0f;
         }
 
         public static bool GetKeyDown(KeyCode key)
@@ -65,18 +54,6 @@ namespace UnityEngine
             return held[button];
         }
 
-        public static bool GetMouseButtonDown(int button)
-        {
-            Tick();
-            return down[button];
-        }
-
-        public static bool GetMouseButtonUp(int button)
-        {
-            Tick();
-            return up[button];
-        }
-
         public static void PressKey(KeyCode key)
         {
             pendingKeys.Add(key);
@@ -86,11 +63,6 @@ namespace UnityEngine
         {
             mousePosition = position;
             held[0] = buttonDown;
-        }
-
-        public static void SetAxis(string name, float value)
-        {
-            axes[name] = value;
         }
 
         public static void SetTouches(params Touch[] touches)
@@ -105,19 +77,18 @@ namespace UnityEngine
 
         internal static void Reset()
         {
-            axes.Clear();
             pendingKeys.Clear();
             downKeys.Clear();
             upKeys.Clear();
             for (int i = 0; i < 3; i++)
             {
-                held[i] = wasHeld[i] = down[i] = up[i] = false;
+                held[i] = false;
             }
             current = new Touch[0];
             pendingTouches = null;
             frame = 0;
             multiTouchEnabled = true;
-            mousePosition = Vector3.zero;
+            mousePosition = lastMousePosition = mouseDelta = Vector3.zero;
             gyro.enabled = false;
             gyro.updateInterval = 0f;
             gyro.attitude = Quaternion.identity;
@@ -134,12 +105,8 @@ namespace UnityEngine
             upKeys = downKeys;
             downKeys = pendingKeys;
             pendingKeys = new HashSet<KeyCode>();
-            for (int i = 0; i < 3; i++)
-            {
-                down[i] = held[i] && !wasHeld[i];
-                up[i] = !held[i] && wasHeld[i];
-                wasHeld[i] = held[i];
-            }
+            mouseDelta = mousePosition - lastMousePosition;
+            lastMousePosition = mousePosition;
             if (pendingTouches != null)
             {
                 current = pendingTouches;
