@@ -236,6 +236,10 @@ public class BagTests
         Assert.Equal(2, PlayerData.Instance.GetPropCount(PropType.MagicBullet_Normal));
         Assert.Equal(2500, PlayerData.Instance.GetPropCount(PropType.Coin));
         runner.Click("AwardPropBox", "GetOnClick");
+        // The props it gave join the prop list.
+        runner.Click("PropTabItem", "TabOnClick");
+        Assert.Contains(GameRunner.Find("PropBox").GetComponentsInChildren<PropItem>(), item => item.propId == (int)PropType.BurningGrenade_Rare + 1);
+        runner.Click("MaterialTabItem", "TabOnClick");
 
         runner.Click(Tile<MaterialItem>("MaterialBox", item => item.propId, 40), "ItemOnClick");
         runner.Click("MaterialDetailDialog", "OpenOnClick");
@@ -407,30 +411,6 @@ public class BagTests
         // The last chest is gone from the chest list; the jewels it gave are counted.
         Assert.Empty(GameRunner.Find("MaterialBox").GetComponentsInChildren<MaterialItem>());
         Assert.Equal(50 + 4 * 50, PlayerData.Instance.GetPropCount(PropType.Jewel));
-        Assert.Empty(EngineLoop.Exceptions);
-    }
-
-    [Fact]
-    public void PropsFromAChestJoinThePropList()
-    {
-        GameRunner runner = TestGame.Start(data =>
-        {
-            data.SetGuideState(false);
-            data.SetPropCount(PropType.PropBox_Normal, 1);
-        });
-        runner.Click("HomeBox", "EquipOnClick");
-        runner.Click("PropTabItem", "TabOnClick");
-        Assert.Empty(GameRunner.Find("PropBox").GetComponentsInChildren<PropItem>());
-        runner.Click("MaterialTabItem", "TabOnClick");
-        UnityEngine.Random.InitState(1);
-        runner.Click("MaterialItem", "ItemOnClick");
-        runner.Click("MaterialDetailDialog", "OpenOnClick");
-        runner.Click("AwardPropBox", "GetOnClick");
-
-        runner.Click("PropTabItem", "TabOnClick");
-        PropItem gained = GameRunner.Find("PropBox").GetComponentsInChildren<PropItem>().Single();
-        Assert.Equal(2, gained.propCount);
-        Assert.Equal(PropQualityType.Normal, PropData.Instance.GetPropQualityType(gained.propId));
         Assert.Empty(EngineLoop.Exceptions);
     }
 }

@@ -57,7 +57,6 @@ public class LevelTests
         runner.Click("HomeBox", "LevelOnClick");
         runner.Click("LevelBox", "LeftOnClick");
         runner.Click("LevelItem" + level, "LevelOnClick");
-        EngineLoop.Exceptions.Clear();
         runner.Click("LevelInfoBox", "StarGameOnClick");
     }
 
@@ -243,8 +242,6 @@ public class LevelTests
         runner.Click("LevelBox", "DropDownOnDown");
         runner.Click("DropDownItem1", "ItemSelected");
         runner.Click("LevelItem5", "LevelOnClick");
-        EngineLoop.Exceptions.Clear();
-
         runner.Click("LevelInfoBox", "StarGameOnClick");
 
         Assert.Empty(EngineLoop.Exceptions);

@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -71,8 +72,14 @@ public class MenuStartTests
         runner.Click("SettingBox", "ReduceSensitiveOnClick");
         Assert.Equal("49", TestGame.Box<SettingBox>("SettingBox").sensitiveText.text);
         runner.Click("SettingBox", "ModeOnClick");
+        TextWriter console = Console.Out;
+        StringWriter pages = new StringWriter();
+        Console.SetOut(pages);
         runner.Click("goAboutButton", "AboutOnClick");
         runner.Click("goMoreButton", "MoreGameOnClick");
+        Console.SetOut(console);
+        Assert.Contains("would open the About page of YiDong", pages.ToString());
+        Assert.Contains("would open the More games page of YiDong", pages.ToString());
 
         runner = TestGame.Restart(runner);
         Assert.Equal(0.3f, PlayerData.Instance.GetMusic());

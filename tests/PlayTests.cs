@@ -16,20 +16,6 @@ public class PlayTests
     // Chapter 1 on normal: 1 is Clear, 3 Stick, 5 Protect.
     private static readonly Action<PlayerData> OpenAll = data => data.SetUnlockLevelState(1, 1, 7);
 
-    private static void Until(GameRunner runner, Func<bool> done)
-    {
-        for (int i = 0; i < 1800 && !done(); i++)
-        {
-            runner.Frames(1);
-        }
-        Assert.True(done());
-    }
-
-    private static ZombieItem[] Zombies()
-    {
-        return UnityEngine.Object.FindObjectsOfType<ZombieItem>();
-    }
-
     private static Transform[] Effects(string name)
     {
         Transform pool = PoolManager.Pools["ItemPool"].transform;
@@ -100,7 +86,7 @@ public class PlayTests
             data.SetWeaponEquipStr("11|41");
         });
         runner.Frames(30);
-        ZombieItem zombie = Zombies()[0];
+        ZombieItem zombie = TestGame.Zombies()[0];
         zombie.transform.position = new Vector3(0f, -2.13f, 8f);
 
         Shoot(runner, zombie, 1f);
@@ -198,14 +184,14 @@ public class PlayTests
         GameRunner runner = TestGame.StartLevel(1);
         runner.Frames(30);
         // The first point: three walkers after 1 s; the second waits until they are dead.
-        ZombieItem[] first = Zombies();
+        ZombieItem[] first = TestGame.Zombies();
         Assert.Equal(new[] { "Zombie1", "Zombie1", "Zombie1" }, first.Select(z => z.name));
         Assert.All(first, z => Assert.Equal(ZombieState.Run, z.state));
         Kill(runner, first[0]);
         Kill(runner, first[1]);
-        Assert.Single(Zombies(), z => z.state != ZombieState.Dead);
+        Assert.Single(TestGame.Zombies(), z => z.state != ZombieState.Dead);
 
-        Until(runner, () => GameData.Instance.Hp < 100);
+        TestGame.Until(runner, () => GameData.Instance.Hp < 100);
         runner.Frames(1);
         Assert.Equal(ZombieState.Attack, first[2].state);
         Assert.Equal(95f, GameData.Instance.Hp);
@@ -224,7 +210,7 @@ public class PlayTests
         runner.Frames(40);
         Assert.False(first[2].gameObject.activeSelf);
 
-        ZombieItem[] second = Zombies().Where(z => z.state != ZombieState.Dead).ToArray();
+        ZombieItem[] second = TestGame.Zombies().Where(z => z.state != ZombieState.Dead).ToArray();
         Assert.Equal(new[] { "Zombie1", "Zombie2" }, second.Select(z => z.name));
         Kill(runner, second[0]);
         Kill(runner, second[1]);
@@ -233,7 +219,7 @@ public class PlayTests
         // The stop is cleared: the player walks on to the next, where two zombies wait until one
         // is hit.
         Assert.Equal(new Vector3(0f, -2.13f, 15f), PlayerController.Instance.GetComponent<UnityEngine.AI.NavMeshAgent>().destination);
-        ZombieItem[] idle = Zombies().Where(z => z.state == ZombieState.Idle).ToArray();
+        ZombieItem[] idle = TestGame.Zombies().Where(z => z.state == ZombieState.Idle).ToArray();
         Assert.Equal(2, idle.Length);
         Vector3 waiting = idle[1].transform.position;
         runner.Frames(10);
@@ -250,11 +236,11 @@ public class PlayTests
         GameRunner runner = TestGame.StartLevel(1);
         Assert.Equal(9, GameData.Instance.MissionCount);
         runner.Frames(30);
-        Kill(runner, Zombies()[0]);
+        Kill(runner, TestGame.Zombies()[0]);
         Assert.Equal(9 - GameData.Instance.KillCount, GameData.Instance.MissionCount);
         for (int i = 0; i < 40 && !GameData.Instance.IsGameEnd; i++)
         {
-            ZombieItem alive = Zombies().FirstOrDefault(z => z.state != ZombieState.Dead);
+            ZombieItem alive = TestGame.Zombies().FirstOrDefault(z => z.state != ZombieState.Dead);
             if (alive == null)
             {
                 runner.Frames(30);
@@ -274,11 +260,11 @@ public class PlayTests
         // The NPC shoots the zombies that come near, with a hit effect where it hits.
         runner = TestGame.StartLevel(5, OpenAll);
         NpcController npc = NpcController.Instance;
-        Until(runner, () => Zombies().Any(z => TestGame.Hp(z) < 140f));
-        ZombieItem target = Zombies().First(z => TestGame.Hp(z) < 140f);
+        TestGame.Until(runner, () => TestGame.Zombies().Any(z => TestGame.Hp(z) < 140f));
+        ZombieItem target = TestGame.Zombies().First(z => TestGame.Hp(z) < 140f);
         Assert.InRange(Vector3.Distance(Effects("FX_shouji01")[0].position, target.transform.position), 0f, 1.5f);
-        Until(runner, () => npc.Hp < 100f);
-        Until(runner, () => GameData.Instance.IsGameEnd);
+        TestGame.Until(runner, () => npc.Hp < 100f);
+        TestGame.Until(runner, () => GameData.Instance.IsGameEnd);
         Assert.True(npc.Hp <= 0f);
         Assert.False(GameData.Instance.IsWin);
     }

@@ -21,27 +21,13 @@ public class RoundTests
         return PlayerData.Instance.GetPropCount(type);
     }
 
-    private static ZombieItem[] Zombies()
-    {
-        return UnityEngine.Object.FindObjectsOfType<ZombieItem>().Where(z => z.state != ZombieState.Dead).ToArray();
-    }
-
-    private static void FramesUntil(GameRunner runner, Func<bool> done)
-    {
-        for (int i = 0; i < 3000 && !done(); i++)
-        {
-            runner.Frames(1);
-        }
-        Assert.True(done());
-    }
-
     /// <summary>
     /// The first wave, three zombies of 100 HP, stands attacking 2 in front; the view looks down
     /// at their feet (45°), where a grenade falls.
     /// </summary>
     private static void ZombiesAtThePlayer(GameRunner runner)
     {
-        FramesUntil(runner, () => Zombies().Length == 3 && Zombies().All(z => z.state == ZombieState.Attack));
+        TestGame.Until(runner, () => TestGame.Zombies().Length == 3 && TestGame.Zombies().All(z => z.state == ZombieState.Attack));
         runner.Command(new[] { "drag", "0", "-675" });
     }
 
@@ -68,7 +54,7 @@ public class RoundTests
 
     private static void FramesUntilShown(GameRunner runner, string text)
     {
-        FramesUntil(runner, () => runner.Show().Contains(text));
+        TestGame.Until(runner, () => runner.Show().Contains(text));
     }
 
     private static void CancelPack(GameRunner runner, string title)
@@ -83,7 +69,7 @@ public class RoundTests
         GameRunner runner = TestGame.StartLevel(1, Equip(PropType.BloodBag_Normal, 2));
         Assert.Contains("propCountText: x2", runner.Show());
         ZombiesAtThePlayer(runner);
-        FramesUntil(runner, () => GameData.Instance.Hp < 70f);
+        TestGame.Until(runner, () => GameData.Instance.Hp < 70f);
         float hp = GameData.Instance.Hp;
         Assert.Equal(hp + 30f, HpAfterClick(runner, "GamePlayerUI", "PropOnClick"));
         Assert.Equal(1, Count(PropType.BloodBag_Normal));
@@ -126,12 +112,12 @@ public class RoundTests
             }
             if (type != PropType.BurningGrenade_Normal)
             {
-                Assert.All(Zombies(), z => Assert.Equal(left, TestGame.Hp(z)));
+                Assert.All(TestGame.Zombies(), z => Assert.Equal(left, TestGame.Hp(z)));
             }
             runner.Frames(60);
             // Burning, the three left at 60 by the blast die in the fire.
             Assert.Equal(type == PropType.BurningGrenade_Normal ? 3 : 0, GameData.Instance.KillCount);
-            Assert.Equal(type == PropType.BurningGrenade_Normal ? 0 : 3, Zombies().Count(z => TestGame.Hp(z) == left));
+            Assert.Equal(type == PropType.BurningGrenade_Normal ? 0 : 3, TestGame.Zombies().Count(z => TestGame.Hp(z) == left));
             Assert.Empty(EngineLoop.Exceptions);
         }
     }
@@ -141,7 +127,7 @@ public class RoundTests
     {
         GameRunner runner = TestGame.StartLevel(1, Equip(PropType.ClusterGrenade_Normal, 1));
         ZombiesAtThePlayer(runner);
-        ZombieItem[] zombies = Zombies();
+        ZombieItem[] zombies = TestGame.Zombies();
         // The grenade falls at (0.5, 2.06) on the ground; with the level's seed two follow-up
         // blasts land 2.65 and 2.98 behind it, between which the third zombie stands.
         zombies[0].transform.position += new Vector3(10f, 0f, 0f);
@@ -160,18 +146,18 @@ public class RoundTests
         slow.Click("GamePlayerUI", "PropOnClick");
         slow.Frames(30);
         slow.Click("GamePlayerUI", "PropOnClick");
-        FramesUntil(slow, () => Zombies().Any(z => z.BDeceleration && z.state == ZombieState.Run));
-        ZombieItem zombie = Zombies().First(z => z.BDeceleration);
+        TestGame.Until(slow, () => TestGame.Zombies().Any(z => z.BDeceleration && z.state == ZombieState.Run));
+        ZombieItem zombie = TestGame.Zombies().First(z => z.BDeceleration);
         slow.Frames(1);
         Assert.Equal(0.25f, zombie.GetComponent<NavMeshAgent>().speed);
-        FramesUntil(slow, () => zombie.transform.position.z < 5f);
+        TestGame.Until(slow, () => zombie.transform.position.z < 5f);
         Assert.False(zombie.BDeceleration);
         Assert.Equal(1f, zombie.GetComponent<NavMeshAgent>().speed);
         Assert.Empty(EngineLoop.Exceptions);
 
         GameRunner fire = TestGame.StartLevel(1, Equip(PropType.BurningGrenade_Normal, 1));
         fire.Click("GamePlayerUI", "PropOnClick");
-        FramesUntil(fire, () => GameData.Instance.KillCount > 0);
+        TestGame.Until(fire, () => GameData.Instance.KillCount > 0);
         Assert.Empty(EngineLoop.Exceptions);
     }
 
@@ -347,7 +333,7 @@ public class RoundTests
         runner.Command(new[] { "drag", "0", "-675" });
         while (!GameData.Instance.IsWin)
         {
-            FramesUntil(runner, () => GameData.Instance.IsWin || runner.Show().Contains("[RebornBox]"));
+            TestGame.Until(runner, () => GameData.Instance.IsWin || runner.Show().Contains("[RebornBox]"));
             if (!GameData.Instance.IsWin)
             {
                 PayBuild.PayBuildPayManage.NextResult = "Success";

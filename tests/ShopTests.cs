@@ -284,7 +284,6 @@ public class ShopTests
     public void StarPacksOpenByThemselvesOnceForTheSaveOrAtEveryTopGrade()
     {
         GameRunner runner = TestGame.StartWithoutTutorial();
-        AutoGiftChecker.iEnterLevelBoxTimes = 0;
 
         Assert.True(AutoGiftChecker.IsShowATypeBag(false));
         Assert.Equal("三星礼包", PropNotEnoughBox.Instance.titleText.text);
@@ -323,14 +322,7 @@ public class ShopTests
     [Fact]
     public void InALevelTheBulletGiftBaoLieAndAnEmptyReloadOpenTheirPacksAndPauseUntilCancel()
     {
-        GameRunner runner = TestGame.Start(data =>
-        {
-            data.SetGuideState(false);
-            data.SetPropCount(PropType.Bullet, 0);
-        });
-        runner.Click("HomeBox", "LevelOnClick");
-        runner.Click("LevelItem1", "LevelOnClick");
-        runner.Click("LevelInfoBox", "StarGameOnClick");
+        GameRunner runner = TestGame.StartLevel(1, data => data.SetPropCount(PropType.Bullet, 0));
         runner.Frames(100);
         Assert.NotNull(GameRunner.Find("GamePlayerUI"));
 
@@ -361,10 +353,7 @@ public class ShopTests
     [Fact]
     public void AWonLevelOpensItsStarPacksAndTheScoreBoxFollowsOnCancelOrPurchase()
     {
-        GameRunner runner = TestGame.StartWithoutTutorial();
-        runner.Click("HomeBox", "LevelOnClick");
-        runner.Click("LevelItem1", "LevelOnClick");
-        runner.Click("LevelInfoBox", "StarGameOnClick");
+        GameRunner runner = TestGame.StartLevel(1);
         runner.Frames(100);
 
         GameManager.Instance.GameEnd(true);

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
@@ -94,6 +95,26 @@ public static class TestGame
         runner.Click("LevelItem" + level, "LevelOnClick");
         runner.Click("LevelInfoBox", "StarGameOnClick");
         return runner;
+    }
+
+    /// <summary>
+    /// The zombies of the level that are not dead.
+    /// </summary>
+    public static ZombieItem[] Zombies()
+    {
+        return UnityEngine.Object.FindObjectsOfType<ZombieItem>().Where(z => z.state != ZombieState.Dead).ToArray();
+    }
+
+    /// <summary>
+    /// Runs frames until done holds, and fails if it never does.
+    /// </summary>
+    public static void Until(GameRunner runner, Func<bool> done)
+    {
+        for (int i = 0; i < 3000 && !done(); i++)
+        {
+            runner.Frames(1);
+        }
+        Assert.True(done());
     }
 
     public static float Hp(ZombieItem zombie)

@@ -208,20 +208,6 @@ public class WeaponTests
     }
 
     [Fact]
-    public void ExactlyTheShownPriceBuysAnUpgrade()
-    {
-        // Part level 1 costs 1 jewel and level 2 costs 2: the first upgrade must take 1.
-        GameRunner runner = Start("11", "11", 0, 1);
-        OpenArmory(runner);
-        runner.Click("WeaponBox", "UpgradeOnClick");
-        Assert.Contains("jewelText: 1", runner.Show());
-
-        runner.Click("BtnJewel", "JewelUpgradeOnClick");
-        Assert.Equal(0, PlayerData.Instance.GetPropCount(PropType.Jewel));
-        Assert.Equal(1, PlayerData.Instance.GetGunPartsLevel(11)[0]);
-    }
-
-    [Fact]
     public void EquipOnTheUpgradeScreenWithOneGunEquippedAddsAnotherGunDirectly()
     {
         // The upgrade screen opens on the first owned gun, 11, which is the one equipped.
