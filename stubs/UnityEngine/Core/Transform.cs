@@ -1,6 +1,5 @@
 // Stand-in for the Unity engine: Transform (hierarchy, local and world position, rotation, scale).
 using System;
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine

@@ -1,5 +1,4 @@
 // Stand-in for the Unity engine: Input, plus the stand-in's own controls for the example and tests.
-using System;
 using System.Collections.Generic;
 
 namespace UnityEngine

@@ -97,7 +97,7 @@ namespace UnityEngine
             {
                 for (int j = i + 1; j < all.Count; j++)
                 {
-                    if (!Related(all[i].transform, all[j].transform) && Meet(all[i], all[j]) && Overlap(shapes[i], shapes[j]))
+                    if (!Related(all[i].transform, all[j].transform) && Overlap(shapes[i], shapes[j]) && Meet(all[i], all[j]))
                     {
                         now.Add(new Pair(all[i], all[j], ContactBetween(shapes[i], shapes[j])));
                     }
