@@ -335,9 +335,11 @@ public class UpgradeBox : UIBoxBase {
 
     public void EquiOnClick() {
         AudioManager.Instance.PlaySound(SoundName.Click, 1);
-        if (haveEquipWeaponList.Count < 2 && !haveEquipWeaponList.Contains(CurGunId)) {
-            haveEquipWeaponList.Add(CurGunId);
-            PlayerData.Instance.SetWeaponEquip(haveEquipWeaponList);
+        if (haveEquipWeaponList.Count < 2) {
+            if (!haveEquipWeaponList.Contains(CurGunId)) {
+                haveEquipWeaponList.Add(CurGunId);
+                PlayerData.Instance.SetWeaponEquip(haveEquipWeaponList);
+            }
         } else {
             SwitchGunBox.Instance.SetEquipGunId(CurGunId);
             UIManager.Instance.Show(UIBoxType.SwitchGunBox);

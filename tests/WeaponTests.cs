@@ -208,23 +208,30 @@ public class WeaponTests
     }
 
     [Fact]
-    public void EquipOnTheUpgradeScreenWithOneGunEquippedAddsAnotherGunDirectly()
+    public void EquipOnTheUpgradeScreenLeavesTheOnlyEquippedGunAddsASecondAndSwapsForAThird()
     {
         // The upgrade screen opens on the first owned gun, 11, which is the one equipped.
-        GameRunner runner = Start("11|12", "11", 0, 0);
+        GameRunner runner = Start("11|12|21", "11", 2000, 0);
         OpenArmory(runner);
         runner.Click("WeaponBox", "UpgradeOnClick");
         runner.Click("UpgradeBox", "EquiOnClick");
         Assert.Equal(new List<int> { 11 }, PlayerData.Instance.GetWeaponEquip());
+        Assert.Empty(EngineLoop.Exceptions);
+        runner.Click("BtnCoin", "CoinUpgradeOnClick");
+        Assert.Equal(1, PlayerData.Instance.GetGunPartsLevel(11)[0]);
 
-        runner = Start("11|12", "11", 0, 0);
-        OpenArmory(runner);
-        runner.Click("WeaponBox", "UpgradeOnClick");
         // The upgrade screen's tabs, one for each owned gun, come after the armory's five.
         runner.Click("TabItem#7", "TabOnClick");
         runner.Click("UpgradeBox", "EquiOnClick");
         Assert.Equal(new List<int> { 11, 12 }, PlayerData.Instance.GetWeaponEquip());
         Assert.Equal(UIBoxType.UpgradeBox, UIManager.Instance.CurrentUIBoxType);
+
+        runner.Click("TabItem#8", "TabOnClick");
+        runner.Click("UpgradeBox", "EquiOnClick");
+        Assert.Contains("[SwitchGunBox]\n  iconSprite <gun_11>\n  nameText: 手枪一型\n  iconSprite <gun_12>\n", runner.Show().Replace("\r", ""));
+        runner.Click("GunItem0", "GunOnClick");
+        Assert.Equal(new List<int> { 21, 12 }, PlayerData.Instance.GetWeaponEquip());
+        Assert.Empty(EngineLoop.Exceptions);
     }
 
     [Fact]
