@@ -154,6 +154,7 @@ public class CameraManager : MonoBehaviour
                             SetCameraEulerAngles(new Vector3(-deltaValue.y,deltaValue.x,0));
                             break;
                         case TouchPhase.Ended:
+                        case TouchPhase.Canceled:
                             if (touchIdList.Contains(touch.fingerId))
                             {
                                 touchIdList.Remove(touch.fingerId);

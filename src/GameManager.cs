@@ -12,6 +12,8 @@ public class GameManager : MonoSingletonBase<GameManager>
     public GameObject defaultCamera;
     private float deltaTime;
     private bool isWaitForScoreBox;
+    // What an earlier end of this round, before a revive, already added to the cumulative counts.
+    private int countedKill, countedCommon, countedFast, countedBig, countedRemote, countedHeadShoot, countedUseBullet;
 
     public override void Init()
     {
@@ -53,11 +55,15 @@ public class GameManager : MonoSingletonBase<GameManager>
         }
         GameData.Instance.OnUpdate(deltaTime);
 
-        // P ends the round as a win and O ends it as a loss. Both skip every real end condition.
-        if (Input.GetKeyDown(KeyCode.P))
-            GameEnd(true);
-        else if (Input.GetKeyUp(KeyCode.O))
-            GameEnd(false);
+        // In a development build, P ends a running round as a win and O as a loss. Both skip every
+        // real end condition.
+        if (Debug.isDebugBuild && !GameData.Instance.IsGameEnd)
+        {
+            if (Input.GetKeyDown(KeyCode.P))
+                GameEnd(true);
+            else if (Input.GetKeyUp(KeyCode.O))
+                GameEnd(false);
+        }
     }
 
     //根据关卡中的任务ID类型，来返回评分
@@ -192,8 +198,8 @@ public class GameManager : MonoSingletonBase<GameManager>
     }
 
     /// <summary>
-    /// Can run more than once in one round after a revive. Each run adds the round's whole
-    /// statistics to achievements and daily tasks again.
+    /// Can run more than once in one round after a revive. Each run adds to the cumulative counts
+    /// only what came since the last run; the one-round counts get the round's whole result.
     /// </summary>
     public void GameEnd(bool isWin)
     {
@@ -295,17 +301,25 @@ public class GameManager : MonoSingletonBase<GameManager>
         // These run on a win or a loss.
         AchievementCheckManager.Instance.Check(AchievementType.UseProp_Count, GameData.Instance.UsePropCount);
 
-        AchievementCheckManager.Instance.Check(AchievementType.Kill_Count, GameData.Instance.KillCount);
-        AchievementCheckManager.Instance.Check(AchievementType.Kill_Common_Count, GameData.Instance.GetKillCount(ZombieType.Common));
-        AchievementCheckManager.Instance.Check(AchievementType.Kill_Fast_Count, GameData.Instance.GetKillCount(ZombieType.Fast));
-        AchievementCheckManager.Instance.Check(AchievementType.Kill_Big_Count, GameData.Instance.GetKillCount(ZombieType.Big));
-        AchievementCheckManager.Instance.Check(AchievementType.Kill_Remote_Count, GameData.Instance.GetKillCount(ZombieType.Remote));
+        AchievementCheckManager.Instance.Check(AchievementType.Kill_Count, GameData.Instance.KillCount - countedKill);
+        AchievementCheckManager.Instance.Check(AchievementType.Kill_Common_Count, GameData.Instance.GetKillCount(ZombieType.Common) - countedCommon);
+        AchievementCheckManager.Instance.Check(AchievementType.Kill_Fast_Count, GameData.Instance.GetKillCount(ZombieType.Fast) - countedFast);
+        AchievementCheckManager.Instance.Check(AchievementType.Kill_Big_Count, GameData.Instance.GetKillCount(ZombieType.Big) - countedBig);
+        AchievementCheckManager.Instance.Check(AchievementType.Kill_Remote_Count, GameData.Instance.GetKillCount(ZombieType.Remote) - countedRemote);
 
         AchievementCheckManager.Instance.Check(AchievementType.HeadShoot_Count, GameData.Instance.HeadShootCount);
 
-        DailyCheckManager.Instance.Check(DailyType.Kill_Count, GameData.Instance.KillCount);
-        DailyCheckManager.Instance.Check(DailyType.HeadShoot_Count, GameData.Instance.HeadShootCount);
-        DailyCheckManager.Instance.Check(DailyType.UseBullet_Count, GameData.Instance.UseBulletCount);
+        DailyCheckManager.Instance.Check(DailyType.Kill_Count, GameData.Instance.KillCount - countedKill);
+        DailyCheckManager.Instance.Check(DailyType.HeadShoot_Count, GameData.Instance.HeadShootCount - countedHeadShoot);
+        DailyCheckManager.Instance.Check(DailyType.UseBullet_Count, GameData.Instance.UseBulletCount - countedUseBullet);
+
+        countedKill = GameData.Instance.KillCount;
+        countedCommon = GameData.Instance.GetKillCount(ZombieType.Common);
+        countedFast = GameData.Instance.GetKillCount(ZombieType.Fast);
+        countedBig = GameData.Instance.GetKillCount(ZombieType.Big);
+        countedRemote = GameData.Instance.GetKillCount(ZombieType.Remote);
+        countedHeadShoot = GameData.Instance.HeadShootCount;
+        countedUseBullet = GameData.Instance.UseBulletCount;
 
     }
 

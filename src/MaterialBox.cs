@@ -73,9 +73,8 @@ public class MaterialBox : UIPackageBase
     void PropCountChange(PropType propType, int count)
     {
         int type = (int)propType;
-        // Prop types below 29 are not materials; types above 42 are not filtered here and would
-        // still be added.
-        if (type < 29)
+        // Only prop types 29 to 42 are materials.
+        if (type < 29 || type > 42)
         {
             return;
         }

@@ -106,7 +106,7 @@ public class NpcController : MonoBehaviour {
     // Update is called once per frame
     void Update()
     {
-        if (SingletonBase<GameData>.Instance.IsPause)
+        if (SingletonBase<GameData>.Instance.IsPause || npcState == NpcState.Dead)
         {
             return;
         }
@@ -210,7 +210,7 @@ public class NpcController : MonoBehaviour {
                     npcAnimManager.Hurt();
                 }
                 break;
-            // In the Dead state further hits only lower Hp.
+            // In the Dead state, until Reborn, further hits only lower Hp.
             case NpcState.Weak:
                 if (Hp <=0)
                 {
@@ -229,6 +229,7 @@ public class NpcController : MonoBehaviour {
         npcAnimManager.Idle();
         // Restores full health from the 100 set in Init.
         Hp = MaxHp;
+        npcState = NpcState.Normal;
     }
     public void Dead()
     {

@@ -90,59 +90,58 @@ public class OpenAwardManager : SingletonBase<OpenAwardManager>
                     // An int Random.Range excludes the max, so any list index can be drawn. An
                     // empty list makes the index throw.
                     int coinIndex = coinTypeList[Random.Range(0,coinTypeList.Count)];
-                    // Add throws if two slots draw the same id, for example two Coin slots when
-                    // only one coin prop exists.
-                    PropDict.Add(coinIndex, awardProCount[i]);
+                    // Two slots that draw the same id add up their counts.
+                    PropDict[coinIndex] = PropDict.GetValueOrDefault(coinIndex) + awardProCount[i];
                 break;
 
                 case PropRareType.Bullet:
                     int bulletIndex = bulletTypeList[Random.Range(0,bulletTypeList.Count)];
-                    PropDict.Add(bulletIndex, awardProCount[i]);
+                    PropDict[bulletIndex] = PropDict.GetValueOrDefault(bulletIndex) + awardProCount[i];
                 break;
 
                 case PropRareType.Jewel:
                     int jewelIndex = jewelTypeList[Random.Range(0,jewelTypeList.Count)];
-                    PropDict.Add(jewelIndex, awardProCount[i]);
+                    PropDict[jewelIndex] = PropDict.GetValueOrDefault(jewelIndex) + awardProCount[i];
                 break;
 
                 case PropRareType.Equip_Normal:
                     int equipNormalIndex = equipNormalTypeList[Random.Range(0,equipNormalTypeList.Count)];
-                    PropDict.Add(equipNormalIndex, awardProCount[i]);
+                    PropDict[equipNormalIndex] = PropDict.GetValueOrDefault(equipNormalIndex) + awardProCount[i];
                 break;
 
                 case PropRareType.Equip_Rare:
                     int equipRareIndex = equipRareTypeList[Random.Range(0,equipRareTypeList.Count)];
-                    PropDict.Add(equipRareIndex, awardProCount[i]);
+                    PropDict[equipRareIndex] = PropDict.GetValueOrDefault(equipRareIndex) + awardProCount[i];
                 break;
 
                 case PropRareType.Equip_Epic:
                     int equipEpicIndex = equipEpicTypeList[Random.Range(0,equipEpicTypeList.Count)];
-                    PropDict.Add(equipEpicIndex, awardProCount[i]);
+                    PropDict[equipEpicIndex] = PropDict.GetValueOrDefault(equipEpicIndex) + awardProCount[i];
                 break;
 
                 case PropRareType.Equip_Legend:
                     int equipLegendIndex = equipLegendTypeList[Random.Range(0,equipLegendTypeList.Count)];
-                    PropDict.Add(equipLegendIndex, awardProCount[i]);
+                    PropDict[equipLegendIndex] = PropDict.GetValueOrDefault(equipLegendIndex) + awardProCount[i];
                 break;
 
                 case PropRareType.Amulet_Normal:
                     int amuletNormalIndex = amuletNormalTypeList[Random.Range(0,amuletNormalTypeList.Count)];
-                    PropDict.Add(amuletNormalIndex, awardProCount[i]);
+                    PropDict[amuletNormalIndex] = PropDict.GetValueOrDefault(amuletNormalIndex) + awardProCount[i];
                 break;
 
                 case PropRareType.Amulet_Rare:
                     int amuletRareIndex = amuletRareTypeList[Random.Range(0,amuletRareTypeList.Count)];
-                    PropDict.Add(amuletRareIndex, awardProCount[i]);
+                    PropDict[amuletRareIndex] = PropDict.GetValueOrDefault(amuletRareIndex) + awardProCount[i];
                 break;
 
                 case PropRareType.Amulet_Epic:
                     int amuletEpicIndex = amuletEpicTypeList[Random.Range(0,amuletEpicTypeList.Count)];
-                    PropDict.Add(amuletEpicIndex, awardProCount[i]);
+                    PropDict[amuletEpicIndex] = PropDict.GetValueOrDefault(amuletEpicIndex) + awardProCount[i];
                 break;
 
                 case PropRareType.Amulet_Legend:
                     int amuletLegendIndex = amuletLegendTypeList[Random.Range(0,amuletLegendTypeList.Count)];
-                    PropDict.Add(amuletLegendIndex, awardProCount[i]);
+                    PropDict[amuletLegendIndex] = PropDict.GetValueOrDefault(amuletLegendIndex) + awardProCount[i];
                 break;
             }
         }

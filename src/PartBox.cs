@@ -77,7 +77,11 @@ public class PartBox : UIPackageBase
 		{
 			this.amuletItemList[index].SetAmuletEquipState( false );
 		}
-		this.amuletItemDict[amuletStruct.id].SetAmuletEquipState( true );
+		// Null when the amulet was unequipped.
+		if ( amuletStruct != null )
+		{
+			this.amuletItemDict[amuletStruct.id].SetAmuletEquipState( true );
+		}
 		this.SortPropItem();
 	}
 	

@@ -78,7 +78,7 @@ public class ParticleManager : MonoSingletonBase<ParticleManager>
 
         // Only the first nonzero axis of the normal sets the facing, checked in order X, Z, Y, so
         // a slanted normal snaps to an axis; a zero normal keeps the pooled rotation.
-        float tempMulX = Vector3.Dot(normal, Vector3.left);
+        float tempMulX = Vector3.Dot(normal, Vector3.right);
         float tempMulZ = Vector3.Dot(normal, Vector3.forward);
         float tempMulY = Vector3.Dot(normal, Vector3.up);
 

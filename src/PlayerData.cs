@@ -519,14 +519,14 @@ public class PlayerData : IJsonData<PlayerData>
     }
 
     /// <summary>
-    /// id must parse as an int, because the change event looks the amulet up by its numeric id.
+    /// An empty id unequips; the change event then gets null.
     /// </summary>
     public void SetAmuletEquip(string id)
     {
         SetProperty("Player", "AmuletEquip", id);
         if (AmuletEquipStateChangeEvent != null)
         {
-            AmuletEquipStateChangeEvent(GetAmuletById(int.Parse(id)));
+            AmuletEquipStateChangeEvent(GetCurrentEquipAmulet());
         }
     }
 
@@ -555,6 +555,10 @@ public class PlayerData : IJsonData<PlayerData>
     public Amulet GetAmuletById(int id)
     {
         List<Amulet> list = GetAmulet();
+        if (list == null)
+        {
+            return null;
+        }
         for (int i = 0; i < list.Count; i++)
         {
             if(list[i].id==id)
@@ -828,12 +832,15 @@ public class PlayerData : IJsonData<PlayerData>
                 return;
             }
             // Below difficulty 3, level 7 is marked and the next difficulty of the same chapter
-            // opens at level 1.
+            // opens at level 1, only when this is the chapter's highest unlocked difficulty.
             if (difficulty < 3)
             {
                 SetUnlockLevelState(chapter, difficulty, 7);
-                SetChapterUnLockDifficulty(chapter, difficulty + 1);
-                SetUnlockLevelState(chapter, difficulty + 1, 1);
+                if (GetChapterUnLockDifficulty(chapter) == difficulty)
+                {
+                    SetChapterUnLockDifficulty(chapter, difficulty + 1);
+                    SetUnlockLevelState(chapter, difficulty + 1, 1);
+                }
             }
             if (chapter < 3)
             {

@@ -97,7 +97,7 @@ public class PropNotEnoughBox : UIBoxBase
                         modifyOffsetX = 30f;
                         break;
                     case 3:
-                        modifyOffsetX = -20f;
+                        modifyOffsetX = -30f;
                         break;
                 }
                 for(int i = 0; i < propIdArr.Length; i++)

@@ -48,6 +48,13 @@ public class PropertyBox : UIBoxBase
         InitBulletRecover();
     }
 
+    private void OnDestroy()
+    {
+        SingletonBase<PlayerData>.Instance.BulletChangeEvent -= ChangeBulletCount;
+        SingletonBase<PlayerData>.Instance.JewelChangeEvent -= ChangeJewelCount;
+        SingletonBase<PlayerData>.Instance.CoinChangeEvent -= ChangeCoinCount;
+    }
+
     private void InitBulletRecover()
     {
         //初始化玩家子弹恢复开始时间

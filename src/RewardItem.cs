@@ -29,6 +29,8 @@ public class RewardItem : MonoBehaviour
         // Both faces start edge-on at 90 degrees so neither is visible until rotated.
         cardBackTran.localEulerAngles = new Vector3(0, 90, 0);
         cardForwardTran.localEulerAngles = new Vector3(0, 90, 0);
+        // A card flipped at an earlier showing can be tapped again.
+        transform.GetComponent<BoxCollider>().enabled = true;
 
         int propId = MonoSingletonBase<RewardManager>.Instance.GetPropId();
         int count = MonoSingletonBase<RewardManager>.Instance.GetPropCount();
@@ -98,12 +100,12 @@ public class RewardItem : MonoBehaviour
     {
         AudioManager.Instance.PlaySound(SoundName.Click, 1);
         MonoSingletonBase<ParticleManager>.Instance.ShowLocalParticle("UI_kapai01", Vector3.zero, Vector3.zero, 3f, transform);
-        // Flip: the back turns edge-on, then the front turns in; the collider is disabled so one
-        // card counts only once.
+        // Flip: the back turns edge-on, then the front turns in; the collider is disabled at the tap
+        // so one card counts only once.
+        transform.GetComponent<BoxCollider>().enabled = false;
         cardBackTran.DOLocalRotate(new Vector3(0, 90f, 0), 0.2f).SetEase(Ease.Linear).OnComplete(() =>
         {
             cardForwardTran.DOLocalRotate(new Vector3(0, 0f, 0), 0.2f).SetEase(Ease.Linear);
-            transform.GetComponent<BoxCollider>().enabled = false;
             rewardBox.GetCardReward();
         });
     }

@@ -81,6 +81,8 @@ public class ShopBox : UIBoxBase {
         // differs from that default; the list shown first is Jewel's.
         CurShopType = ShopType.Jewel;
         SetItemActive(true);
+        itemScrollableArea.ContentLength = 225 * itemDict[CurShopType].Count;
+        itemScrollableArea.VisibleAreaLength = 675;
     }
 
     /// <summary>
@@ -126,7 +128,8 @@ public class ShopBox : UIBoxBase {
         SetItemActive(true);
 
         int length = itemDict[CurShopType].Count;
-        // The scroll length is only refreshed on a tab change, not in Init or RemoveItem.
+        // The scroll length is set for the first tab in Init and on each tab change, not in
+        // RemoveItem.
         itemScrollableArea.ContentLength = 225 * length;
         itemScrollableArea.VisibleAreaLength = 675;
     }

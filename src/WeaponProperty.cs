@@ -9,6 +9,7 @@ public class WeaponProperty : MonoBehaviour
 /// <summary>
 /// Per-weapon placement and muzzle effect settings.
 /// </summary>
+[System.Serializable]
 public class WeaponPropertyStruct
 {
     public string name;

@@ -51,8 +51,8 @@ public class ZombieItem : MonoBehaviour
     // Use this for initialization
     public virtual void Init()
     {
-        // Init runs on every spawn, so each spawn adds another GamePause handler and another arrow
-        // from the pool.
+        // Init runs on every spawn and takes an arrow from the pool and a GamePause handler, which
+        // Dead and IEDead give back.
         itemPool = PoolManager.Pools["ItemPool"];
         animManager = GetComponentInChildren<ZombieAnimatorManager>();
         animManager.Init();
@@ -369,6 +369,7 @@ public class ZombieItem : MonoBehaviour
             yield return null;
         }
         // Despawn only after the dissolve; the next spawn resets the slice in InitMaterial.
+        GameData.Instance.GamePauseEvent -= GamePause;
         itemPool.Despawn(transform);
     }
 
@@ -431,7 +432,8 @@ public class ZombieItem : MonoBehaviour
 
 	private void Update()
     {
-        if (GameData.Instance.IsPause)
+        // A dead enemy's arrow is back in the pool and it strikes no more.
+        if (GameData.Instance.IsPause || state == ZombieState.Dead)
         {
             return;
         }

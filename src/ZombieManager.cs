@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 using PathologicalGames;
 
@@ -36,9 +37,9 @@ public class ZombieManager : MonoSingletonBase<ZombieManager>
             case (int)MissionType.Protect:
                 string[] pointStr = npcStr[2].Split('*');
                 string[] eulerStr = npcStr[3].Split('*');
-                float npcHp = float.Parse(npcStr[4]);
-                Vector3 point = new Vector3(float.Parse(pointStr[0]), float.Parse(pointStr[1]), float.Parse(pointStr[2]));
-                Vector3 angle = new Vector3(float.Parse(eulerStr[0]), float.Parse(eulerStr[1]), float.Parse(eulerStr[2]));
+                float npcHp = float.Parse(npcStr[4], CultureInfo.InvariantCulture);
+                Vector3 point = new Vector3(float.Parse(pointStr[0], CultureInfo.InvariantCulture), float.Parse(pointStr[1], CultureInfo.InvariantCulture), float.Parse(pointStr[2], CultureInfo.InvariantCulture));
+                Vector3 angle = new Vector3(float.Parse(eulerStr[0], CultureInfo.InvariantCulture), float.Parse(eulerStr[1], CultureInfo.InvariantCulture), float.Parse(eulerStr[2], CultureInfo.InvariantCulture));
                 Transform npcTran = itemPool.Spawn("npc");
                 // The same -2.367 height offset is used for spawned enemies, dropping both onto
                 // the ground.
@@ -54,7 +55,7 @@ public class ZombieManager : MonoSingletonBase<ZombieManager>
 
         //npc血量
         string[] hpStr = LevelData.Instance.GetLevelHp(currentLevel).Split('&');
-        float npcSpecifyHp = float.Parse(hpStr[0]);
+        float npcSpecifyHp = float.Parse(hpStr[0], CultureInfo.InvariantCulture);
         // bool.Parse takes only "True"/"False" in any case; other text throws.
         bool npcHpSwitch = bool.Parse(hpStr[1]);
 
@@ -76,14 +77,14 @@ public class ZombieManager : MonoSingletonBase<ZombieManager>
                 string[] pointArray = itemArray[0].Split('*');
                 string[] angleArray = itemArray[1].Split('*');
                 playerPoint.firstPoint = true;
-                playerPoint.pointValue = new Vector3(float.Parse(pointArray[0]), float.Parse(pointArray[1]), float.Parse(pointArray[2]));
-                playerPoint.angleValue = new Vector3(float.Parse(angleArray[0]), float.Parse(angleArray[1]), float.Parse(angleArray[2]));
+                playerPoint.pointValue = new Vector3(float.Parse(pointArray[0], CultureInfo.InvariantCulture), float.Parse(pointArray[1], CultureInfo.InvariantCulture), float.Parse(pointArray[2], CultureInfo.InvariantCulture));
+                playerPoint.angleValue = new Vector3(float.Parse(angleArray[0], CultureInfo.InvariantCulture), float.Parse(angleArray[1], CultureInfo.InvariantCulture), float.Parse(angleArray[2], CultureInfo.InvariantCulture));
             }
             else
             {
                 string[] pointArray = zmobiePointArray[0].Split('*');
                 playerPoint.firstPoint = false;
-                playerPoint.pointValue = new Vector3(float.Parse(pointArray[0]), float.Parse(pointArray[1]), float.Parse(pointArray[2]));
+                playerPoint.pointValue = new Vector3(float.Parse(pointArray[0], CultureInfo.InvariantCulture), float.Parse(pointArray[1], CultureInfo.InvariantCulture), float.Parse(pointArray[2], CultureInfo.InvariantCulture));
             }
 
             if (string.IsNullOrEmpty(zmobiePointArray[1]))
@@ -106,11 +107,11 @@ public class ZombieManager : MonoSingletonBase<ZombieManager>
                 string[] pointArray = arrayArray[j].Split('^');
 
                 string[] createPoint = pointArray[0].Split('*');
-                zombiePoint.pointValue = new Vector3(float.Parse(createPoint[0]), float.Parse(createPoint[1]), float.Parse(createPoint[2]));
+                zombiePoint.pointValue = new Vector3(float.Parse(createPoint[0], CultureInfo.InvariantCulture), float.Parse(createPoint[1], CultureInfo.InvariantCulture), float.Parse(createPoint[2], CultureInfo.InvariantCulture));
                 zombiePoint.startType = int.Parse(pointArray[1]);
-                zombiePoint.startTime = float.Parse(pointArray[2]);
+                zombiePoint.startTime = float.Parse(pointArray[2], CultureInfo.InvariantCulture);
                 zombiePoint.pointType = int.Parse(pointArray[3]);
-                zombiePoint.waitTime = float.Parse(pointArray[4]);
+                zombiePoint.waitTime = float.Parse(pointArray[4], CultureInfo.InvariantCulture);
 
                 zombiePoint.zombieHpType = npcHpSwitch;
                 if (npcHpSwitch)
@@ -119,7 +120,7 @@ public class ZombieManager : MonoSingletonBase<ZombieManager>
                 }
                 else
                 {
-                    zombiePoint.zombieHp = float.Parse(pointArray[5]);
+                    zombiePoint.zombieHp = float.Parse(pointArray[5], CultureInfo.InvariantCulture);
                 }
 
                 if (string.IsNullOrEmpty(pointArray[6]))

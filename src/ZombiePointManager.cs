@@ -67,6 +67,8 @@ public class ZombiePointManager : MonoBehaviour
         // Counted before any enemy exists, so the live count cannot hit zero mid-batch and advance
         // early.
         ZombieManager.Instance.AddZombieCount(zombieIdList.Count);
+        // An empty batch has nothing to create.
+        createCompleteFlag = zombieIdList.Count == 0;
         if (itemStruct.zombieHpType)
         {
             zombieHp = itemStruct.zombieHp;

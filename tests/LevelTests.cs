@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -236,6 +237,9 @@ public class LevelTests
     [Fact]
     public void AProtectLevelStartsWithTheNpcAtItsPointAndTheTimeOnTheHud()
     {
+        // On a device whose culture writes a decimal comma.
+        CultureInfo culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
         GameRunner runner = StartWithProgress();
         runner.Click("HomeBox", "LevelOnClick");
         runner.Click("LevelBox", "LeftOnClick");
@@ -250,5 +254,6 @@ public class LevelTests
         Assert.Equal(new Vector3(3f, -2.13f, 2f), NpcController.Instance.transform.position);
         Assert.Equal(100f, NpcController.Instance.Hp);
         Assert.Contains("missionText: 保护队友", runner.Show());
+        CultureInfo.CurrentCulture = culture;
     }
 }

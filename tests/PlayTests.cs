@@ -209,6 +209,7 @@ public class PlayTests
         Assert.InRange(skin.GetFloat("_SliceAmount"), 0.3f, 0.7f);
         runner.Frames(40);
         Assert.False(first[2].gameObject.activeSelf);
+        Assert.DoesNotContain(first[2], GameData.Instance.GamePauseEvent.GetInvocationList().Select(handler => handler.Target));
 
         ZombieItem[] second = TestGame.Zombies().Where(z => z.state != ZombieState.Dead).ToArray();
         Assert.Equal(new[] { "Zombie1", "Zombie2" }, second.Select(z => z.name));
@@ -267,5 +268,14 @@ public class PlayTests
         TestGame.Until(runner, () => GameData.Instance.IsGameEnd);
         Assert.True(npc.Hp <= 0f);
         Assert.False(GameData.Instance.IsWin);
+        // The dead NPC shoots no more; revived, it can be lost again.
+        ZombieItem[] near = TestGame.Zombies();
+        float[] hps = near.Select(TestGame.Hp).ToArray();
+        runner.Frames(200);
+        Assert.Equal(hps, near.Select(TestGame.Hp));
+        PayBuild.PayBuildPayManage.NextResult = "Success";
+        runner.Click("RebornBox", "ReborenOnClick");
+        Assert.False(GameData.Instance.IsGameEnd);
+        TestGame.Until(runner, () => GameData.Instance.IsGameEnd);
     }
 }

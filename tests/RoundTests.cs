@@ -193,6 +193,7 @@ public class RoundTests
     {
         GameRunner runner = TestGame.StartLevel(1, data => data.SetLevelStarCount(1, 1, 1, 1));
         runner.Key(KeyCode.P);
+        runner.Key(KeyCode.P);
         // Full HP (100) and a gun at the recommended level (50) pass 25 a kill with no kills.
         CancelPack(runner, "五星礼包");
         Assert.Equal(ScoreType.S, GameData.Instance.scoreType);
@@ -268,6 +269,12 @@ public class RoundTests
 
         runner.Key(KeyCode.O);
         FramesUntilShown(runner, "[RebornBox]");
+        // A second revive and loss count each kill once.
+        PayBuild.PayBuildPayManage.NextResult = "Success";
+        runner.Click("RebornBox", "ReborenOnClick");
+        runner.Key(KeyCode.O);
+        FramesUntilShown(runner, "[RebornBox]");
+        Assert.Equal(GameData.Instance.KillCount, PlayerData.Instance.GetDailyCurrentCount()[0]);
         runner.Click("RebornBox", "CloseOnClick");
         string screen = runner.Show();
         Assert.Contains("titleSprite <text_fail>", screen);

@@ -62,6 +62,13 @@ public class SaveGameTests
         Assert.Equal(2, data.GetCurrentUnLockChapter());
         Assert.Equal(1, data.GetUnlockLevelState(2, 1));
 
+        // Level 7 of normal again, with hard passed: hard and nightmare stay as they are.
+        data.SetChapterUnLockDifficulty(1, 3);
+        data.SetUnlockLevelState(1, 2, 7);
+        data.UnlockNewLevel();
+        Assert.Equal(3, data.GetChapterUnLockDifficulty(1));
+        Assert.Equal(7, data.GetUnlockLevelState(1, 2));
+
         data.SetCurrentSelectChapter(3);
         data.SetCurrentSelectDifficulty(3);
         string before = data.GetUnlockLevelState();

@@ -21,6 +21,7 @@ public class ShopTests
         Assert.Contains("nameText: 钻石礼包", screen);
         Assert.Contains("nameText: 一把钻石", screen);
         Assert.DoesNotContain("nameText: 一小袋金币", screen);
+        Assert.Equal(450f, TestGame.Box<ShopBox>("ShopBox").itemScrollableArea.ContentLength);
 
         runner.Click("CoinTabItem", "TabOnClick");
         Assert.Equal(-500f, GameRunner.Find("ShopItem#1").transform.localPosition.x);

@@ -5,6 +5,12 @@ namespace UnityEngine
 {
     public static class Debug
     {
+        // The example and the tests run the game as a development build does.
+        public static bool isDebugBuild
+        {
+            get { return true; }
+        }
+
         public static void Log(object message)
         {
             Console.Out.WriteLine(message);
