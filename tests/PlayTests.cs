@@ -277,5 +277,6 @@ public class PlayTests
         runner.Click("RebornBox", "ReborenOnClick");
         Assert.False(GameData.Instance.IsGameEnd);
         TestGame.Until(runner, () => GameData.Instance.IsGameEnd);
+        Assert.False(GameData.Instance.IsWin);
     }
 }
