@@ -78,7 +78,7 @@ public class GamePlayerUI : UIBoxBase
 
     /// <summary>
     /// Subscribes to singleton events without unsubscribing here, so Init should run once per HUD
-    /// instance.
+    /// instance; the PlayerData event, which outlives the level, is left at destroy.
     /// </summary>
     public override void Init()
     {
@@ -210,6 +210,11 @@ public class GamePlayerUI : UIBoxBase
         }
         // Example: hp 30 of 100 gives x = -0.7, leaving 30% of the bar visible.
         hpSprite.ClipRect = new Rect(temp - 1, 0f, 1f, 1f);
+    }
+
+    private void OnDestroy()
+    {
+        SingletonBase<PlayerData>.Instance.BulletChangeEvent -= HasBulletCountChange;
     }
 
     private void HasBulletCountChange(int hasBulletCount)
