@@ -192,19 +192,19 @@ public class EquipBox : UIPackageBase
     {
         AudioManager.Instance.PlaySound(SoundName.Click, 1);
 
-        packageBox.ChangeTab(1);
+        packageBox.ChangeTab((int)PackageContentType.Gun);
     }
     public void AddPropOnClick()
     {
         AudioManager.Instance.PlaySound(SoundName.Click, 1);
 
-        packageBox.ChangeTab(2);
+        packageBox.ChangeTab((int)PackageContentType.Prop);
     }
     public void AddPartOnClick()
     {
         AudioManager.Instance.PlaySound(SoundName.Click, 1);
 
-        packageBox.ChangeTab(3);
+        packageBox.ChangeTab((int)PackageContentType.Part);
     }
     private void SlideOnDown()
     {

@@ -234,9 +234,8 @@ public class PropertyBox : UIBoxBase
     public void AddCoinOnClick()
     {
         AudioManager.Instance.PlaySound(SoundName.Click);
-        // The tab is chosen before Show: 0 is coins, 1 jewels, 2 bullets. ShopBox is shown only if
-        // it is not already current.
-        ShopBox.Instance.ChangeTab(0);
+        // The tab is chosen before Show. ShopBox is shown only if it is not already current.
+        ShopBox.Instance.ChangeTab((int)ShopType.Coin);
         if(UIManager.Instance.CurrentUIBoxType != UIBoxType.ShopBox)
         {
             UIManager.Instance.Show(UIBoxType.ShopBox);
@@ -246,7 +245,7 @@ public class PropertyBox : UIBoxBase
     public void AddJewelOnClick()
     {
         AudioManager.Instance.PlaySound(SoundName.Click);
-        ShopBox.Instance.ChangeTab(1);
+        ShopBox.Instance.ChangeTab((int)ShopType.Jewel);
         if (UIManager.Instance.CurrentUIBoxType != UIBoxType.ShopBox)
         {
             UIManager.Instance.Show(UIBoxType.ShopBox);
@@ -256,7 +255,7 @@ public class PropertyBox : UIBoxBase
     public void AddBulletOnClick()
     {
         AudioManager.Instance.PlaySound(SoundName.Click);
-        ShopBox.Instance.ChangeTab(2);
+        ShopBox.Instance.ChangeTab((int)ShopType.Bullet);
         if (UIManager.Instance.CurrentUIBoxType != UIBoxType.ShopBox)
         {
             UIManager.Instance.Show(UIBoxType.ShopBox);

@@ -286,9 +286,7 @@ public class UpgradeBox : UIBoxBase {
             CollectInfoEvent.SendEvent(CollectInfoEventType.Gun_UpgradeID, GunData.Instance.GetGunName(CurGunId), CurGunTabItem.GetPartName());
         } else {
             if (PlatformSetting.Instance.PayVersionType == PayVersionItemType.ShenHe) {
-                // Shop tab 0 in this case and tab 1 for gems below; these tab numbers are ShopType
-                // values.
-                ShopBox.Instance.ChangeTab(0);
+                ShopBox.Instance.ChangeTab((int)ShopType.Coin);
                 UIManager.Instance.Show(UIBoxType.ShopBox);
             } else {
                 PropNotEnoughBox.Instance.Show(PayType.CoinGift, null);
@@ -308,7 +306,7 @@ public class UpgradeBox : UIBoxBase {
             CollectInfoEvent.SendEvent(CollectInfoEventType.Gun_UpgradeID, GunData.Instance.GetGunName(CurGunId), CurGunTabItem.GetPartName());
         } else {
             if (PlatformSetting.Instance.PayVersionType == PayVersionItemType.ShenHe) {
-                ShopBox.Instance.ChangeTab(1);
+                ShopBox.Instance.ChangeTab((int)ShopType.Jewel);
                 UIManager.Instance.Show(UIBoxType.ShopBox);
             } else {
                 PropNotEnoughBox.Instance.Show(PayType.JewelGift, null);

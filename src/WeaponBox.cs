@@ -267,12 +267,12 @@ public class WeaponBox : UIBoxBase
                 if (costType == PropType.Coin)
                 {
                     //跳转到铸币处
-                    ShopBox.Instance.ChangeTab(0);
+                    ShopBox.Instance.ChangeTab((int)ShopType.Coin);
                 }
                 else
                 {
                     //跳转到钻石处
-                    ShopBox.Instance.ChangeTab(1);
+                    ShopBox.Instance.ChangeTab((int)ShopType.Jewel);
                 }
                 UIManager.Instance.Show(UIBoxType.ShopBox);
             }

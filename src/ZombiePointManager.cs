@@ -137,7 +137,7 @@ public class ZombiePointManager : MonoBehaviour
         zombieItem.Init();
         zombieItem.SetData(zombieId, pointStruct.startType, zombieMoveType, zombieHp);
         // Start type 1 enemies wait in place until one is hit.
-        if (pointStruct.startType == 1)
+        if (pointStruct.startType == (int)StartType.Idle)
         {
             ZombieManager.Instance.AddIdleZombie(zombieItem);
         }
