@@ -227,8 +227,7 @@ public class MissionBox : UIBoxBase
 	public override void ChangeTab( int tabIndex )
 	{
 		base.ChangeTab( tabIndex );
-		MissionContentType type = (MissionContentType)tabIndex;
-		this.CurMissionContentType = type;
+		this.CurMissionContentType = (MissionContentType)tabIndex;
 		this.achievementScrollArea.gameObject.SetActive( this.CurMissionContentType == MissionContentType.Achievement );
 		this.dailyScrollArea.gameObject.SetActive( this.CurMissionContentType == MissionContentType.Daily );
 	}

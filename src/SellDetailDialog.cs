@@ -28,8 +28,7 @@ public class SellDetailDialog : UIBoxBase
     {
         partBox = box;
         addCoinCount = coinCount;
-        string countStr = amuletCount.ToString();
-        descText.text = descStr.Replace("N", countStr).Replace("M", coinCount.ToString());
+        descText.text = descStr.Replace("N", amuletCount.ToString()).Replace("M", coinCount.ToString());
     }
 
     public override void Show()
