@@ -76,10 +76,10 @@ public class AchievementItem : MonoBehaviour
                 iconSpriteArr[i].scale = Vector3.one * 0.5f;
             }
             // Counts of 1000 or more are shown in whole thousands, truncated: 2500 shows as "2千".
-            int tempCount = rewardCountArr[i] / 1000;
-            if (tempCount > 0)
+            int thousands = rewardCountArr[i] / 1000;
+            if (thousands > 0)
             {
-                countTextArr[i].text = tempCount + "千";
+                countTextArr[i].text = thousands + "千";
             }
             else
             {

@@ -234,10 +234,10 @@ public class AmuletManager : SingletonBase<AmuletManager>
     /// <summary>
     /// 随机生成条属性
     /// </summary>
-    private AmuletProperty[] GetRandomAmuletProperty(int num)
+    private AmuletProperty[] GetRandomAmuletProperty(int count)
     {
-        AmuletProperty[] propertyArr = new AmuletProperty[num];
-        for (int i = 0; i < num; i++)
+        AmuletProperty[] propertyArr = new AmuletProperty[count];
+        for (int i = 0; i < count; i++)
         {
             // Random.Range with ints excludes the max, giving values 1 to 4; AllRandom is never
             // rolled here.
@@ -257,16 +257,16 @@ public class AmuletManager : SingletonBase<AmuletManager>
         int rowNum = data.GetDataRow();
         for (int i = 1; i <= rowNum; i++)
         {
-            AmuletQuality q = data.GetAmuletQuality(i);
-            AmuletFunProperty f = data.GetAmuletFunProperty(i);
-            if (q == quality && f == funProperty)
+            AmuletQuality rowQuality = data.GetAmuletQuality(i);
+            AmuletFunProperty rowFunProperty = data.GetAmuletFunProperty(i);
+            if (rowQuality == quality && rowFunProperty == funProperty)
             {
                 weightDic.Add(i, data.GetWeight(i));
                 if (data.GetExtract(i) == false)
                 {
                     // Rows not marked extractable take the property out of this amulet's copy, so
                     // it cannot be rolled again for the same amulet.
-                    dic[quality].Remove(f);
+                    dic[quality].Remove(rowFunProperty);
                 }
             }
         }

@@ -33,19 +33,19 @@ public class AwardPropBox : UIBoxBase
 
         propIdList.Clear();
         propCountList.Clear();
-        foreach (int i in dicResult.Keys)
+        foreach (int id in dicResult.Keys)
         {
             // 现有道具
-            if (i < 100)
+            if (id < 100)
             {
-                propIdList.Add(i);
-                propCountList.Add(dicResult[i]);
+                propIdList.Add(id);
+                propCountList.Add(dicResult[id]);
             }
             else
             {
-                for (int j = 0; j < dicResult[i]; j++)
+                for (int j = 0; j < dicResult[id]; j++)
                 {
-                    propIdList.Add(i);
+                    propIdList.Add(id);
                     propCountList.Add(1);
                 }
             }

@@ -26,14 +26,14 @@ public class BurningParticle : MonoBehaviour
         {
             return;
         }
-        ZombieItem zsc = other.gameObject.GetComponent<ZombieCollider>().selfZombieItem;
-        if (!zombieItemList.Contains(zsc))
+        ZombieItem zombieItem = other.gameObject.GetComponent<ZombieCollider>().selfZombieItem;
+        if (!zombieItemList.Contains(zombieItem))
         {
             // The timer is shared by every zombie in the fire and counts down only while one of
             // them stays inside.
             if (countTime < 0f)
             {
-                zsc.BeAttack(damage, zsc.transform.position, false, false);
+                zombieItem.BeAttack(damage, zombieItem.transform.position, false, false);
                 countTime = 0.5f;
             }
             countTime -= Time.deltaTime;

@@ -21,8 +21,8 @@ public class ClusterGrenade : GrenadeBase
     {
         base.Init(propId);
 
-        int[] gunPartsId = SingletonBase<PlayerData>.Instance.GetGunPartsLevel(SingletonBase<GameData>.Instance.CurWeaponId);
-        damage = SingletonBase<GunPartsAddtionData>.Instance.GetGunCurFire(SingletonBase<GameData>.Instance.CurWeaponId, gunPartsId) * SingletonBase<EqiupmentPropData>.Instance.GetEffectValue(propId);
+        int[] partsLevelArr = SingletonBase<PlayerData>.Instance.GetGunPartsLevel(SingletonBase<GameData>.Instance.CurWeaponId);
+        damage = SingletonBase<GunPartsAddtionData>.Instance.GetGunCurFire(SingletonBase<GameData>.Instance.CurWeaponId, partsLevelArr) * SingletonBase<EqiupmentPropData>.Instance.GetEffectValue(propId);
 
         // Collision and mesh are turned off on impact, so they are switched back on here for each
         // pooled reuse.

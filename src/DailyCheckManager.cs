@@ -17,10 +17,10 @@ public class DailyCheckManager : MonoSingletonBase<DailyCheckManager>
     {
         DontDestroyOnLoad(this.gameObject);
 
-        string temp = PlayerData.Instance.GetDailyDateTime();
-        if (!string.IsNullOrEmpty(temp))
+        string dateTimeText = PlayerData.Instance.GetDailyDateTime();
+        if (!string.IsNullOrEmpty(dateTimeText))
         {
-            DateTime history = DateTime.Parse(temp);
+            DateTime history = DateTime.Parse(dateTimeText);
             DateTime now = DateTime.Now;
             // Reset whenever the saved calendar date differs from today in either direction,
             // including a clock set back.
@@ -69,9 +69,9 @@ public class DailyCheckManager : MonoSingletonBase<DailyCheckManager>
         // DailyType value n uses slot n - 1. Counts only ever grow here and are not capped at the
         // target.
         int index = (int)dailyType - 1;
-        int temp = PlayerData.Instance.GetDailyCurrentCount(index);
-        temp += count;
-        PlayerData.Instance.SetDailyCurrentCount(index, temp);
+        int currentCount = PlayerData.Instance.GetDailyCurrentCount(index);
+        currentCount += count;
+        PlayerData.Instance.SetDailyCurrentCount(index, currentCount);
 
         if (GameData.Instance.DailyChangeEvent != null)
         {

@@ -50,10 +50,10 @@ public class DailyItem : MonoBehaviour
         PropQualityType quality = PropData.Instance.GetPropQualityType(rewardId);
         bgSprite.SetSprite("prop_" + quality.ToString().ToLower() + "_bg");
         // Counts of 1000 or more are shown in whole thousands, as AchievementItem shows them.
-        int tempCount = rewardCount / 1000;
-        if (tempCount > 0)
+        int thousands = rewardCount / 1000;
+        if (thousands > 0)
         {
-            countText.text = tempCount + "千";
+            countText.text = thousands + "千";
         }
         else
         {

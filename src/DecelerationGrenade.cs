@@ -13,8 +13,8 @@ public class DecelerationGrenade : GrenadeBase
     {
         base.Init(propId);
 
-        int[] gunPartsId = SingletonBase<PlayerData>.Instance.GetGunPartsLevel(SingletonBase<GameData>.Instance.CurWeaponId);
-        damage = SingletonBase<GunPartsAddtionData>.Instance.GetGunCurFire(SingletonBase<GameData>.Instance.CurWeaponId, gunPartsId) * SingletonBase<EqiupmentPropData>.Instance.GetEffectValue(propId);
+        int[] partsLevelArr = SingletonBase<PlayerData>.Instance.GetGunPartsLevel(SingletonBase<GameData>.Instance.CurWeaponId);
+        damage = SingletonBase<GunPartsAddtionData>.Instance.GetGunCurFire(SingletonBase<GameData>.Instance.CurWeaponId, partsLevelArr) * SingletonBase<EqiupmentPropData>.Instance.GetEffectValue(propId);
     }
 
     private void OnCollisionEnter(Collision collision)

@@ -41,8 +41,8 @@ public class EquipmentPropDialog : UIBoxBase
         propId = id;
 
         List<int> weaponEquipList = SingletonBase<PlayerData>.Instance.GetWeaponEquip();
-        int[] gunLevel = SingletonBase<PlayerData>.Instance.GetGunPartsLevel(weaponEquipList[0]);
-        float damage = SingletonBase<GunPartsAddtionData>.Instance.GetGunCurDamage(weaponEquipList[0], gunLevel);
+        int[] partsLevelArr = SingletonBase<PlayerData>.Instance.GetGunPartsLevel(weaponEquipList[0]);
+        float damage = SingletonBase<GunPartsAddtionData>.Instance.GetGunCurDamage(weaponEquipList[0], partsLevelArr);
         float damagePercent = SingletonBase<PropData>.Instance.GetDamagePercent(id);
         float speedPercent = SingletonBase<PropData>.Instance.GetSpeedPercent(id);
 

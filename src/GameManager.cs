@@ -222,11 +222,11 @@ public class GameManager : MonoSingletonBase<GameManager>
             int level = PlayerData.Instance.GetCurrentSelectLevel();
 
             //获取PlayerPrefs中保持的评分（-1）代表没有通过
-            int scoreType = PlayerData.Instance.GetLevelStarCount(chapter, difficulty, level);
+            int savedGrade = PlayerData.Instance.GetLevelStarCount(chapter, difficulty, level);
             int grade = (int)GameData.Instance.scoreType;
             // Only a better grade is saved. A stored value of -1 means the level has not been
             // passed, so any grade replaces it.
-            if (grade > scoreType)
+            if (grade > savedGrade)
             {
                 PlayerData.Instance.SetLevelStarCount(chapter, difficulty, level, grade);
             }

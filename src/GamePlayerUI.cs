@@ -103,17 +103,17 @@ public class GamePlayerUI : UIBoxBase
         else
         {
             // Prop ids are one-based while PropType is zero-based, so id 1 maps to enum value 0.
-            int temp = int.Parse(propId);
-            propType = (PropType)(temp - 1);
-            propIcon.SetSprite(SingletonBase<PropData>.Instance.GetIconName(temp));
+            int propIdNumber = int.Parse(propId);
+            propType = (PropType)(propIdNumber - 1);
+            propIcon.SetSprite(SingletonBase<PropData>.Instance.GetIconName(propIdNumber));
             PropCount = SingletonBase<PlayerData>.Instance.GetPropCount(propType);
         }
         // Level mission is stored as "type&count", e.g. "2&60" gives type 2 with count 60; missing
         // parts throw on Parse.
-        string[] temp2 = SingletonBase<LevelData>.Instance.GetLevelMission(currentId).Split('&');
-        int missionTypeId = int.Parse(temp2[0]);
+        string[] missionParts = SingletonBase<LevelData>.Instance.GetLevelMission(currentId).Split('&');
+        int missionTypeId = int.Parse(missionParts[0]);
         missionType = (MissionType)missionTypeId;
-        missionCount = int.Parse(temp2[1]);
+        missionCount = int.Parse(missionParts[1]);
         // Mission descriptions are keyed one-based, hence the +1 on the type id.
         missionDesc = SingletonBase<MissionData>.Instance.GetMissionDesc(missionTypeId + 1);
         SingletonBase<GameData>.Instance.MissionCountChangeEvent += MissionCountChange;
@@ -199,17 +199,17 @@ public class GamePlayerUI : UIBoxBase
     /// </summary>
     private void HpChange(float hp)
     {
-        float temp = hp / SingletonBase<GameData>.Instance.MaxHp;
-        if (temp < 0.334f)
+        float hpRatio = hp / SingletonBase<GameData>.Instance.MaxHp;
+        if (hpRatio < 0.334f)
         {
             MonoSingletonBase<ParticleManager>.Instance.ShowGuangLight();
         }
-        else if (temp < 0.667f)
+        else if (hpRatio < 0.667f)
         {
             MonoSingletonBase<ParticleManager>.Instance.ShowBanLight();
         }
         // Example: hp 30 of 100 gives x = -0.7, leaving 30% of the bar visible.
-        hpSprite.ClipRect = new Rect(temp - 1, 0f, 1f, 1f);
+        hpSprite.ClipRect = new Rect(hpRatio - 1, 0f, 1f, 1f);
     }
 
     private void OnDestroy()
@@ -407,14 +407,14 @@ public class GamePlayerUI : UIBoxBase
                 float bloodPercent = SingletonBase<PropData>.Instance.GetDamagePercent((int)propType + 1);
                 // Heals a percentage of max HP, e.g. 0.3 on 100 max adds 30.
                 SingletonBase<GameData>.Instance.Hp += (SingletonBase<GameData>.Instance.MaxHp * bloodPercent);
-                float bloodTemp = SingletonBase<GameData>.Instance.Hp / SingletonBase<GameData>.Instance.MaxHp;
+                float hpRatio = SingletonBase<GameData>.Instance.Hp / SingletonBase<GameData>.Instance.MaxHp;
                 // Mirrors the HpChange thresholds so the warning effects clear once health rises
                 // past them.
-                if (bloodTemp > 0.334f)
+                if (hpRatio > 0.334f)
                 {
                     MonoSingletonBase<ParticleManager>.Instance.HideGuangLight();
                 }
-                if (bloodTemp > 0.667f)
+                if (hpRatio > 0.667f)
                 {
                     MonoSingletonBase<ParticleManager>.Instance.HideBanLight();
                 }
@@ -423,9 +423,9 @@ public class GamePlayerUI : UIBoxBase
             case PropType.MagicBullet_Rare:   //魔法子弹
             case PropType.MagicBullet_Epic:   //魔法子弹
                 MonoSingletonBase<ParticleManager>.Instance.ShowMagicBullet();
-                float damagePercent2 = SingletonBase<PropData>.Instance.GetDamagePercent((int)propType + 1);
-                float speedPercent2 = SingletonBase<PropData>.Instance.GetSpeedPercent((int)propType + 1);
-                SingletonBase<GameData>.Instance.StartMagicBullet(damagePercent2, speedPercent2);
+                float damagePercent = SingletonBase<PropData>.Instance.GetDamagePercent((int)propType + 1);
+                float speedPercent = SingletonBase<PropData>.Instance.GetSpeedPercent((int)propType + 1);
+                SingletonBase<GameData>.Instance.StartMagicBullet(damagePercent, speedPercent);
                 break;
         }
     }

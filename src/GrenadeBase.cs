@@ -53,11 +53,11 @@ public class GrenadeBase : MonoBehaviour
         }
     }
 
-    protected void Grenade_AOE_Damage(Vector3 point, float _AOE_radius)
+    protected void Grenade_AOE_Damage(Vector3 point, float radius)
     {
         // Only colliders on the layer selected by this mask are found; each must carry a
         // ZombieCollider.
-        Collider[] enemyCols = Physics.OverlapSphere(point, _AOE_radius, 32768);
+        Collider[] enemyCols = Physics.OverlapSphere(point, radius, 32768);
 
         for (int i = 0; i < enemyCols.Length; i++)
         {

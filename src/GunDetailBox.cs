@@ -27,67 +27,67 @@ public class GunDetailBox : MonoBehaviour {
     {
         levelText.text = "等级: " + SingletonBase<PlayerData>.Instance.GetGunLevel(gunId) + "/" + SingletonBase<PlayerData>.Instance.GetMaxGunLevel(gunId);
 
-        float curDamage;
+        float maxLevelDamage;
         float gunDamage = SingletonBase<GunData>.Instance.GetGunDamage(gunId);
         float damageGrowthValue = SingletonBase<GunData>.Instance.GetDamageGrowthValue(gunId);
         // The full-upgrade value compounds growth once per level; for example, base 10 with 0.1
         // growth over 5 levels gives 10 × 1.1^5 ≈ 16.11.
-        curDamage = gunDamage * Mathf.Pow(1 + damageGrowthValue, maxLevel);
+        maxLevelDamage = gunDamage * Mathf.Pow(1 + damageGrowthValue, maxLevel);
 
-        float curClipSize;
+        float maxLevelClipSize;
         float clipSize = SingletonBase<GunData>.Instance.GetClipSize(gunId);
         float clipSizeGrowthValue = SingletonBase<GunData>.Instance.GetClipSizeGrowthValue(gunId);
-        curClipSize = clipSize * Mathf.Pow(1 + clipSizeGrowthValue, maxLevel);
+        maxLevelClipSize = clipSize * Mathf.Pow(1 + clipSizeGrowthValue, maxLevel);
 
-        float curShootingSpeed;
+        float maxLevelShootingSpeed;
         float shootingSpeed = SingletonBase<GunData>.Instance.GetShootingSpeed(gunId);
         float shootingSpeeGrowthValue = SingletonBase<GunData>.Instance.GetShootingSpeeGrowthValue(gunId);
-        curShootingSpeed = shootingSpeed * Mathf.Pow(1 + shootingSpeeGrowthValue, maxLevel);
+        maxLevelShootingSpeed = shootingSpeed * Mathf.Pow(1 + shootingSpeeGrowthValue, maxLevel);
 
-        float curReloadSpeed;
+        float maxLevelReloadSpeed;
         float reloadSpeed = SingletonBase<GunData>.Instance.GetReloadSpeed(gunId);
         float reloadSpeedGrowthValue = SingletonBase<GunData>.Instance.GetReloadSpeedGrowthValue(gunId);
-        curReloadSpeed = reloadSpeed * Mathf.Pow(1 + reloadSpeedGrowthValue, maxLevel);
+        maxLevelReloadSpeed = reloadSpeed * Mathf.Pow(1 + reloadSpeedGrowthValue, maxLevel);
 
-        float curGunStability;
+        float maxLevelStability;
         float stability = SingletonBase<GunData>.Instance.GetGunStability(gunId);
         float stabilityGrowthValue = SingletonBase<GunData>.Instance.GetStabilityGrowthValue(gunId);
-        curGunStability = stability * Mathf.Pow(1 + stabilityGrowthValue, maxLevel);
+        maxLevelStability = stability * Mathf.Pow(1 + stabilityGrowthValue, maxLevel);
 
-        float curShootingDistance;
+        float maxLevelShootingDistance;
         float shootingDistance = SingletonBase<GunData>.Instance.GetGunShootingDistance(gunId);
         float shootingDistanceGrowthValue = SingletonBase<GunData>.Instance.GetShootingDistanceGrowthValue(gunId);
-        curShootingDistance = shootingDistance * Mathf.Pow(1 + shootingDistanceGrowthValue, maxLevel);
+        maxLevelShootingDistance = shootingDistance * Mathf.Pow(1 + shootingDistanceGrowthValue, maxLevel);
 
         int[] parts = SingletonBase<PlayerData>.Instance.GetGunPartsLevel(gunId);
 
-        float curMaxDamage = (float)SingletonBase<GunPartsAddtionData>.Instance.GetGunCurDamage(gunId, parts);
-        float curMaxFire = (float)SingletonBase<GunPartsAddtionData>.Instance.GetGunCurShoootingSpeed(gunId, parts);
-        float curMaxClip = (float)SingletonBase<GunPartsAddtionData>.Instance.GetGunCurClipSze(gunId, parts);
-        float curMaxReload = (float)SingletonBase<GunPartsAddtionData>.Instance.GetGunCurReloadSpeed(gunId, parts);
+        float curDamage = SingletonBase<GunPartsAddtionData>.Instance.GetGunCurDamage(gunId, parts);
+        float curShootingSpeed = SingletonBase<GunPartsAddtionData>.Instance.GetGunCurShoootingSpeed(gunId, parts);
+        float curClipSize = SingletonBase<GunPartsAddtionData>.Instance.GetGunCurClipSze(gunId, parts);
+        float curReloadSpeed = SingletonBase<GunPartsAddtionData>.Instance.GetGunCurReloadSpeed(gunId, parts);
         // Stability and distance use the base values with no part bonuses, so their bars show base
         // divided by the fully grown value.
-        float curMaxStability = (float)SingletonBase<GunData>.Instance.GetGunStability(gunId);
-        float curMaxDistance = (float)SingletonBase<GunData>.Instance.GetGunShootingDistance(gunId);
+        float curStability = SingletonBase<GunData>.Instance.GetGunStability(gunId);
+        float curShootingDistance = SingletonBase<GunData>.Instance.GetGunShootingDistance(gunId);
 
-        damageValueText.text = curMaxDamage.ToString("F2") + "/" + curDamage.ToString("F2");
-        shootingSpeedValueText.text = curMaxFire.ToString("F2") + "/" + curShootingSpeed.ToString("F2");
+        damageValueText.text = curDamage.ToString("F2") + "/" + maxLevelDamage.ToString("F2");
+        shootingSpeedValueText.text = curShootingSpeed.ToString("F2") + "/" + maxLevelShootingSpeed.ToString("F2");
         // Clip size is a whole number of rounds, so it is rounded instead of shown with two
         // decimals.
-        clipSizeValueText.text = Mathf.RoundToInt(curMaxClip) + "/" + Mathf.RoundToInt(curClipSize);
-        reloadSpeedValueText.text = curMaxReload.ToString("F2") + "/" + curReloadSpeed.ToString("F2");
-        stabilityValueText.text = curMaxStability.ToString("F2") + "/" + curGunStability.ToString("F2");
-        shootingDistanceValueText.text = curMaxDistance.ToString("F2") + "/" + curShootingDistance.ToString("F2");
+        clipSizeValueText.text = Mathf.RoundToInt(curClipSize) + "/" + Mathf.RoundToInt(maxLevelClipSize);
+        reloadSpeedValueText.text = curReloadSpeed.ToString("F2") + "/" + maxLevelReloadSpeed.ToString("F2");
+        stabilityValueText.text = curStability.ToString("F2") + "/" + maxLevelStability.ToString("F2");
+        shootingDistanceValueText.text = curShootingDistance.ToString("F2") + "/" + maxLevelShootingDistance.ToString("F2");
 
-        damageProgressBar.SetProgress(curMaxDamage / curDamage);
-        clipSizeProgressBar.SetProgress(curMaxClip / curClipSize);
+        damageProgressBar.SetProgress(curDamage / maxLevelDamage);
+        clipSizeProgressBar.SetProgress(curClipSize / maxLevelClipSize);
         // Fire rate and reload use the inverse ratio (max over current), so for these stats the
         // bar reads as the upgraded value over the current one. A zero divisor here, or in the
         // other rows, produces Infinity or NaN.
-        shootingSpeedProgressBar.SetProgress(curShootingSpeed / curMaxFire);
-        reloadSpeedProgressBar.SetProgress(curReloadSpeed / curMaxReload);
-        stabilityProgressBar.SetProgress(curMaxStability / curGunStability);
-        shootingDistanceProgressBar.SetProgress(curMaxDistance / curShootingDistance);
+        shootingSpeedProgressBar.SetProgress(maxLevelShootingSpeed / curShootingSpeed);
+        reloadSpeedProgressBar.SetProgress(maxLevelReloadSpeed / curReloadSpeed);
+        stabilityProgressBar.SetProgress(curStability / maxLevelStability);
+        shootingDistanceProgressBar.SetProgress(curShootingDistance / maxLevelShootingDistance);
         
     }
 }

@@ -106,7 +106,7 @@ public class LevelInfoBox : UIBoxBase
     {
         // Key is difficulty, chapter and level as decimal digits, e.g. difficulty 3, chapter 1,
         // level 7 gives 317; it holds only while chapter and level stay below 10.
-        int levelType = currentSelectDiffculty * 100 + currentSelectChapter * 10 + currentSelectLevel;
+        int levelKey = currentSelectDiffculty * 100 + currentSelectChapter * 10 + currentSelectLevel;
 
         //设置章节
         switch (currentSelectChapter)
@@ -137,7 +137,7 @@ public class LevelInfoBox : UIBoxBase
                 break;
         }
 
-        int[] idArr = UILevelData.Instance.GetRewardPropId(levelType);
+        int[] idArr = UILevelData.Instance.GetRewardPropId(levelKey);
         for (int i = 0; i < idArr.Length; i++)
         {
             // Reward ids below 4 use a full-size icon on the normal background; ids 4 to 99 use a
@@ -162,14 +162,14 @@ public class LevelInfoBox : UIBoxBase
 
                 // For ids of 100 and above the tens digit picks the quality, e.g. 134 gives 3,
                 // which is cast to PropQualityType.
-                int quantity = idArr[i] % 100 / 10;
-                PropQualityType qualityType =(PropQualityType)(quantity);
+                int quality = idArr[i] % 100 / 10;
+                PropQualityType qualityType =(PropQualityType)(quality);
                 rewardBgSpriteArr[i].SetSprite("prop_" + qualityType.ToString().ToLower()+"_bg");
             }
         }
 
         //显示推荐枪械
-        int[] gunIdArr = UILevelData.Instance.GetRecommendGunArr(levelType);
+        int[] gunIdArr = UILevelData.Instance.GetRecommendGunArr(levelKey);
         // Expects no more recommended guns than there are commend sprites and texts.
         for (int i = 0; i < gunIdArr.Length; i++)
         {
@@ -178,7 +178,7 @@ public class LevelInfoBox : UIBoxBase
         }
 
         //推荐等级
-        recommendLevelValue = UILevelData.Instance.GetRecommendFire(levelType);
+        recommendLevelValue = UILevelData.Instance.GetRecommendFire(levelKey);
         recommendLevelText.text = "关卡所需等级：" + recommendLevelValue;
     }
 

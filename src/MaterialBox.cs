@@ -153,11 +153,10 @@ public class MaterialBox : UIPackageBase
         for (int i = 0; i < materialItemList.Count; i++)
         {
             Transform oriTran = materialItemList[i].transform;
-            // The name "row" holds the column index and "column" holds the row; item 7 sits at x
-            // -270 + 105 = -165 and y 53 - 130 = -77.
-            int row = i % 6;
-            int column = i / 6;
-            oriTran.localPosition = new Vector3(-270 + 105 * row, 53 - 130 * column, 0);
+            // Item 7 sits at x -270 + 105 = -165 and y 53 - 130 = -77.
+            int column = i % 6;
+            int row = i / 6;
+            oriTran.localPosition = new Vector3(-270 + 105 * column, 53 - 130 * row, 0);
         }
     }
 

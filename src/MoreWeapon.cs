@@ -18,9 +18,9 @@ public class MoreWeapon : OnceWeapon
         // Pellets are spread at fixed 40-degree steps, so nine pellets cover 0 to 320 degrees in
         // one ring.
         angle = index * 40;
-        float temp = Mathf.PI * (angle / 180);
-        float right = r * Mathf.Sin(temp);
-        float up = r * Mathf.Cos(temp);
+        float radians = Mathf.PI * (angle / 180);
+        float right = r * Mathf.Sin(radians);
+        float up = r * Mathf.Cos(radians);
 
         return cameraTran.forward + right * cameraTran.right + up * cameraTran.up;
     }

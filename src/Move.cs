@@ -20,7 +20,7 @@ public class Move : MonoBehaviour
 	public float speed;
 	public Direction direction = Direction.Right;
 	private int index = 0;
-	private float nextPosY = 0.0f;
+	private float recycleThreshold = 0.0f;
 
 	void Start()
 	{
@@ -34,7 +34,7 @@ public class Move : MonoBehaviour
 		index = 0;
 		// The first recycle fires once the strip has moved one width from local zero. This assumes
 		// the children are spaced exactly width apart.
-		nextPosY =  width;
+		recycleThreshold =  width;
 	}
 	
 	int SortCompare(Transform tranX, Transform tranY)
@@ -90,7 +90,7 @@ public class Move : MonoBehaviour
 		}
 		float offset = (direction == Direction.Left || direction == Direction.Right) ? transform.localPosition.x : transform.localPosition.y;
 		// At most one child is recycled per frame, so a step larger than width falls behind.
-		if(Mathf.Abs(offset) > nextPosY)
+		if(Mathf.Abs(offset) > recycleThreshold)
 		{
 			switch(direction)
 			{
@@ -122,7 +122,7 @@ public class Move : MonoBehaviour
 			{
 				index = 0;
 			}
-			nextPosY += width;
+			recycleThreshold += width;
 		}
 	}
 }

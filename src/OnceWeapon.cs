@@ -45,9 +45,9 @@ public class OnceWeapon : WeaponBase
         base.SetData(id);
         this.id = id;
 
-        int[] currentLevel = SingletonBase<PlayerData>.Instance.GetGunPartsLevel(id);
-        coolTime = SingletonBase<GunPartsAddtionData>.Instance.GetGunCurShoootingSpeed(id, currentLevel);
-        originDamage = SingletonBase<GunPartsAddtionData>.Instance.GetGunCurDamage(id, currentLevel);
+        int[] partsLevel = SingletonBase<PlayerData>.Instance.GetGunPartsLevel(id);
+        coolTime = SingletonBase<GunPartsAddtionData>.Instance.GetGunCurShoootingSpeed(id, partsLevel);
+        originDamage = SingletonBase<GunPartsAddtionData>.Instance.GetGunCurDamage(id, partsLevel);
 
         int currentLevelId = SingletonBase<PlayerData>.Instance.GetCurrentLevelId();
         int[] gunArr = SingletonBase<UILevelData>.Instance.GetRecommendGunArr(currentLevelId);
@@ -85,8 +85,8 @@ public class OnceWeapon : WeaponBase
         isCanHoldToFire = SingletonBase<GunData>.Instance.GetIsCanHoldToFire(id);
         fireSoundName = SingletonBase<GunData>.Instance.GetFireSoundName(id);
         reloadSoundName = SingletonBase<GunData>.Instance.GetReloadSoundName(id);
-        reloadSpeed = SingletonBase<GunPartsAddtionData>.Instance.GetGunCurReloadSpeed(id, currentLevel);
-        MaxBulletCount = Mathf.RoundToInt(SingletonBase<GunPartsAddtionData>.Instance.GetGunCurClipSze(id, currentLevel));
+        reloadSpeed = SingletonBase<GunPartsAddtionData>.Instance.GetGunCurReloadSpeed(id, partsLevel);
+        MaxBulletCount = Mathf.RoundToInt(SingletonBase<GunPartsAddtionData>.Instance.GetGunCurClipSze(id, partsLevel));
         int ownBulletCount = SingletonBase<PlayerData>.Instance.GetPropCount(PropType.Bullet);
         // The clip is filled from the shared stock, which is reduced by what was loaded; a short
         // stock is emptied into the clip.
@@ -104,8 +104,8 @@ public class OnceWeapon : WeaponBase
         fireAnimTime = SingletonBase<GunData>.Instance.GetFireAnimTime(id);
         reloadAnimTime = SingletonBase<GunData>.Instance.GetReloadAnimTime(id);
         headshotDamageRate = SingletonBase<GunData>.Instance.GetHeadShotDamageRate(id);
-        stability = SingletonBase<GunPartsAddtionData>.Instance.GetGunCurStability(id, currentLevel);
-        fireDistance = SingletonBase<GunPartsAddtionData>.Instance.GetGunCurShootingDistance(id, currentLevel);
+        stability = SingletonBase<GunPartsAddtionData>.Instance.GetGunCurStability(id, partsLevel);
+        fireDistance = SingletonBase<GunPartsAddtionData>.Instance.GetGunCurShootingDistance(id, partsLevel);
 
         // Higher stability gives a smaller spread radius; stability must not be zero.
         maxR = 1 / stability;
@@ -164,9 +164,9 @@ public class OnceWeapon : WeaponBase
         // angle.
         r = Random.Range(0, maxR);
         angle = Random.Range(0, 360);
-        float temp = Mathf.PI * (angle / 180);
-        float right = r * Mathf.Sin(temp);
-        float up = r * Mathf.Cos(temp);
+        float radians = Mathf.PI * (angle / 180);
+        float right = r * Mathf.Sin(radians);
+        float up = r * Mathf.Cos(radians);
 
         return cameraTran.forward + right * cameraTran.right + up * cameraTran.up;
     }

@@ -89,59 +89,59 @@ public class OpenAwardManager : SingletonBase<OpenAwardManager>
                 case PropRareType.Coin:
                     // An int Random.Range excludes the max, so any list index can be drawn. An
                     // empty list makes the index throw.
-                    int coinIndex = coinTypeList[Random.Range(0,coinTypeList.Count)];
+                    int coinPropId = coinTypeList[Random.Range(0,coinTypeList.Count)];
                     // Two slots that draw the same id add up their counts.
-                    PropDict[coinIndex] = PropDict.GetValueOrDefault(coinIndex) + awardProCount[i];
+                    PropDict[coinPropId] = PropDict.GetValueOrDefault(coinPropId) + awardProCount[i];
                 break;
 
                 case PropRareType.Bullet:
-                    int bulletIndex = bulletTypeList[Random.Range(0,bulletTypeList.Count)];
-                    PropDict[bulletIndex] = PropDict.GetValueOrDefault(bulletIndex) + awardProCount[i];
+                    int bulletPropId = bulletTypeList[Random.Range(0,bulletTypeList.Count)];
+                    PropDict[bulletPropId] = PropDict.GetValueOrDefault(bulletPropId) + awardProCount[i];
                 break;
 
                 case PropRareType.Jewel:
-                    int jewelIndex = jewelTypeList[Random.Range(0,jewelTypeList.Count)];
-                    PropDict[jewelIndex] = PropDict.GetValueOrDefault(jewelIndex) + awardProCount[i];
+                    int jewelPropId = jewelTypeList[Random.Range(0,jewelTypeList.Count)];
+                    PropDict[jewelPropId] = PropDict.GetValueOrDefault(jewelPropId) + awardProCount[i];
                 break;
 
                 case PropRareType.Equip_Normal:
-                    int equipNormalIndex = equipNormalTypeList[Random.Range(0,equipNormalTypeList.Count)];
-                    PropDict[equipNormalIndex] = PropDict.GetValueOrDefault(equipNormalIndex) + awardProCount[i];
+                    int equipNormalPropId = equipNormalTypeList[Random.Range(0,equipNormalTypeList.Count)];
+                    PropDict[equipNormalPropId] = PropDict.GetValueOrDefault(equipNormalPropId) + awardProCount[i];
                 break;
 
                 case PropRareType.Equip_Rare:
-                    int equipRareIndex = equipRareTypeList[Random.Range(0,equipRareTypeList.Count)];
-                    PropDict[equipRareIndex] = PropDict.GetValueOrDefault(equipRareIndex) + awardProCount[i];
+                    int equipRarePropId = equipRareTypeList[Random.Range(0,equipRareTypeList.Count)];
+                    PropDict[equipRarePropId] = PropDict.GetValueOrDefault(equipRarePropId) + awardProCount[i];
                 break;
 
                 case PropRareType.Equip_Epic:
-                    int equipEpicIndex = equipEpicTypeList[Random.Range(0,equipEpicTypeList.Count)];
-                    PropDict[equipEpicIndex] = PropDict.GetValueOrDefault(equipEpicIndex) + awardProCount[i];
+                    int equipEpicPropId = equipEpicTypeList[Random.Range(0,equipEpicTypeList.Count)];
+                    PropDict[equipEpicPropId] = PropDict.GetValueOrDefault(equipEpicPropId) + awardProCount[i];
                 break;
 
                 case PropRareType.Equip_Legend:
-                    int equipLegendIndex = equipLegendTypeList[Random.Range(0,equipLegendTypeList.Count)];
-                    PropDict[equipLegendIndex] = PropDict.GetValueOrDefault(equipLegendIndex) + awardProCount[i];
+                    int equipLegendPropId = equipLegendTypeList[Random.Range(0,equipLegendTypeList.Count)];
+                    PropDict[equipLegendPropId] = PropDict.GetValueOrDefault(equipLegendPropId) + awardProCount[i];
                 break;
 
                 case PropRareType.Amulet_Normal:
-                    int amuletNormalIndex = amuletNormalTypeList[Random.Range(0,amuletNormalTypeList.Count)];
-                    PropDict[amuletNormalIndex] = PropDict.GetValueOrDefault(amuletNormalIndex) + awardProCount[i];
+                    int amuletNormalPropId = amuletNormalTypeList[Random.Range(0,amuletNormalTypeList.Count)];
+                    PropDict[amuletNormalPropId] = PropDict.GetValueOrDefault(amuletNormalPropId) + awardProCount[i];
                 break;
 
                 case PropRareType.Amulet_Rare:
-                    int amuletRareIndex = amuletRareTypeList[Random.Range(0,amuletRareTypeList.Count)];
-                    PropDict[amuletRareIndex] = PropDict.GetValueOrDefault(amuletRareIndex) + awardProCount[i];
+                    int amuletRarePropId = amuletRareTypeList[Random.Range(0,amuletRareTypeList.Count)];
+                    PropDict[amuletRarePropId] = PropDict.GetValueOrDefault(amuletRarePropId) + awardProCount[i];
                 break;
 
                 case PropRareType.Amulet_Epic:
-                    int amuletEpicIndex = amuletEpicTypeList[Random.Range(0,amuletEpicTypeList.Count)];
-                    PropDict[amuletEpicIndex] = PropDict.GetValueOrDefault(amuletEpicIndex) + awardProCount[i];
+                    int amuletEpicPropId = amuletEpicTypeList[Random.Range(0,amuletEpicTypeList.Count)];
+                    PropDict[amuletEpicPropId] = PropDict.GetValueOrDefault(amuletEpicPropId) + awardProCount[i];
                 break;
 
                 case PropRareType.Amulet_Legend:
-                    int amuletLegendIndex = amuletLegendTypeList[Random.Range(0,amuletLegendTypeList.Count)];
-                    PropDict[amuletLegendIndex] = PropDict.GetValueOrDefault(amuletLegendIndex) + awardProCount[i];
+                    int amuletLegendPropId = amuletLegendTypeList[Random.Range(0,amuletLegendTypeList.Count)];
+                    PropDict[amuletLegendPropId] = PropDict.GetValueOrDefault(amuletLegendPropId) + awardProCount[i];
                 break;
             }
         }

@@ -28,8 +28,8 @@ public class PartBox : UIPackageBase
 		
 		this.itemPool = PathologicalGames.PoolManager.Pools["UIItemPool"];
 		
-		List<Amulet> Amulet = SingletonBase<PlayerData>.Instance.GetAmulet();
-		this.InitData( Amulet );
+		List<Amulet> amuletList = SingletonBase<PlayerData>.Instance.GetAmulet();
+		this.InitData( amuletList );
 		
 		SingletonBase<PlayerData>.Instance.AmuletListStateChangeEvent += this.AmuletListStateChange;
 		SingletonBase<PlayerData>.Instance.AmuletEquipStateChangeEvent += this.AmuletEquipStateChange;

@@ -318,14 +318,14 @@ public class PlayerController : MonoBehaviour {
         {
             curWeapon.FireOnUp();
         }
-        int s = 0;
+        int leftBulletCount = 0;
         // Bullets left in every equipped weapon, not just the current one, are added back to the
         // player's stock.
         for (int i = 0; i < weaponArr.Length; i++)
         {
-            s += weaponArr[i].BulletCount;
+            leftBulletCount += weaponArr[i].BulletCount;
         }
-        SingletonBase<PlayerData>.Instance.AddPropCount(PropType.Bullet, s);
+        SingletonBase<PlayerData>.Instance.AddPropCount(PropType.Bullet, leftBulletCount);
     }
 
     private void GamePause(bool isPause)

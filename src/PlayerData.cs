@@ -793,11 +793,11 @@ public class PlayerData : IJsonData<PlayerData>
     /// </summary>
     public int GetGunLevel(int id)
     {
-        int[] gunLevel = GetGunPartsLevel(id);
+        int[] gunPartsLevel = GetGunPartsLevel(id);
         int currentLevel = 0;
-        for (int i = 0; i < gunLevel.Length; i++)
+        for (int i = 0; i < gunPartsLevel.Length; i++)
         {
-            currentLevel += gunLevel[i];
+            currentLevel += gunPartsLevel[i];
         }
         return currentLevel * SingletonBase<GunData>.Instance.GetUpgradeLevel(id) + SingletonBase<GunData>.Instance.GetBaseLevel(id);
     }
@@ -906,9 +906,9 @@ public class PlayerData : IJsonData<PlayerData>
         return (int)GetProperty("CurrentSelectDifficulty");
     }
 
-    public void SetCurrentSelectDifficulty(int chapter)
+    public void SetCurrentSelectDifficulty(int difficulty)
     {
-        SetProperty("CurrentSelectDifficulty", chapter);
+        SetProperty("CurrentSelectDifficulty", difficulty);
     }
 
     /// <summary>
@@ -1016,10 +1016,10 @@ public class PlayerData : IJsonData<PlayerData>
     /// get difficulty 1 completed and difficulty 2 opened. In the target chapter, all lower
     /// difficulties are marked complete at level 7.
     /// </summary>
-    public void SetUnlockLevel(int chapterId, int difficultyint, int levelId)
+    public void SetUnlockLevel(int chapterId, int difficultyId, int levelId)
     {
         chapterId = Mathf.Clamp(chapterId, 1, 3);
-        difficultyint = Mathf.Clamp(difficultyint, 1, 3);
+        difficultyId = Mathf.Clamp(difficultyId, 1, 3);
         levelId = Mathf.Clamp(levelId, 1, 7);
 
         // Sets the chapter as the furthest unlocked one, even if a later chapter was already
@@ -1035,12 +1035,12 @@ public class PlayerData : IJsonData<PlayerData>
             }
         }
 
-        SetChapterUnLockDifficulty(chapterId, difficultyint);
-        for (int i = 1; i < difficultyint; i++)
+        SetChapterUnLockDifficulty(chapterId, difficultyId);
+        for (int i = 1; i < difficultyId; i++)
         {
             SetUnlockLevelState(chapterId, i, 7);
         }
-        SetUnlockLevelState(chapterId, difficultyint, levelId);
+        SetUnlockLevelState(chapterId, difficultyId, levelId);
 
     }
 

@@ -98,8 +98,8 @@ public class PropBox : UIPackageBase
 	
 	void PropEquipStateChange( string propIdStr )
 	{
-		int typeId = int.Parse( propIdStr );
-		PropType propType = (PropType)(typeId - 1);
+		int propId = int.Parse( propIdStr );
+		PropType propType = (PropType)(propId - 1);
 		for ( int index = 0; index < this.propItemList.Count; ++index )
 		{
 			this.propItemList[index].SetPropEquipState( false );

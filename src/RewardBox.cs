@@ -24,9 +24,9 @@ public class RewardBox : UIBoxBase
     public override void Show()
     {
         base.Show();
-        Transform temp;
+        Transform itemTran;
         RewardItem item;
-        int tempX = 0;
+        int startX = 0;
         switch (SingletonBase<GameData>.Instance.scoreType)
         {
             case ScoreType.A:
@@ -34,32 +34,32 @@ public class RewardBox : UIBoxBase
                 cardCount = 3;
                 // Cards are 240 apart and the start is chosen to centre them, e.g. three cards sit
                 // at -240, 0 and 240.
-                tempX = -240;
+                startX = -240;
                 break;
             case ScoreType.B:
             case ScoreType.C:
                 cardCount = 2;
-                tempX = -120;
+                startX = -120;
                 break;
             case ScoreType.D:
                 cardCount = 1;
-                tempX = 0;
+                startX = 0;
                 break;
         }
         for (int i = 0; i < cardCount; i++)
         {
             // Expects children named RewardItem0 to RewardItem2; an unmatched grade leaves
             // cardCount from the earlier showing.
-            temp = itemContainer.Find("RewardItem" + i);
-            temp.gameObject.SetActive(true);
-            temp.localPosition = new Vector3(tempX + i * 240, 0f, 0f);
-            item = temp.GetComponent<RewardItem>();
+            itemTran = itemContainer.Find("RewardItem" + i);
+            itemTran.gameObject.SetActive(true);
+            itemTran.localPosition = new Vector3(startX + i * 240, 0f, 0f);
+            item = itemTran.GetComponent<RewardItem>();
             item.InitData(this);
         }
         for (int i = cardCount; i < 3; i++)
         {
-            temp = itemContainer.Find("RewardItem" + i);
-            temp.gameObject.SetActive(false);
+            itemTran = itemContainer.Find("RewardItem" + i);
+            itemTran.gameObject.SetActive(false);
         }
         // Text reads "tap N cards to draw rewards".
         descText.text = "点击" + cardCount + "张卡牌抽取奖品";

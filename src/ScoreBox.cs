@@ -112,21 +112,21 @@ public class ScoreBox : UIBoxBase
 
     void SetGameState(bool isWin)
     {
-        Color temp;
+        Color outlineColor;
         if (isWin)
         {
-            temp = new Color(236f / 255f, 121f / 255f, 90f / 255f, 1f);
+            outlineColor = new Color(236f / 255f, 121f / 255f, 90f / 255f, 1f);
         }
         else
         {
-            temp = new Color(190f / 255f, 123f / 255f, 255f / 255f);
+            outlineColor = new Color(190f / 255f, 123f / 255f, 255f / 255f);
         }
         titleSprite.SetSprite(isWin ? "text_success" : "text_fail");
-        scoreText.OutlineColor = temp;
-        levelText.OutlineColor = temp;
-        baseGiftDescText.OutlineColor = temp;
-        attackGiftDescText.OutlineColor = temp;
-        perfectGiftDescText.OutlineColor = temp;
+        scoreText.OutlineColor = outlineColor;
+        levelText.OutlineColor = outlineColor;
+        baseGiftDescText.OutlineColor = outlineColor;
+        attackGiftDescText.OutlineColor = outlineColor;
+        perfectGiftDescText.OutlineColor = outlineColor;
         totalGiftDescText.gameObject.SetActive(isWin);
         totalGiftText.gameObject.SetActive(isWin);
         totalGiftSprite.gameObject.SetActive(isWin);

@@ -150,7 +150,7 @@ public class WeaponBox : UIBoxBase
     {
         int rowCount = GunData.Instance.GetDataRow();
 
-        int i = 1, k = 1;
+        int i = 1, tabKey = 1;
         int staIndex = 1;
         for (i = 1; i <= rowCount; i++)
         {
@@ -161,12 +161,12 @@ public class WeaponBox : UIBoxBase
             }
             // The tab key is id / 10, so guns 11 to 19 share tab 1 and gun 23 goes to tab 2. Rows
             // where GetIsUse is false get no tab.
-            k = id / 10;
-            if (!gunListDict.ContainsKey(k))
+            tabKey = id / 10;
+            if (!gunListDict.ContainsKey(tabKey))
             {
-                gunListDict.Add(k, new List<int>());
+                gunListDict.Add(tabKey, new List<int>());
             }
-            gunListDict[k].Add(id);
+            gunListDict[tabKey].Add(id);
         }
         foreach (var key in gunListDict.Keys)
         {
@@ -176,21 +176,21 @@ public class WeaponBox : UIBoxBase
             // The x position comes from the key, not from a running count: key 1 sits at -285 and
             // key 3 at -55. Missing keys leave gaps.
             trans.localPosition = new Vector3(-285 + (key - staIndex) * 115, 0, 0);
-            TabItem item = trans.GetComponent<TabItem>();
-            item.SetTabIndex(key, this);
-            item.SetTabState(false);
-            item.SetTabTitle(GunData.Instance.GetGunTypeName(gunListDict[key][0]));
-            item.SetLayer(UIBoxType.WeaponBox);
-            tabDict.Add(key, item);
+            TabItem tabItem = trans.GetComponent<TabItem>();
+            tabItem.SetTabIndex(key, this);
+            tabItem.SetTabState(false);
+            tabItem.SetTabTitle(GunData.Instance.GetGunTypeName(gunListDict[key][0]));
+            tabItem.SetLayer(UIBoxType.WeaponBox);
+            tabDict.Add(key, tabItem);
 
             //itemList
             trans = itemPool.Spawn("WeaponItem");
             trans.parent = itemContainer;
             trans.localPosition = Vector3.zero;
-            WeaponItem item2 = trans.GetComponent<WeaponItem>();
-            item2.InitData(gunListDict[key], this);
-            item2.SetWeaponState(false);
-            weaponDict.Add(key, item2);
+            WeaponItem weaponItem = trans.GetComponent<WeaponItem>();
+            weaponItem.InitData(gunListDict[key], this);
+            weaponItem.SetWeaponState(false);
+            weaponDict.Add(key, weaponItem);
         }
         // This assumes some usable gun has an id from 10 to 19. Otherwise tab 1 does not exist and
         // the setter throws.

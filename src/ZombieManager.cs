@@ -27,8 +27,8 @@ public class ZombieManager : MonoSingletonBase<ZombieManager>
         string[] npcStr = LevelData.Instance.GetLevelMission(currentLevel).Split('&');
         // Mission string is '&'-separated: type, an unused field, position "x*y*z", euler angles,
         // escort hp.
-        int npcType = int.Parse(npcStr[0]);
-        switch (npcType)
+        int missionType = int.Parse(npcStr[0]);
+        switch (missionType)
         {
             case (int)MissionType.Clear:
                 break;
@@ -69,11 +69,11 @@ public class ZombieManager : MonoSingletonBase<ZombieManager>
             PlayerPointStruct playerPoint = new PlayerPointStruct();
             playerPointList.Add(playerPoint);
             playerPoint.zombiePointList = new List<ZombiePointStruct>();
-            string[] zmobiePointArray = parentArray[i].Split(':');
+            string[] playerPointArray = parentArray[i].Split(':');
 
             if (i == 0)
             {
-                string[] itemArray = zmobiePointArray[0].Split('~');
+                string[] itemArray = playerPointArray[0].Split('~');
                 string[] pointArray = itemArray[0].Split('*');
                 string[] angleArray = itemArray[1].Split('*');
                 playerPoint.firstPoint = true;
@@ -82,18 +82,18 @@ public class ZombieManager : MonoSingletonBase<ZombieManager>
             }
             else
             {
-                string[] pointArray = zmobiePointArray[0].Split('*');
+                string[] pointArray = playerPointArray[0].Split('*');
                 playerPoint.firstPoint = false;
                 playerPoint.pointValue = new Vector3(float.Parse(pointArray[0], CultureInfo.InvariantCulture), float.Parse(pointArray[1], CultureInfo.InvariantCulture), float.Parse(pointArray[2], CultureInfo.InvariantCulture));
             }
 
-            if (string.IsNullOrEmpty(zmobiePointArray[1]))
+            if (string.IsNullOrEmpty(playerPointArray[1]))
             {
                 // A stop without spawns ends parsing, so any later stops are dropped.
                 break;
             }
-            string[] arrayArray = zmobiePointArray[1].Split('#');
-            for (int j = 0; j < arrayArray.Length; j++)
+            string[] zombiePointArray = playerPointArray[1].Split('#');
+            for (int j = 0; j < zombiePointArray.Length; j++)
             {
                 ZombiePointStruct zombiePoint = new ZombiePointStruct();
                 zombiePoint.playerPointIndex = i;
@@ -104,7 +104,7 @@ public class ZombieManager : MonoSingletonBase<ZombieManager>
                 zombiePoint.zombieMoveTypeList = new List<int>();
                 // Spawn fields by '^': position, start type, start time, advance type, wait time,
                 // total hp, then "id*count*move" entries split by '&'.
-                string[] pointArray = arrayArray[j].Split('^');
+                string[] pointArray = zombiePointArray[j].Split('^');
 
                 string[] createPoint = pointArray[0].Split('*');
                 zombiePoint.pointValue = new Vector3(float.Parse(createPoint[0], CultureInfo.InvariantCulture), float.Parse(createPoint[1], CultureInfo.InvariantCulture), float.Parse(createPoint[2], CultureInfo.InvariantCulture));
