@@ -33,10 +33,10 @@ public class AmuletManager : SingletonBase<AmuletManager>
     /// </summary>
     public void Init()
     {
-        InitDic<AmuletPlusData>(SingletonBase<AmuletPlusData>.Instance, PlusQualityFunPropertyDic);
-        InitDic<AmuletRecoveryData>(SingletonBase<AmuletRecoveryData>.Instance, RecoretyQualityFunPropertyDic);
-        InitDic<AmuletDefenseData>(SingletonBase<AmuletDefenseData>.Instance, DefenseQualityFunPropertyDic);
-        InitDic<AmuletExtraHarvestData>(SingletonBase<AmuletExtraHarvestData>.Instance, ExtraHarvestQualityFunPropertyDic);
+        InitDic<AmuletPlusData>(AmuletPlusData.Instance, PlusQualityFunPropertyDic);
+        InitDic<AmuletRecoveryData>(AmuletRecoveryData.Instance, RecoretyQualityFunPropertyDic);
+        InitDic<AmuletDefenseData>(AmuletDefenseData.Instance, DefenseQualityFunPropertyDic);
+        InitDic<AmuletExtraHarvestData>(AmuletExtraHarvestData.Instance, ExtraHarvestQualityFunPropertyDic);
     }
     /// <summary>
     /// 初始化不同品质对应不同功能属性
@@ -147,7 +147,7 @@ public class AmuletManager : SingletonBase<AmuletManager>
                     Debug.LogError(quality.ToString() + "is not exist");
                     return;
                 }
-                plusList.Add(GetRandomAmuletPropertyId<AmuletPlusData>(SingletonBase<AmuletPlusData>.Instance, quality, plusDict));
+                plusList.Add(GetRandomAmuletPropertyId<AmuletPlusData>(AmuletPlusData.Instance, quality, plusDict));
                 // propertyArr is indexed by quality - 1, so qualities run 1 to 4; e.g. quality 2
                 // gives 3 properties, one fixed and 2 random.
                 randTime = propertyArr[(int)quality - 1] - 1;
@@ -158,7 +158,7 @@ public class AmuletManager : SingletonBase<AmuletManager>
                     Debug.LogError(quality.ToString() + "is not exist");
                     return;
                 }
-                recoveryList.Add(GetRandomAmuletPropertyId<AmuletRecoveryData>(SingletonBase<AmuletRecoveryData>.Instance, quality, recoveryDict));
+                recoveryList.Add(GetRandomAmuletPropertyId<AmuletRecoveryData>(AmuletRecoveryData.Instance, quality, recoveryDict));
                 randTime = propertyArr[(int)quality - 1] - 1;
                 break;
             case AmuletProperty.Defense:
@@ -167,7 +167,7 @@ public class AmuletManager : SingletonBase<AmuletManager>
                     Debug.LogError(quality.ToString() + "is not exist");
                     return;
                 }
-                defenseList.Add(GetRandomAmuletPropertyId<AmuletDefenseData>(SingletonBase<AmuletDefenseData>.Instance, quality, defenseDict));
+                defenseList.Add(GetRandomAmuletPropertyId<AmuletDefenseData>(AmuletDefenseData.Instance, quality, defenseDict));
                 randTime = propertyArr[(int)quality - 1] - 1;
                 break;
             case AmuletProperty.ExtraHarvest:
@@ -176,7 +176,7 @@ public class AmuletManager : SingletonBase<AmuletManager>
                     Debug.LogError(quality.ToString() + "is not exist");
                     return;
                 }
-                extraHarvestList.Add(GetRandomAmuletPropertyId<AmuletExtraHarvestData>(SingletonBase<AmuletExtraHarvestData>.Instance, quality, extraHarvestDict));
+                extraHarvestList.Add(GetRandomAmuletPropertyId<AmuletExtraHarvestData>(AmuletExtraHarvestData.Instance, quality, extraHarvestDict));
                 randTime = propertyArr[(int)quality - 1] - 1;
                 break;
             case AmuletProperty.AllRandom:
@@ -193,19 +193,19 @@ public class AmuletManager : SingletonBase<AmuletManager>
             {
                 case AmuletProperty.Plus:
                     if (plusDict[quality].Count == 0) continue;
-                    plusList.Add(GetRandomAmuletPropertyId<AmuletPlusData>(SingletonBase<AmuletPlusData>.Instance, quality, plusDict));
+                    plusList.Add(GetRandomAmuletPropertyId<AmuletPlusData>(AmuletPlusData.Instance, quality, plusDict));
                     break;
                 case AmuletProperty.Recovery:
                     if (recoveryDict[quality].Count == 0) continue;
-                    recoveryList.Add(GetRandomAmuletPropertyId<AmuletRecoveryData>(SingletonBase<AmuletRecoveryData>.Instance, quality, recoveryDict));
+                    recoveryList.Add(GetRandomAmuletPropertyId<AmuletRecoveryData>(AmuletRecoveryData.Instance, quality, recoveryDict));
                     break;
                 case AmuletProperty.Defense:
                     if (defenseDict[quality].Count == 0) continue;
-                    defenseList.Add(GetRandomAmuletPropertyId<AmuletDefenseData>(SingletonBase<AmuletDefenseData>.Instance, quality, defenseDict));
+                    defenseList.Add(GetRandomAmuletPropertyId<AmuletDefenseData>(AmuletDefenseData.Instance, quality, defenseDict));
                     break;
                 case AmuletProperty.ExtraHarvest:
                     if (extraHarvestDict[quality].Count == 0) continue;
-                    extraHarvestList.Add(GetRandomAmuletPropertyId<AmuletExtraHarvestData>(SingletonBase<AmuletExtraHarvestData>.Instance, quality, extraHarvestDict));
+                    extraHarvestList.Add(GetRandomAmuletPropertyId<AmuletExtraHarvestData>(AmuletExtraHarvestData.Instance, quality, extraHarvestDict));
                     break;
             }
         }
@@ -213,7 +213,7 @@ public class AmuletManager : SingletonBase<AmuletManager>
         Amulet amulet = new Amulet();
         // Ids are one more than the last stored amulet's, relying on the list being in ascending
         // id order; an empty non-null list is not handled here.
-        List<Amulet> amuletList = SingletonBase<PlayerData>.Instance.GetAmulet();
+        List<Amulet> amuletList = PlayerData.Instance.GetAmulet();
         if (amuletList == null)
             amulet.id = 1;
         else
@@ -228,7 +228,7 @@ public class AmuletManager : SingletonBase<AmuletManager>
         plusList.CopyTo(amulet.plusId);
         amulet.extraHarvest = new int[extraHarvestList.Count];
         extraHarvestList.CopyTo(amulet.extraHarvest);
-        SingletonBase<PlayerData>.Instance.AddAmulet(amulet);
+        PlayerData.Instance.AddAmulet(amulet);
         #endregion
     }
     /// <summary>
@@ -272,7 +272,7 @@ public class AmuletManager : SingletonBase<AmuletManager>
         }
         // Returns a table row index, which is what the amulet stores and the description screen
         // looks up.
-        return SingletonBase<ProbabilityTool>.Instance.GetSingleRandNum(weightDic);
+        return ProbabilityTool.Instance.GetSingleRandNum(weightDic);
     }
     private AmuletProperty CheckAmuletProperty(AmuletFunProperty property)
     {

@@ -29,7 +29,7 @@ public class AwardPropBox : UIBoxBase
         propId = materialId;
 
         // Result maps an item id to the count received.
-        Dictionary<int, int> dicResult = SingletonBase<OpenAwardManager>.Instance.GenerateProp(materialId);
+        Dictionary<int, int> dicResult = OpenAwardManager.Instance.GenerateProp(materialId);
 
         propIdList.Clear();
         propCountList.Clear();

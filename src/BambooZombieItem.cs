@@ -44,7 +44,7 @@ public class BambooZombieItem : ZombieItem
         {
             isAttack = false;
 
-            if (SingletonBase<GameData>.Instance.missionType == MissionType.Protect)
+            if (GameData.Instance.missionType == MissionType.Protect)
             {
                 NpcController.Instance.BeAttack(attack);
             }
@@ -88,12 +88,12 @@ public class BambooZombieItem : ZombieItem
 
     private void FixedUpdate()
     {
-        if (SingletonBase<GameData>.Instance.IsGameEnd)
+        if (GameData.Instance.IsGameEnd)
         {
             return;
         }
 
-        if (SingletonBase<GameData>.Instance.IsPause)
+        if (GameData.Instance.IsPause)
         {
             return;
         }

@@ -65,8 +65,8 @@ public class CameraManager : MonoBehaviour
     // Use this for initialization
     void Start ()
 	{
-	    screenMode = SingletonBase<PlayerData>.Instance.GetScreenMode();
-        sensitive = SingletonBase<PlayerData>.Instance.GetSensitive();
+	    screenMode = PlayerData.Instance.GetScreenMode();
+        sensitive = PlayerData.Instance.GetSensitive();
 	    tk2dUIManager.Instance.UseMultiTouch = true;
         Input.multiTouchEnabled = true;
 	    // The scene must hold an object named "UICamera" with a Camera, or this lookup throws.
@@ -88,7 +88,7 @@ public class CameraManager : MonoBehaviour
     }
     private void FixedUpdate()
     {
-        if (SingletonBase<GameData>.Instance.IsGameEnd)
+        if (GameData.Instance.IsGameEnd)
         {
             return;
         }
@@ -109,8 +109,8 @@ public class CameraManager : MonoBehaviour
 	// Update is called once per frame
 	void Update ()
 	{
-	    if (SingletonBase<GameData>.Instance.IsPause ||
-            SingletonBase<GameData>.Instance.IsGameEnd)
+	    if (GameData.Instance.IsPause ||
+            GameData.Instance.IsGameEnd)
 	    {
 	        return;
 	    }

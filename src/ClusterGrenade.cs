@@ -21,8 +21,8 @@ public class ClusterGrenade : GrenadeBase
     {
         base.Init(propId);
 
-        int[] partsLevelArr = SingletonBase<PlayerData>.Instance.GetGunPartsLevel(SingletonBase<GameData>.Instance.CurWeaponId);
-        damage = SingletonBase<GunPartsAddtionData>.Instance.GetGunCurFire(SingletonBase<GameData>.Instance.CurWeaponId, partsLevelArr) * SingletonBase<EqiupmentPropData>.Instance.GetEffectValue(propId);
+        int[] partsLevelArr = PlayerData.Instance.GetGunPartsLevel(GameData.Instance.CurWeaponId);
+        damage = GunPartsAddtionData.Instance.GetGunCurFire(GameData.Instance.CurWeaponId, partsLevelArr) * EqiupmentPropData.Instance.GetEffectValue(propId);
 
         // Collision and mesh are turned off on impact, so they are switched back on here for each
         // pooled reuse.
@@ -45,11 +45,11 @@ public class ClusterGrenade : GrenadeBase
 
         if (collision.contacts[0].point.y > 0)
         {
-            MonoSingletonBase<ParticleManager>.Instance.ShowWorldParticle("FX_shoulei_kongzhong01", collision.contacts[0].point, Vector3.zero, 2);
+            ParticleManager.Instance.ShowWorldParticle("FX_shoulei_kongzhong01", collision.contacts[0].point, Vector3.zero, 2);
         }
         else
         {
-            MonoSingletonBase<ParticleManager>.Instance.ShowWorldParticle("FX_shoulei_jisu01", collision.contacts[0].point, Vector3.zero, 2);
+            ParticleManager.Instance.ShowWorldParticle("FX_shoulei_jisu01", collision.contacts[0].point, Vector3.zero, 2);
         }
         Grenade_AOE_Damage(collision.contacts[0].point, 1);
         // Follow-up blasts are placed at a fixed ground height rather than the contact height.
@@ -66,7 +66,7 @@ public class ClusterGrenade : GrenadeBase
             float randomR = Random.Range(1f, 3f);
             float randomAngle = angle[Random.Range(0, 4)];
             Vector3 tempPos = new Vector3(startPos.x + randomR * Mathf.Cos(randomAngle), startPos.y, startPos.z + randomR * Mathf.Sin(randomAngle));
-            MonoSingletonBase<ParticleManager>.Instance.ShowWorldParticle("FX_shoulei_jisu01", tempPos, Vector3.zero, 2);
+            ParticleManager.Instance.ShowWorldParticle("FX_shoulei_jisu01", tempPos, Vector3.zero, 2);
             // Zombies already hit by this grenade are skipped by Grenade_AOE_Damage, so each blast
             // only damages new zombies.
             Grenade_AOE_Damage(tempPos, 1);
@@ -75,6 +75,6 @@ public class ClusterGrenade : GrenadeBase
 
         // Recycling only after the last blast; despawning earlier would stop this coroutine with
         // the object.
-        SingletonBase<GrenadeManager>.Instance.Recycle(transform);
+        GrenadeManager.Instance.Recycle(transform);
     }
 }

@@ -6,12 +6,12 @@ public class CommonZombieItem : ZombieItem
 {
     private void FixedUpdate()
     {
-        if (SingletonBase<GameData>.Instance.IsGameEnd)
+        if (GameData.Instance.IsGameEnd)
         {
             return;
         }
 
-        if (SingletonBase<GameData>.Instance.IsPause)
+        if (GameData.Instance.IsPause)
         {
             return;
         }

@@ -13,8 +13,8 @@ public class DecelerationGrenade : GrenadeBase
     {
         base.Init(propId);
 
-        int[] partsLevelArr = SingletonBase<PlayerData>.Instance.GetGunPartsLevel(SingletonBase<GameData>.Instance.CurWeaponId);
-        damage = SingletonBase<GunPartsAddtionData>.Instance.GetGunCurFire(SingletonBase<GameData>.Instance.CurWeaponId, partsLevelArr) * SingletonBase<EqiupmentPropData>.Instance.GetEffectValue(propId);
+        int[] partsLevelArr = PlayerData.Instance.GetGunPartsLevel(GameData.Instance.CurWeaponId);
+        damage = GunPartsAddtionData.Instance.GetGunCurFire(GameData.Instance.CurWeaponId, partsLevelArr) * EqiupmentPropData.Instance.GetEffectValue(propId);
     }
 
     private void OnCollisionEnter(Collision collision)
@@ -25,20 +25,20 @@ public class DecelerationGrenade : GrenadeBase
         }
         startMove = false;
         // Despawned first; the remaining calls in this method still run using the contact data.
-        SingletonBase<GrenadeManager>.Instance.Recycle(transform);
+        GrenadeManager.Instance.Recycle(transform);
 
         if (collision.contacts[0].point.y > 0)
         {
-            MonoSingletonBase<ParticleManager>.Instance.ShowWorldParticle("FX_shoulei_bingshuang02", collision.contacts[0].point, Vector3.zero, 2);
+            ParticleManager.Instance.ShowWorldParticle("FX_shoulei_bingshuang02", collision.contacts[0].point, Vector3.zero, 2);
         }
         else
         {
-            MonoSingletonBase<ParticleManager>.Instance.ShowWorldParticle("FX_shoulei_bingshuang02", collision.contacts[0].point, Vector3.zero, 2);
+            ParticleManager.Instance.ShowWorldParticle("FX_shoulei_bingshuang02", collision.contacts[0].point, Vector3.zero, 2);
         }
         Grenade_AOE_Damage(collision.contacts[0].point, 1);
 
         Vector3 startPos = new Vector3(collision.contacts[0].point.x, -2.13f, collision.contacts[0].point.z);
         // Spawns the slowing area at fixed ground height under the impact point.
-        MonoSingletonBase<ParticleManager>.Instance.ShowDecelerationPartice("DecelerationParticle", startPos, 999);
+        ParticleManager.Instance.ShowDecelerationPartice("DecelerationParticle", startPos, 999);
     }
 }

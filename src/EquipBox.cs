@@ -113,9 +113,9 @@ public class EquipBox : UIPackageBase
             // Prop ids are 1-based while PropType is 0-based, so id 3 maps to PropType value 2.
             int propId = int.Parse(propIdStr);
             equipPropType = (PropType)(propId - 1);
-            propIconSprite1.SetSprite(SingletonBase<PropData>.Instance.GetIconName(propId));
-            propCountText.text = "x" + SingletonBase<PlayerData>.Instance.GetPropCount(equipPropType);
-            PropQualityType propQualityType = SingletonBase<PropData>.Instance.GetPropQualityType(propId);
+            propIconSprite1.SetSprite(PropData.Instance.GetIconName(propId));
+            propCountText.text = "x" + PlayerData.Instance.GetPropCount(equipPropType);
+            PropQualityType propQualityType = PropData.Instance.GetPropQualityType(propId);
             propBgSprite1.SetSprite("prop_" + propQualityType.ToString().ToLower() + "_bg");
         }
     }
@@ -148,22 +148,22 @@ public class EquipBox : UIPackageBase
     {
         gunPool = PoolManager.Pools["UIGunPool"];
         //枪械状态改变事件侦听
-        WeaponStateChange(SingletonBase<PlayerData>.Instance.GetWeaponEquip());
-        PropEquipStateChange(SingletonBase<PlayerData>.Instance.GetPropEquip());
-        AmuletEquipStateChange(SingletonBase<PlayerData>.Instance.GetCurrentEquipAmulet());
-        SingletonBase<PlayerData>.Instance.WeaponStateChangeEvent += WeaponStateChange;
-        SingletonBase<PlayerData>.Instance.PropChangeEvent += PropCountChange;
-        SingletonBase<PlayerData>.Instance.PropEquipStateChangeEvent += PropEquipStateChange;
-        SingletonBase<PlayerData>.Instance.AmuletEquipStateChangeEvent += AmuletEquipStateChange;
+        WeaponStateChange(PlayerData.Instance.GetWeaponEquip());
+        PropEquipStateChange(PlayerData.Instance.GetPropEquip());
+        AmuletEquipStateChange(PlayerData.Instance.GetCurrentEquipAmulet());
+        PlayerData.Instance.WeaponStateChangeEvent += WeaponStateChange;
+        PlayerData.Instance.PropChangeEvent += PropCountChange;
+        PlayerData.Instance.PropEquipStateChangeEvent += PropEquipStateChange;
+        PlayerData.Instance.AmuletEquipStateChangeEvent += AmuletEquipStateChange;
     }
     private void SetGunData(int gunId)
     {
-        nameText.text = SingletonBase<GunData>.Instance.GetGunName(gunId);
-        levelText.text = "等级: " + SingletonBase<PlayerData>.Instance.GetGunLevel(gunId).ToString();
+        nameText.text = GunData.Instance.GetGunName(gunId);
+        levelText.text = "等级: " + PlayerData.Instance.GetGunLevel(gunId).ToString();
         // Assigning through the property despawns the previous model before the new one is placed.
-        CurGunModel = gunPool.Spawn(SingletonBase<GunData>.Instance.GetUIGunPrefabName(gunId));
+        CurGunModel = gunPool.Spawn(GunData.Instance.GetUIGunPrefabName(gunId));
         CurGunModel.parent = modelContainer;
-        CurGunModel.localScale = Vector3.one * SingletonBase<GunData>.Instance.GetGunPrefabScale(gunId);
+        CurGunModel.localScale = Vector3.one * GunData.Instance.GetGunPrefabScale(gunId);
         CurGunModel.localPosition = new Vector3(-168.5f, -64, 20);
         CurGunModel.localEulerAngles = Vector3.zero;
     }
@@ -186,7 +186,7 @@ public class EquipBox : UIPackageBase
     {
         AudioManager.Instance.PlaySound(SoundName.Click, 1);
 
-        SingletonBase<PlayerData>.Instance.SwitchWeaponEquip();
+        PlayerData.Instance.SwitchWeaponEquip();
     }
     public void AddGunOnClick()
     {

@@ -45,7 +45,7 @@ public class EquipmentAmuletBox : UIBoxBase
         nameText.text = "护身符";
         bgSprite.SetSprite("prop_" + type.ToString().ToLower() + "_bg");
 
-        Amulet equipedAmuletStruct = SingletonBase<PlayerData>.Instance.GetCurrentEquipAmulet();
+        Amulet equipedAmuletStruct = PlayerData.Instance.GetCurrentEquipAmulet();
         bool isEquiped = equipedAmuletStruct != null && itemStruct.id == equipedAmuletStruct.id;
         BtnEquip.SetActive(!isEquiped);
         BtnHaveEquip.SetActive(isEquiped);
@@ -58,8 +58,8 @@ public class EquipmentAmuletBox : UIBoxBase
         {
             for (int i = 0; i < itemStruct.recoveryId.Length; i++)
             {
-                string s = SingletonBase<AmuletRecoveryData>.Instance.GetFunctionDesc(itemStruct.recoveryId[i]);
-                s = s.Replace("x", SingletonBase<AmuletRecoveryData>.Instance.GetEffectValue(itemStruct.recoveryId[i]).ToString());
+                string s = AmuletRecoveryData.Instance.GetFunctionDesc(itemStruct.recoveryId[i]);
+                s = s.Replace("x", AmuletRecoveryData.Instance.GetEffectValue(itemStruct.recoveryId[i]).ToString());
                 descList.Add(s);
             }
         }
@@ -68,8 +68,8 @@ public class EquipmentAmuletBox : UIBoxBase
         {
             for (int i = 0; i < itemStruct.defenseId.Length; i++)
             {
-                string str = SingletonBase<AmuletDefenseData>.Instance.GetFunctionDesc(itemStruct.defenseId[i]);
-                str = str.Replace("x", SingletonBase<AmuletDefenseData>.Instance.GetEffectValue(itemStruct.defenseId[i]).ToString());
+                string str = AmuletDefenseData.Instance.GetFunctionDesc(itemStruct.defenseId[i]);
+                str = str.Replace("x", AmuletDefenseData.Instance.GetEffectValue(itemStruct.defenseId[i]).ToString());
                 descList.Add(str);
             }
         }
@@ -79,8 +79,8 @@ public class EquipmentAmuletBox : UIBoxBase
         {
             for (int i = 0; i < itemStruct.plusId.Length; i++)
             {
-                string s = SingletonBase<AmuletPlusData>.Instance.GetFunctionDesc(itemStruct.plusId[i]);
-                s = s.Replace("x", SingletonBase<AmuletPlusData>.Instance.GetEffectValue(itemStruct.plusId[i]).ToString());
+                string s = AmuletPlusData.Instance.GetFunctionDesc(itemStruct.plusId[i]);
+                s = s.Replace("x", AmuletPlusData.Instance.GetEffectValue(itemStruct.plusId[i]).ToString());
                 descList.Add(s);
             }
         }
@@ -89,8 +89,8 @@ public class EquipmentAmuletBox : UIBoxBase
         {
             for (int i = 0; i < itemStruct.extraHarvest.Length; i++)
             {
-                string s = SingletonBase<AmuletExtraHarvestData>.Instance.GetFunctionDesc(itemStruct.extraHarvest[i]);
-                s = s.Replace("x", SingletonBase<AmuletExtraHarvestData>.Instance.GetEffectValue(itemStruct.extraHarvest[i]).ToString());
+                string s = AmuletExtraHarvestData.Instance.GetFunctionDesc(itemStruct.extraHarvest[i]);
+                s = s.Replace("x", AmuletExtraHarvestData.Instance.GetEffectValue(itemStruct.extraHarvest[i]).ToString());
                 descList.Add(s);
             }
         }
@@ -119,8 +119,8 @@ public class EquipmentAmuletBox : UIBoxBase
 
         UIManager.Instance.Hide(UIBoxType.EquipmentAmuletDialog);
         // The equip is stored by amulet id as a string.
-        SingletonBase<PlayerData>.Instance.SetAmuletEquip(amuletStruct.id.ToString());
+        PlayerData.Instance.SetAmuletEquip(amuletStruct.id.ToString());
 
-        CollectInfoEvent.SendEvent(CollectInfoEventType.Parts_Equip, new string[2] { "Level", SingletonBase<PlayerData>.Instance.GetCurrentLevelId().ToString() });    //收集护身符装备的数据
+        CollectInfoEvent.SendEvent(CollectInfoEventType.Parts_Equip, new string[2] { "Level", PlayerData.Instance.GetCurrentLevelId().ToString() });    //收集护身符装备的数据
     }
 }

@@ -40,22 +40,22 @@ public class EquipmentPropDialog : UIBoxBase
     {
         propId = id;
 
-        List<int> weaponEquipList = SingletonBase<PlayerData>.Instance.GetWeaponEquip();
-        int[] partsLevelArr = SingletonBase<PlayerData>.Instance.GetGunPartsLevel(weaponEquipList[0]);
-        float damage = SingletonBase<GunPartsAddtionData>.Instance.GetGunCurDamage(weaponEquipList[0], partsLevelArr);
-        float damagePercent = SingletonBase<PropData>.Instance.GetDamagePercent(id);
-        float speedPercent = SingletonBase<PropData>.Instance.GetSpeedPercent(id);
+        List<int> weaponEquipList = PlayerData.Instance.GetWeaponEquip();
+        int[] partsLevelArr = PlayerData.Instance.GetGunPartsLevel(weaponEquipList[0]);
+        float damage = GunPartsAddtionData.Instance.GetGunCurDamage(weaponEquipList[0], partsLevelArr);
+        float damagePercent = PropData.Instance.GetDamagePercent(id);
+        float speedPercent = PropData.Instance.GetSpeedPercent(id);
 
-        iconSprite.SetSprite(SingletonBase<PropData>.Instance.GetIconName(id));
-        nameText.text = SingletonBase<PropData>.Instance.GetPropName(id);
+        iconSprite.SetSprite(PropData.Instance.GetIconName(id));
+        nameText.text = PropData.Instance.GetPropName(id);
         // "X" and "Y" in the text become damage times the prop's damage and speed percents, e.g.
         // damage 200 and 0.5 gives 100.
-        descText.text = SingletonBase<PropData>.Instance.GetPropDesc(id).Replace("X", (damage * damagePercent).ToString()).Replace("Y", (damage * speedPercent).ToString());
+        descText.text = PropData.Instance.GetPropDesc(id).Replace("X", (damage * damagePercent).ToString()).Replace("Y", (damage * speedPercent).ToString());
 
-        PropQualityType propQualityType = SingletonBase<PropData>.Instance.GetPropQualityType(id);
+        PropQualityType propQualityType = PropData.Instance.GetPropQualityType(id);
         bgSprite.SetSprite("prop_" + propQualityType.ToString().ToLower() + "_bg");
 
-        string propEquipStr = SingletonBase<PlayerData>.Instance.GetPropEquip();
+        string propEquipStr = PlayerData.Instance.GetPropEquip();
         // Equipped state compares the stored prop id string with this id.
         bool haveEquip = propEquipStr.CompareTo(id.ToString()) == 0 ? true : false;
 
@@ -81,8 +81,8 @@ public class EquipmentPropDialog : UIBoxBase
         AudioManager.Instance.PlaySound(SoundName.Click, 1);
 
         UIManager.Instance.Hide(UIBoxType.EquipmentPropDialog);
-        SingletonBase<PlayerData>.Instance.SetPropEquip(propId.ToString());
+        PlayerData.Instance.SetPropEquip(propId.ToString());
 
-        CollectInfoEvent.SendEvent(CollectInfoEventType.Prop_Equip, new string[2] { "Level", SingletonBase<PlayerData>.Instance.GetCurrentLevelId().ToString() });    //收集道具装备的数据
+        CollectInfoEvent.SendEvent(CollectInfoEventType.Prop_Equip, new string[2] { "Level", PlayerData.Instance.GetCurrentLevelId().ToString() });    //收集道具装备的数据
     }
 }

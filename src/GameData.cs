@@ -460,37 +460,37 @@ public class GameData : SingletonBase<GameData>
     /// </summary>
     private void SetRecoveryKillValue(int id)
     {
-        AmuletFunProperty property = SingletonBase<AmuletRecoveryData>.Instance.GetAmuletFunProperty(id);
+        AmuletFunProperty property = AmuletRecoveryData.Instance.GetAmuletFunProperty(id);
         switch (property)
         {
             case AmuletFunProperty.AddBloodUpperLimit:
-                RecoverySkill.Instance.AddMaxHpPercent += SingletonBase<AmuletRecoveryData>.Instance.GetEffectValue(id);
+                RecoverySkill.Instance.AddMaxHpPercent += AmuletRecoveryData.Instance.GetEffectValue(id);
                 break;
             case AmuletFunProperty.NoHurtAddBlood:
-                RecoverySkill.Instance.AddHpPercentOneSecond += SingletonBase<AmuletRecoveryData>.Instance.GetEffectValue(id);
+                RecoverySkill.Instance.AddHpPercentOneSecond += AmuletRecoveryData.Instance.GetEffectValue(id);
                 break;
             case AmuletFunProperty.KillZombieAddBlood:
-                RecoverySkill.Instance.KillZombieaddHpPercent += SingletonBase<AmuletRecoveryData>.Instance.GetEffectValue(id);
+                RecoverySkill.Instance.KillZombieaddHpPercent += AmuletRecoveryData.Instance.GetEffectValue(id);
                 break;
             case AmuletFunProperty.AttackZombieAddBlood:
-                RecoverySkill.Instance.AttackZombieaddHpPercent += SingletonBase<AmuletRecoveryData>.Instance.GetEffectValue(id);
+                RecoverySkill.Instance.AttackZombieaddHpPercent += AmuletRecoveryData.Instance.GetEffectValue(id);
                 break;
         }
     }
 
     private void SetReduceSkillValue(int id)
     {
-        AmuletFunProperty property = SingletonBase<AmuletDefenseData>.Instance.GetAmuletFunProperty(id);
+        AmuletFunProperty property = AmuletDefenseData.Instance.GetAmuletFunProperty(id);
         switch (property)
         {
             case AmuletFunProperty.ForeverReduceDamage:
-                ReduceDamageSkill.Instance.ForeverReduceDamagePercent += SingletonBase<AmuletDefenseData>.Instance.GetEffectValue(id);
+                ReduceDamageSkill.Instance.ForeverReduceDamagePercent += AmuletDefenseData.Instance.GetEffectValue(id);
                 break;
             case AmuletFunProperty.BloodLessThan70ReduceDamage:
-                ReduceDamageSkill.Instance.HpLess70ReduceDamagePercent += SingletonBase<AmuletDefenseData>.Instance.GetEffectValue(id);
+                ReduceDamageSkill.Instance.HpLess70ReduceDamagePercent += AmuletDefenseData.Instance.GetEffectValue(id);
                 break;
             case AmuletFunProperty.BloodMoreThan70ReduceDamage:
-                ReduceDamageSkill.Instance.HpMore70ReduceDamagePercent += SingletonBase<AmuletDefenseData>.Instance.GetEffectValue(id);
+                ReduceDamageSkill.Instance.HpMore70ReduceDamagePercent += AmuletDefenseData.Instance.GetEffectValue(id);
                 break;
 
         }
@@ -501,41 +501,41 @@ public class GameData : SingletonBase<GameData>
     /// </summary>
     private void SetPlusSkillValue(int id)
     {
-        AmuletFunProperty property = SingletonBase<AmuletPlusData>.Instance.GetAmuletFunProperty(id);
+        AmuletFunProperty property = AmuletPlusData.Instance.GetAmuletFunProperty(id);
         switch (property)
         {
             case AmuletFunProperty.UseHandGunAddDamage:
-                PlusSkill.Instance.UseHandGunPlusPercent += SingletonBase<AmuletPlusData>.Instance.GetEffectValue(id);
+                PlusSkill.Instance.UseHandGunPlusPercent += AmuletPlusData.Instance.GetEffectValue(id);
                 break;
             case AmuletFunProperty.UseMachineGunAddDamage:
-                PlusSkill.Instance.UseMachineGunPlusPercent += SingletonBase<AmuletPlusData>.Instance.GetEffectValue(id);
+                PlusSkill.Instance.UseMachineGunPlusPercent += AmuletPlusData.Instance.GetEffectValue(id);
                 break;
             case AmuletFunProperty.UseShotGunAddDamage:
-                PlusSkill.Instance.UseShotGunPlusPercent += SingletonBase<AmuletPlusData>.Instance.GetEffectValue(id);
+                PlusSkill.Instance.UseShotGunPlusPercent += AmuletPlusData.Instance.GetEffectValue(id);
                 break;
             case AmuletFunProperty.UseSubmachineGunAddDamage:
-                PlusSkill.Instance.UseSubMachineGunPlusPercent += SingletonBase<AmuletPlusData>.Instance.GetEffectValue(id);
+                PlusSkill.Instance.UseSubMachineGunPlusPercent += AmuletPlusData.Instance.GetEffectValue(id);
                 break;
             case AmuletFunProperty.UseAssualtRifleAddDamage:
-                PlusSkill.Instance.UseAssualtRifleAddDamage += SingletonBase<AmuletPlusData>.Instance.GetEffectValue(id);
+                PlusSkill.Instance.UseAssualtRifleAddDamage += AmuletPlusData.Instance.GetEffectValue(id);
                 break;
             case AmuletFunProperty.AttackSmallEnemyAddDamage:
-                PlusSkill.Instance.AttackSmallZombiePlusPercent += SingletonBase<AmuletPlusData>.Instance.GetEffectValue(id);
+                PlusSkill.Instance.AttackSmallZombiePlusPercent += AmuletPlusData.Instance.GetEffectValue(id);
                 break;
             case AmuletFunProperty.AttackMidEnemyAddDamage:
-                PlusSkill.Instance.AttackMidZombiePlusPercent += SingletonBase<AmuletPlusData>.Instance.GetEffectValue(id);
+                PlusSkill.Instance.AttackMidZombiePlusPercent += AmuletPlusData.Instance.GetEffectValue(id);
                 break;
             case AmuletFunProperty.AttackBigEnemyAddDamage:
-                PlusSkill.Instance.AttackBigZombiePlusPercent += SingletonBase<AmuletPlusData>.Instance.GetEffectValue(id);
+                PlusSkill.Instance.AttackBigZombiePlusPercent += AmuletPlusData.Instance.GetEffectValue(id);
                 break;
             case AmuletFunProperty.FullBloodAddDamage:
-                PlusSkill.Instance.FullHpPlusPercent += SingletonBase<AmuletPlusData>.Instance.GetEffectValue(id);
+                PlusSkill.Instance.FullHpPlusPercent += AmuletPlusData.Instance.GetEffectValue(id);
                 break;
             case AmuletFunProperty.BloodLessThan70AddDamage:
-                PlusSkill.Instance.HpLess70PlusPercent += SingletonBase<AmuletPlusData>.Instance.GetEffectValue(id);
+                PlusSkill.Instance.HpLess70PlusPercent += AmuletPlusData.Instance.GetEffectValue(id);
                 break;
             case AmuletFunProperty.HeadShotAddDamage:
-                PlusSkill.Instance.ShotHeadPlusPercent += SingletonBase<AmuletPlusData>.Instance.GetEffectValue(id);
+                PlusSkill.Instance.ShotHeadPlusPercent += AmuletPlusData.Instance.GetEffectValue(id);
                 break;
 
         }

@@ -71,7 +71,7 @@ public class GamePlayerUI : UIBoxBase
             {
                 propIcon.gameObject.SetActive(false);
                 propCountText.gameObject.SetActive(false);
-                SingletonBase<PlayerData>.Instance.SetPropEquip(string.Empty);
+                PlayerData.Instance.SetPropEquip(string.Empty);
             }
         }
     }
@@ -84,15 +84,15 @@ public class GamePlayerUI : UIBoxBase
     {
         base.Init();
         Instance = this;
-        currentId = SingletonBase<PlayerData>.Instance.GetCurrentId();
-        List<int> gunIdList = SingletonBase<PlayerData>.Instance.GetWeaponEquip();
+        currentId = PlayerData.Instance.GetCurrentId();
+        List<int> gunIdList = PlayerData.Instance.GetWeaponEquip();
         // The swap button only makes sense with two or more equipped guns.
         btnExchange.SetActive(gunIdList.Count > 1);
-        SingletonBase<GameData>.Instance.HpChangeEvent += HpChange;
-        SingletonBase<GameData>.Instance.BulletCountChangeEvent += BulletCountChange;
-        SingletonBase<PlayerData>.Instance.BulletChangeEvent += HasBulletCountChange;
-        SingletonBase<GameData>.Instance.WeaponExchangeEvent += WeaponExchange;
-        string propId = SingletonBase<PlayerData>.Instance.GetPropEquip();
+        GameData.Instance.HpChangeEvent += HpChange;
+        GameData.Instance.BulletCountChangeEvent += BulletCountChange;
+        PlayerData.Instance.BulletChangeEvent += HasBulletCountChange;
+        GameData.Instance.WeaponExchangeEvent += WeaponExchange;
+        string propId = PlayerData.Instance.GetPropEquip();
         if (string.IsNullOrEmpty(propId))
         {
             propIcon.gameObject.SetActive(false);
@@ -105,20 +105,20 @@ public class GamePlayerUI : UIBoxBase
             // Prop ids are one-based while PropType is zero-based, so id 1 maps to enum value 0.
             int propIdNumber = int.Parse(propId);
             propType = (PropType)(propIdNumber - 1);
-            propIcon.SetSprite(SingletonBase<PropData>.Instance.GetIconName(propIdNumber));
-            PropCount = SingletonBase<PlayerData>.Instance.GetPropCount(propType);
+            propIcon.SetSprite(PropData.Instance.GetIconName(propIdNumber));
+            PropCount = PlayerData.Instance.GetPropCount(propType);
         }
         // Level mission is stored as "type&count", e.g. "2&60" gives type 2 with count 60; missing
         // parts throw on Parse.
-        string[] missionParts = SingletonBase<LevelData>.Instance.GetLevelMission(currentId).Split('&');
+        string[] missionParts = LevelData.Instance.GetLevelMission(currentId).Split('&');
         int missionTypeId = int.Parse(missionParts[0]);
         missionType = (MissionType)missionTypeId;
         missionCount = int.Parse(missionParts[1]);
         // Mission descriptions are keyed one-based, hence the +1 on the type id.
-        missionDesc = SingletonBase<MissionData>.Instance.GetMissionDesc(missionTypeId + 1);
-        SingletonBase<GameData>.Instance.MissionCountChangeEvent += MissionCountChange;
-        SingletonBase<GameData>.Instance.missionType = missionType;
-        SingletonBase<GameData>.Instance.MissionCount = missionCount;
+        missionDesc = MissionData.Instance.GetMissionDesc(missionTypeId + 1);
+        GameData.Instance.MissionCountChangeEvent += MissionCountChange;
+        GameData.Instance.missionType = missionType;
+        GameData.Instance.MissionCount = missionCount;
         switch (missionType)
         {
             case MissionType.Clear:
@@ -129,11 +129,11 @@ public class GamePlayerUI : UIBoxBase
                 break;
             case MissionType.Stick:
                 // For the timed mission types the count doubles as the mission time.
-                SingletonBase<GameData>.Instance.missionTime = missionCount;
+                GameData.Instance.missionTime = missionCount;
                 missionText.text = missionCount.ToString();
                 break;
             case MissionType.Protect:
-                SingletonBase<GameData>.Instance.missionTime = missionCount;
+                GameData.Instance.missionTime = missionCount;
                 missionText.text = missionCount.ToString();
                 break;
         }
@@ -142,7 +142,7 @@ public class GamePlayerUI : UIBoxBase
     public override void Show()
     {
         base.Show();
-        if (SingletonBase<PlayerData>.Instance.GetGuideState())
+        if (PlayerData.Instance.GetGuideState())
         {
             StartCoroutine("IEShowGuideBox");
         }
@@ -156,9 +156,9 @@ public class GamePlayerUI : UIBoxBase
     {
         EventLayerManager.Instance.SetEventLayer(EventLayer.Nothing);
         yield return new WaitForSeconds(1f);
-        if (SingletonBase<PlayerData>.Instance.GetGuideState())
+        if (PlayerData.Instance.GetGuideState())
         {
-            SingletonBase<GameData>.Instance.IsPause = true;
+            GameData.Instance.IsPause = true;
             GuideBox.Instance.Show(GuideType.Game_Blood);
             // Raises the health bar's sort order so it renders above the guide overlay.
             Util.ChangeSortLayer(playerHpTran, 100);
@@ -190,7 +190,7 @@ public class GamePlayerUI : UIBoxBase
                 targetSprite.SetSprite("target_xiandan");
                 break;
         }
-        currentGunIcon.SetSprite(SingletonBase<GunData>.Instance.GetIconName(weaponId));
+        currentGunIcon.SetSprite(GunData.Instance.GetIconName(weaponId));
     }
 
     /// <summary>
@@ -199,14 +199,14 @@ public class GamePlayerUI : UIBoxBase
     /// </summary>
     private void HpChange(float hp)
     {
-        float hpRatio = hp / SingletonBase<GameData>.Instance.MaxHp;
+        float hpRatio = hp / GameData.Instance.MaxHp;
         if (hpRatio < 0.334f)
         {
-            MonoSingletonBase<ParticleManager>.Instance.ShowGuangLight();
+            ParticleManager.Instance.ShowGuangLight();
         }
         else if (hpRatio < 0.667f)
         {
-            MonoSingletonBase<ParticleManager>.Instance.ShowBanLight();
+            ParticleManager.Instance.ShowBanLight();
         }
         // Example: hp 30 of 100 gives x = -0.7, leaving 30% of the bar visible.
         hpSprite.ClipRect = new Rect(hpRatio - 1, 0f, 1f, 1f);
@@ -214,17 +214,17 @@ public class GamePlayerUI : UIBoxBase
 
     private void OnDestroy()
     {
-        SingletonBase<PlayerData>.Instance.BulletChangeEvent -= HasBulletCountChange;
+        PlayerData.Instance.BulletChangeEvent -= HasBulletCountChange;
     }
 
     private void HasBulletCountChange(int hasBulletCount)
     {
-        bulletCountText.text = SingletonBase<GameData>.Instance.BulletCount + "/" + hasBulletCount;
+        bulletCountText.text = GameData.Instance.BulletCount + "/" + hasBulletCount;
     }
 
     private void BulletCountChange(int bulletCount)
     {
-        bulletCountText.text = bulletCount + "/" + SingletonBase<PlayerData>.Instance.GetPropCount(PropType.Bullet);
+        bulletCountText.text = bulletCount + "/" + PlayerData.Instance.GetPropCount(PropType.Bullet);
     }
 
     /// <summary>
@@ -233,9 +233,9 @@ public class GamePlayerUI : UIBoxBase
     /// </summary>
     private void MissionCountChange(int missionCount)
     {
-        if (missionCount <= 0 && !SingletonBase<GameData>.Instance.IsGameEnd)
+        if (missionCount <= 0 && !GameData.Instance.IsGameEnd)
         {
-            MonoSingletonBase<GameManager>.Instance.GameEnd(true);
+            GameManager.Instance.GameEnd(true);
         }
         switch (missionType)
         {
@@ -256,9 +256,9 @@ public class GamePlayerUI : UIBoxBase
 
     private void PauseOnClick()
     {
-        SingletonBase<GameData>.Instance.IsPause = true;
-        MonoSingletonBase<GameUIManager>.Instance.Hide(UIBoxType.GamePlayerUI);
-        MonoSingletonBase<GameUIManager>.Instance.Show(UIBoxType.PauseBox);
+        GameData.Instance.IsPause = true;
+        GameUIManager.Instance.Hide(UIBoxType.GamePlayerUI);
+        GameUIManager.Instance.Show(UIBoxType.PauseBox);
     }
 
     private void ExchangeOnClick()
@@ -278,7 +278,7 @@ public class GamePlayerUI : UIBoxBase
 
     private void FireOnClick()
     {
-        if (SingletonBase<PlayerData>.Instance.GetGuideState())
+        if (PlayerData.Instance.GetGuideState())
         {
             GuideBox.Instance.SimulateFireOnClick();
         }
@@ -306,7 +306,7 @@ public class GamePlayerUI : UIBoxBase
 
     private void BulletOnClick()
     {
-        if (SingletonBase<PlayerData>.Instance.GetGuideState())
+        if (PlayerData.Instance.GetGuideState())
         {
             GuideBox.Instance.SimulateBulletOnClick();
         }
@@ -320,10 +320,10 @@ public class GamePlayerUI : UIBoxBase
     public void BaoLieCallBack()
     {
         int[] propArr = SingletonBase<PayJsonData>.Instance.GetPropTypeArr(PayType.BaoLie);
-        SingletonBase<PlayerData>.Instance.SetPropEquip(propArr[0].ToString());
+        PlayerData.Instance.SetPropEquip(propArr[0].ToString());
         propType = (PropType)(propArr[0] - 1);
-        propIcon.SetSprite(SingletonBase<PropData>.Instance.GetIconName(propArr[0]));
-        PropCount = SingletonBase<PlayerData>.Instance.GetPropCount(propType);
+        propIcon.SetSprite(PropData.Instance.GetIconName(propArr[0]));
+        PropCount = PlayerData.Instance.GetPropCount(propType);
         ThrowGrenade(PropType.BurningGrenade_Normal);
     }
 
@@ -339,7 +339,7 @@ public class GamePlayerUI : UIBoxBase
     {
         for (int i = 0; i < 3; i++)
         {
-            SingletonBase<GrenadeManager>.Instance.ThrowGrenade(propType);
+            GrenadeManager.Instance.ThrowGrenade(propType);
             yield return new WaitForSeconds(0.5f);
         }
     }
@@ -366,7 +366,7 @@ public class GamePlayerUI : UIBoxBase
         if (PropCount > 0)
         {
             AudioManager.Instance.PlaySound(SoundName.Click, 1);
-            SingletonBase<GameData>.Instance.UsePropCount += 1;
+            GameData.Instance.UsePropCount += 1;
             CheckPropType();
         }
     }
@@ -377,7 +377,7 @@ public class GamePlayerUI : UIBoxBase
     /// </summary>
     private void CheckPropType()
     {
-        SingletonBase<PlayerData>.Instance.ReducePropCount(propType, 1);
+        PlayerData.Instance.ReducePropCount(propType, 1);
         PropCount--;
         switch (propType)
         {
@@ -397,35 +397,35 @@ public class GamePlayerUI : UIBoxBase
             case PropType.DecelerationGrenade_Rare:    //减速炸弹
             case PropType.DecelerationGrenade_Epic:    //减速炸弹
             case PropType.DecelerationGrenade_Legend:    //减速炸弹
-                SingletonBase<GrenadeManager>.Instance.ThrowGrenade(propType);
+                GrenadeManager.Instance.ThrowGrenade(propType);
                 break;
             case PropType.BloodBag_Normal:    //血包
             case PropType.BloodBag_Rare:    //血包
             case PropType.BloodBag_Epic:    //血包
-                MonoSingletonBase<ParticleManager>.Instance.ShowWorldParticle("FX_jiaxue01", Vector3.zero, Vector3.zero, 3f);
+                ParticleManager.Instance.ShowWorldParticle("FX_jiaxue01", Vector3.zero, Vector3.zero, 3f);
                 // PropData is keyed by one-based id, hence the +1 on the enum value.
-                float bloodPercent = SingletonBase<PropData>.Instance.GetDamagePercent((int)propType + 1);
+                float bloodPercent = PropData.Instance.GetDamagePercent((int)propType + 1);
                 // Heals a percentage of max HP, e.g. 0.3 on 100 max adds 30.
-                SingletonBase<GameData>.Instance.Hp += (SingletonBase<GameData>.Instance.MaxHp * bloodPercent);
-                float hpRatio = SingletonBase<GameData>.Instance.Hp / SingletonBase<GameData>.Instance.MaxHp;
+                GameData.Instance.Hp += (GameData.Instance.MaxHp * bloodPercent);
+                float hpRatio = GameData.Instance.Hp / GameData.Instance.MaxHp;
                 // Mirrors the HpChange thresholds so the warning effects clear once health rises
                 // past them.
                 if (hpRatio > 0.334f)
                 {
-                    MonoSingletonBase<ParticleManager>.Instance.HideGuangLight();
+                    ParticleManager.Instance.HideGuangLight();
                 }
                 if (hpRatio > 0.667f)
                 {
-                    MonoSingletonBase<ParticleManager>.Instance.HideBanLight();
+                    ParticleManager.Instance.HideBanLight();
                 }
                 break;
             case PropType.MagicBullet_Normal:   //魔法子弹
             case PropType.MagicBullet_Rare:   //魔法子弹
             case PropType.MagicBullet_Epic:   //魔法子弹
-                MonoSingletonBase<ParticleManager>.Instance.ShowMagicBullet();
-                float damagePercent = SingletonBase<PropData>.Instance.GetDamagePercent((int)propType + 1);
-                float speedPercent = SingletonBase<PropData>.Instance.GetSpeedPercent((int)propType + 1);
-                SingletonBase<GameData>.Instance.StartMagicBullet(damagePercent, speedPercent);
+                ParticleManager.Instance.ShowMagicBullet();
+                float damagePercent = PropData.Instance.GetDamagePercent((int)propType + 1);
+                float speedPercent = PropData.Instance.GetSpeedPercent((int)propType + 1);
+                GameData.Instance.StartMagicBullet(damagePercent, speedPercent);
                 break;
         }
     }

@@ -208,7 +208,7 @@ public class GameUIManager : MonoSingletonBase<GameUIManager>
     /// </summary>
     private void OnApplicationQuit()
     {
-        SingletonBase<PlayerData>.Instance.Clear();
-        SingletonBase<PlayerData>.Instance.SaveData();
+        PlayerData.Instance.Clear();
+        PlayerData.Instance.SaveData();
     }
 }

@@ -49,16 +49,16 @@ public class GuideBox : UIBoxBase
 
         int type = (int)guideType;
 
-        bool isHandActive = SingletonBase<GuideData>.Instance.GetHandState(type);
-        bool isTipActive = SingletonBase<GuideData>.Instance.GetTipState(type);
+        bool isHandActive = GuideData.Instance.GetHandState(type);
+        bool isTipActive = GuideData.Instance.GetTipState(type);
 
         handSprite.SetActive(isHandActive);
         tipSprite.SetActive(isTipActive);
         arrowSprite.SetActive(isTipActive);
 
-        tipText.text = SingletonBase<GuideData>.Instance.GetTipContent(type);
+        tipText.text = GuideData.Instance.GetTipContent(type);
 
-        handStartPos = SingletonBase<GuideData>.Instance.GetHandPos(type);
+        handStartPos = GuideData.Instance.GetHandPos(type);
 
         // The camera step drags sideways 100 units to suggest a swipe; every other step uses a
         // short diagonal tap motion of (50, -30).
@@ -72,10 +72,10 @@ public class GuideBox : UIBoxBase
         }
 
         handSprite.transform.localPosition = handStartPos;
-        tipSprite.transform.localPosition = SingletonBase<GuideData>.Instance.GetTipPos(type);
+        tipSprite.transform.localPosition = GuideData.Instance.GetTipPos(type);
 
-        arrowSprite.transform.localPosition = SingletonBase<GuideData>.Instance.GetArrowPos(type);
-        arrowSprite.transform.localEulerAngles = SingletonBase<GuideData>.Instance.GetArrowRot(type);
+        arrowSprite.transform.localPosition = GuideData.Instance.GetArrowPos(type);
+        arrowSprite.transform.localEulerAngles = GuideData.Instance.GetArrowRot(type);
 
         if (isHandActive)
         {
@@ -99,7 +99,7 @@ public class GuideBox : UIBoxBase
         }
         else
         {
-            MonoSingletonBase<GameUIManager>.Instance.Show(UIBoxType.GuideBox);
+            GameUIManager.Instance.Show(UIBoxType.GuideBox);
         }
     }
 
@@ -221,9 +221,9 @@ public class GuideBox : UIBoxBase
     {
         // Last step: unpause the game, close the overlay and clear the guide flag so the tutorial
         // does not start again.
-        SingletonBase<GameData>.Instance.IsPause = false;
+        GameData.Instance.IsPause = false;
         Hide();
-        SingletonBase<PlayerData>.Instance.SetGuideState(false);
+        PlayerData.Instance.SetGuideState(false);
 
         Util.ChangeLayer(GamePlayerUI.Instance.btnBulletTran, LayerMask.NameToLayer("UI"),true);
         Util.ChangeSortLayer(GamePlayerUI.Instance.btnBulletTran, 0);

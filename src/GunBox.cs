@@ -53,12 +53,12 @@ public class GunBox : UIPackageBase {
 
         itemPool = PoolManager.Pools["UIItemPool"];
 
-        SingletonBase<PlayerData>.Instance.WeaponStateChangeEvent += WeaponStateChange;
-        SingletonBase<PlayerData>.Instance.HaveGunChangeEvent += HaveGunChange;
-        SingletonBase<PlayerData>.Instance.GunPartsLevelChangeEvent += GunPartsLevelChange;
+        PlayerData.Instance.WeaponStateChangeEvent += WeaponStateChange;
+        PlayerData.Instance.HaveGunChangeEvent += HaveGunChange;
+        PlayerData.Instance.GunPartsLevelChangeEvent += GunPartsLevelChange;
 
-        haveGunList = SingletonBase<PlayerData>.Instance.GetPlayerHaveGun();
-        haveEquipWeaponList = SingletonBase<PlayerData>.Instance.GetWeaponEquip();
+        haveGunList = PlayerData.Instance.GetPlayerHaveGun();
+        haveEquipWeaponList = PlayerData.Instance.GetWeaponEquip();
 
         haveGunCount = haveGunList.Count;
         int i;
@@ -172,7 +172,7 @@ public class GunBox : UIPackageBase {
 
         UIManager.Instance.Show(UIBoxType.WeaponBox);
 
-        CollectInfoEvent.SendEvent(CollectInfoEventType.Ui_Gun, "Level", SingletonBase<PlayerData>.Instance.GetCurrentLevelId().ToString());
+        CollectInfoEvent.SendEvent(CollectInfoEventType.Ui_Gun, "Level", PlayerData.Instance.GetCurrentLevelId().ToString());
     }
 
     private void EquipOnClick()
@@ -184,7 +184,7 @@ public class GunBox : UIPackageBase {
         if (haveEquipWeaponList.Count < 2)
         {
             haveEquipWeaponList.Add(CurGunId);
-            SingletonBase<PlayerData>.Instance.SetWeaponEquip(haveEquipWeaponList);
+            PlayerData.Instance.SetWeaponEquip(haveEquipWeaponList);
         }
         else
         {
@@ -199,7 +199,7 @@ public class GunBox : UIPackageBase {
         UpgradeBox.Instance.ChangeTab(CurGunId);
         UIManager.Instance.Show(UIBoxType.UpgradeBox);
 
-        CollectInfoEvent.SendEvent(CollectInfoEventType.Ui_Upgrade, "Level", SingletonBase<PlayerData>.Instance.GetCurrentLevelId().ToString());
+        CollectInfoEvent.SendEvent(CollectInfoEventType.Ui_Upgrade, "Level", PlayerData.Instance.GetCurrentLevelId().ToString());
     }
     #endregion
 }

@@ -25,50 +25,50 @@ public class GunDetailBox : MonoBehaviour {
 
     public void SetData(int gunId)
     {
-        levelText.text = "等级: " + SingletonBase<PlayerData>.Instance.GetGunLevel(gunId) + "/" + SingletonBase<PlayerData>.Instance.GetMaxGunLevel(gunId);
+        levelText.text = "等级: " + PlayerData.Instance.GetGunLevel(gunId) + "/" + PlayerData.Instance.GetMaxGunLevel(gunId);
 
         float maxLevelDamage;
-        float gunDamage = SingletonBase<GunData>.Instance.GetGunDamage(gunId);
-        float damageGrowthValue = SingletonBase<GunData>.Instance.GetDamageGrowthValue(gunId);
+        float gunDamage = GunData.Instance.GetGunDamage(gunId);
+        float damageGrowthValue = GunData.Instance.GetDamageGrowthValue(gunId);
         // The full-upgrade value compounds growth once per level; for example, base 10 with 0.1
         // growth over 5 levels gives 10 × 1.1^5 ≈ 16.11.
         maxLevelDamage = gunDamage * Mathf.Pow(1 + damageGrowthValue, maxLevel);
 
         float maxLevelClipSize;
-        float clipSize = SingletonBase<GunData>.Instance.GetClipSize(gunId);
-        float clipSizeGrowthValue = SingletonBase<GunData>.Instance.GetClipSizeGrowthValue(gunId);
+        float clipSize = GunData.Instance.GetClipSize(gunId);
+        float clipSizeGrowthValue = GunData.Instance.GetClipSizeGrowthValue(gunId);
         maxLevelClipSize = clipSize * Mathf.Pow(1 + clipSizeGrowthValue, maxLevel);
 
         float maxLevelShootingSpeed;
-        float shootingSpeed = SingletonBase<GunData>.Instance.GetShootingSpeed(gunId);
-        float shootingSpeeGrowthValue = SingletonBase<GunData>.Instance.GetShootingSpeeGrowthValue(gunId);
+        float shootingSpeed = GunData.Instance.GetShootingSpeed(gunId);
+        float shootingSpeeGrowthValue = GunData.Instance.GetShootingSpeeGrowthValue(gunId);
         maxLevelShootingSpeed = shootingSpeed * Mathf.Pow(1 + shootingSpeeGrowthValue, maxLevel);
 
         float maxLevelReloadSpeed;
-        float reloadSpeed = SingletonBase<GunData>.Instance.GetReloadSpeed(gunId);
-        float reloadSpeedGrowthValue = SingletonBase<GunData>.Instance.GetReloadSpeedGrowthValue(gunId);
+        float reloadSpeed = GunData.Instance.GetReloadSpeed(gunId);
+        float reloadSpeedGrowthValue = GunData.Instance.GetReloadSpeedGrowthValue(gunId);
         maxLevelReloadSpeed = reloadSpeed * Mathf.Pow(1 + reloadSpeedGrowthValue, maxLevel);
 
         float maxLevelStability;
-        float stability = SingletonBase<GunData>.Instance.GetGunStability(gunId);
-        float stabilityGrowthValue = SingletonBase<GunData>.Instance.GetStabilityGrowthValue(gunId);
+        float stability = GunData.Instance.GetGunStability(gunId);
+        float stabilityGrowthValue = GunData.Instance.GetStabilityGrowthValue(gunId);
         maxLevelStability = stability * Mathf.Pow(1 + stabilityGrowthValue, maxLevel);
 
         float maxLevelShootingDistance;
-        float shootingDistance = SingletonBase<GunData>.Instance.GetGunShootingDistance(gunId);
-        float shootingDistanceGrowthValue = SingletonBase<GunData>.Instance.GetShootingDistanceGrowthValue(gunId);
+        float shootingDistance = GunData.Instance.GetGunShootingDistance(gunId);
+        float shootingDistanceGrowthValue = GunData.Instance.GetShootingDistanceGrowthValue(gunId);
         maxLevelShootingDistance = shootingDistance * Mathf.Pow(1 + shootingDistanceGrowthValue, maxLevel);
 
-        int[] parts = SingletonBase<PlayerData>.Instance.GetGunPartsLevel(gunId);
+        int[] parts = PlayerData.Instance.GetGunPartsLevel(gunId);
 
-        float curDamage = SingletonBase<GunPartsAddtionData>.Instance.GetGunCurDamage(gunId, parts);
-        float curShootingSpeed = SingletonBase<GunPartsAddtionData>.Instance.GetGunCurShoootingSpeed(gunId, parts);
-        float curClipSize = SingletonBase<GunPartsAddtionData>.Instance.GetGunCurClipSze(gunId, parts);
-        float curReloadSpeed = SingletonBase<GunPartsAddtionData>.Instance.GetGunCurReloadSpeed(gunId, parts);
+        float curDamage = GunPartsAddtionData.Instance.GetGunCurDamage(gunId, parts);
+        float curShootingSpeed = GunPartsAddtionData.Instance.GetGunCurShoootingSpeed(gunId, parts);
+        float curClipSize = GunPartsAddtionData.Instance.GetGunCurClipSze(gunId, parts);
+        float curReloadSpeed = GunPartsAddtionData.Instance.GetGunCurReloadSpeed(gunId, parts);
         // Stability and distance use the base values with no part bonuses, so their bars show base
         // divided by the fully grown value.
-        float curStability = SingletonBase<GunData>.Instance.GetGunStability(gunId);
-        float curShootingDistance = SingletonBase<GunData>.Instance.GetGunShootingDistance(gunId);
+        float curStability = GunData.Instance.GetGunStability(gunId);
+        float curShootingDistance = GunData.Instance.GetGunShootingDistance(gunId);
 
         damageValueText.text = curDamage.ToString("F2") + "/" + maxLevelDamage.ToString("F2");
         shootingSpeedValueText.text = curShootingSpeed.ToString("F2") + "/" + maxLevelShootingSpeed.ToString("F2");

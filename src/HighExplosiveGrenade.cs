@@ -13,8 +13,8 @@ public class HighExplosiveGrenade : GrenadeBase
     {
         base.Init(propId);
 
-        int[] partsLevelArr = SingletonBase<PlayerData>.Instance.GetGunPartsLevel(SingletonBase<GameData>.Instance.CurWeaponId);
-        damage = SingletonBase<GunPartsAddtionData>.Instance.GetGunCurFire(SingletonBase<GameData>.Instance.CurWeaponId, partsLevelArr) * SingletonBase<EqiupmentPropData>.Instance.GetEffectValue(propId);
+        int[] partsLevelArr = PlayerData.Instance.GetGunPartsLevel(GameData.Instance.CurWeaponId);
+        damage = GunPartsAddtionData.Instance.GetGunCurFire(GameData.Instance.CurWeaponId, partsLevelArr) * EqiupmentPropData.Instance.GetEffectValue(propId);
     }
 
     private void OnCollisionEnter(Collision collision)
@@ -24,16 +24,16 @@ public class HighExplosiveGrenade : GrenadeBase
             return;
         }
         startMove = false;
-        SingletonBase<GrenadeManager>.Instance.Recycle(transform);
+        GrenadeManager.Instance.Recycle(transform);
 
         // Contacts above height 0 use an airborne effect, others a ground effect.
         if (collision.contacts[0].point.y > 0)
         {
-            MonoSingletonBase<ParticleManager>.Instance.ShowWorldParticle("FX_shoulei_kongzhong01", collision.contacts[0].point, Vector3.zero, 2);
+            ParticleManager.Instance.ShowWorldParticle("FX_shoulei_kongzhong01", collision.contacts[0].point, Vector3.zero, 2);
         }
         else
         {
-            MonoSingletonBase<ParticleManager>.Instance.ShowWorldParticle("FX_shoulei_gaobao01", collision.contacts[0].point, Vector3.zero, 2);
+            ParticleManager.Instance.ShowWorldParticle("FX_shoulei_gaobao01", collision.contacts[0].point, Vector3.zero, 2);
         }
         Grenade_AOE_Damage(collision.contacts[0].point, 1);
     }

@@ -163,7 +163,7 @@ public class HomeBox : UIBoxBase
         {
 
         }
-        else if (SingletonBase<PlayerData>.Instance.GetGuideState())//从第一轮流程进入此界面
+        else if (PlayerData.Instance.GetGuideState())//从第一轮流程进入此界面
         {
             ShowGuide();
         }
@@ -183,7 +183,7 @@ public class HomeBox : UIBoxBase
     {
         // Drop the start button back to the normal UI layer before leaving, otherwise it stays
         // above later screens.
-        if (SingletonBase<PlayerData>.Instance.GetGuideState())
+        if (PlayerData.Instance.GetGuideState())
         {
             Util.ChangeLayer(btnStartTran, LayerMask.NameToLayer("UI"), true);
             Util.ChangeSortLayer(btnStartTran, 0);
@@ -209,7 +209,7 @@ public class HomeBox : UIBoxBase
         UIManager.Instance.ClearStack();
         UIManager.Instance.Show(UIBoxType.PackageBox);
 
-        CollectInfoEvent.SendEvent(CollectInfoEventType.Ui_Bag, "Level", SingletonBase<PlayerData>.Instance.GetCurrentLevelId().ToString());
+        CollectInfoEvent.SendEvent(CollectInfoEventType.Ui_Bag, "Level", PlayerData.Instance.GetCurrentLevelId().ToString());
     }
 
     public void MissionOnClick()
@@ -218,7 +218,7 @@ public class HomeBox : UIBoxBase
         UIManager.Instance.ClearStack();
         UIManager.Instance.Show(UIBoxType.MissionBox);
 
-        CollectInfoEvent.SendEvent(CollectInfoEventType.Ui_Mission, "Level", SingletonBase<PlayerData>.Instance.GetCurrentLevelId().ToString());
+        CollectInfoEvent.SendEvent(CollectInfoEventType.Ui_Mission, "Level", PlayerData.Instance.GetCurrentLevelId().ToString());
     }
 
     public void ShopOnClick()

@@ -30,9 +30,9 @@ public class LoadingManager : MonoBehaviour
             Global.IsFirstIn = false;
 
             CollectInfoEvent.Init();
-            SingletonBase<AmuletManager>.Instance.Init();
-            SingletonBase<OpenAwardManager>.Instance.Init();
-            MonoSingletonBase<PlatformSetting>.Instance.Init();
+            AmuletManager.Instance.Init();
+            OpenAwardManager.Instance.Init();
+            PlatformSetting.Instance.Init();
         }
     }
 
@@ -40,19 +40,19 @@ public class LoadingManager : MonoBehaviour
     {
         StartCoroutine("IELoadScene");
 
-        int dataNum = SingletonBase<TipData>.Instance.GetDataRow();
+        int dataNum = TipData.Instance.GetDataRow();
         // Random.Range on ints excludes the maximum, so the tip rows are 1..dataNum.
-        tipText.text = "小提示：" + SingletonBase<TipData>.Instance.GetDesc(Random.Range(1, dataNum + 1));
+        tipText.text = "小提示：" + TipData.Instance.GetDesc(Random.Range(1, dataNum + 1));
 
         // Picks from role_1 to role_4.
         roleSprite.SetSprite("role_" + Random.Range(1, 5));
 
         // Runtime data is cleared and saved before the next scene starts, and the back-key handler
         // is dropped.
-        SingletonBase<PlayerData>.Instance.Clear();
-        SingletonBase<GameData>.Instance.Clear();
-        MonoSingletonBase<PublicSceneObject>.Instance.Clear();
-        SingletonBase<PlayerData>.Instance.SaveData() ;
+        PlayerData.Instance.Clear();
+        GameData.Instance.Clear();
+        PublicSceneObject.Instance.Clear();
+        PlayerData.Instance.SaveData() ;
     }
 
     void Update()
@@ -74,7 +74,7 @@ public class LoadingManager : MonoBehaviour
         // Every scene except UIScene is logged as GameScene.
         String TargetName = Global.CurrentSceneName.CompareTo("UIScene") == 0 ? "UIScene" : "GameScene";
         CollectInfoEvent.SendEvent(CollectInfoEventType.Loading, "State",
-            "Start Level" + SingletonBase<PlayerData>.Instance.GetCurrentLevelId() + " To:" + TargetName);
+            "Start Level" + PlayerData.Instance.GetCurrentLevelId() + " To:" + TargetName);
 
         int displayProgress = 0;
         int toProgress = 0;
@@ -117,12 +117,12 @@ public class LoadingManager : MonoBehaviour
         Async.allowSceneActivation = true;
 
         // Global.CurrentSceneName must exactly match a SceneType member, or Enum.Parse throws.
-        MonoSingletonBase<PublicSceneObject>.Instance.sceneType =
+        PublicSceneObject.Instance.sceneType =
             (SceneType) Enum.Parse(typeof (SceneType), Global.CurrentSceneName);
 
 
         CollectInfoEvent.SendEvent(CollectInfoEventType.Loading, "State",
-            "End Level" + SingletonBase<PlayerData>.Instance.GetCurrentLevelId() + " To:" + TargetName);
+            "End Level" + PlayerData.Instance.GetCurrentLevelId() + " To:" + TargetName);
     }
 
     private void SetLoadingPercentage(int displayProgree)

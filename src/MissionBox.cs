@@ -49,8 +49,8 @@ public class MissionBox : UIBoxBase
 	{
 		base.Init();
 		Instance = this;
-		SingletonBase<GameData>.Instance.AchievementChangeEvent += this.AchievementChange;
-		SingletonBase<GameData>.Instance.DailyChangeEvent += this.DailyChange;
+		GameData.Instance.AchievementChangeEvent += this.AchievementChange;
+		GameData.Instance.DailyChangeEvent += this.DailyChange;
 		
 		this.achievementItemList = new List<AchievementItem>();
 		this.sortAchievementItemList = new List<AchievementItem>();
@@ -79,10 +79,10 @@ public class MissionBox : UIBoxBase
 	
 	void InitData()
 	{
-		MonoSingletonBase<DailyCheckManager>.Instance.Init();
-		MonoSingletonBase<AchievementCheckManager>.Instance.Init();
+		DailyCheckManager.Instance.Init();
+		AchievementCheckManager.Instance.Init();
 		
-		int[] idList = SingletonBase<PlayerData>.Instance.GetAchievementCurrentId();
+		int[] idList = PlayerData.Instance.GetAchievementCurrentId();
 		
 		Transform itemT;
 		AchievementItem item;
@@ -103,7 +103,7 @@ public class MissionBox : UIBoxBase
 		this.achievementScrollArea.ContentLength = 65 * length;
 		this.achievementScrollArea.VisibleAreaLength = 325;
 		
-		length = SingletonBase<DailyData>.Instance.GetDataRow() - 1;
+		length = DailyData.Instance.GetDataRow() - 1;
 		
 		DailyItem dailyItem;
 		for ( int index = 0; index < length; ++index )

@@ -26,9 +26,9 @@ public class MonthCardBox : UIBoxBase
 		
 		this.propIdArr = SingletonBase<PayJsonData>.Instance.GetPropTypeArr( PayType.MonthCardGift );
 		this.propCountArr = SingletonBase<PayJsonData>.Instance.GetPropCountArr( PayType.MonthCardGift );
-		PropQualityType quality = SingletonBase<PropData>.Instance.GetPropQualityType( this.propIdArr[0] );
+		PropQualityType quality = PropData.Instance.GetPropQualityType( this.propIdArr[0] );
 		
-		this.iconSprite.SetSprite( SingletonBase<PropData>.Instance.GetIconName( this.propIdArr[0] ) );
+		this.iconSprite.SetSprite( PropData.Instance.GetIconName( this.propIdArr[0] ) );
 		this.bgSprite.SetSprite( ("prop_" + quality.ToString().ToLower() + "_bg") );
 		this.countText.text = "x" + this.propCountArr[0];
 	}
@@ -45,7 +45,7 @@ public class MonthCardBox : UIBoxBase
 	{
 		AudioManager.Instance.PlaySound(SoundName.Click, 1f);
 		UIManager.Instance.Hide( UIBoxType.MonthCardBox );
-		if ( SingletonBase<PlayerData>.Instance.GetGuideState() )
+		if ( PlayerData.Instance.GetGuideState() )
 		{
 			HomeBox.Instance.ShowGuide();
 		}

@@ -16,9 +16,9 @@ public class MonthCardRewardBox : UIBoxBase
 		
 		this.propIdArr = SingletonBase<PayJsonData>.Instance.GetPropTypeArr( PayType.MonthCardGift );
 		this.propCountArr = SingletonBase<PayJsonData>.Instance.GetPropCountArr( PayType.MonthCardGift );
-		PropQualityType quality = SingletonBase<PropData>.Instance.GetPropQualityType( this.propIdArr[0] );
+		PropQualityType quality = PropData.Instance.GetPropQualityType( this.propIdArr[0] );
 		
-		this.iconSprite.SetSprite( SingletonBase<PropData>.Instance.GetIconName( this.propIdArr[0] ) );
+		this.iconSprite.SetSprite( PropData.Instance.GetIconName( this.propIdArr[0] ) );
 		this.bgSprite.SetSprite( ("prop_" + quality.ToString().ToLower() + "_bg") );
 		this.countText.text = "x" + this.propCountArr[0];
 	}
@@ -31,7 +31,7 @@ public class MonthCardRewardBox : UIBoxBase
 		for ( int index = 0; index < this.propIdArr.Length; ++index )
 		{
 			PropType type = (PropType)(this.propIdArr[index] - 1);
-			SingletonBase<PlayerData>.Instance.AddPropCount( type, this.propCountArr[index] );
+			PlayerData.Instance.AddPropCount( type, this.propCountArr[index] );
 		}
 		SingletonBase<PlayerData>.Instance.SetMonthCardGiftRewardsState( true );
 	}

@@ -34,9 +34,9 @@ public class MoreWeapon : OnceWeapon
             percent += PlayerController.Instance.UseAmuletShotHeadPropertyAddDamage();
         }
 
-        if (SingletonBase<GameData>.Instance.isMagicBullet)
+        if (GameData.Instance.isMagicBullet)
         {
-            percent += SingletonBase<GameData>.Instance.magicBulletDamagePercent;
+            percent += GameData.Instance.magicBulletDamagePercent;
         }
         percent += PlayerController.Instance.UseAmuletHpPropertyAddDamage();
         damage += originDamage * percent;
@@ -85,37 +85,37 @@ public class MoreWeapon : OnceWeapon
                         zombieCollider = hit.transform.GetComponent<ZombieCollider>();
                         if (zombieCollider.colliderType == ZombieCollider.ColliderType.Head)
                         {
-                            SingletonBase<GameData>.Instance.PerfectCount += 1;
+                            GameData.Instance.PerfectCount += 1;
                             zombieCollider.ShotHead(GetDamage(hit.point, damage, true));
                         }
                         else if (zombieCollider.colliderType == ZombieCollider.ColliderType.Body)
                         {
-                            SingletonBase<GameData>.Instance.AttackCount += 1;
+                            GameData.Instance.AttackCount += 1;
                             zombieCollider.ShotBody(GetDamage(hit.point, damage, false));
                         }
-                        MonoSingletonBase<ParticleManager>.Instance.ShowWorldParticle("FX_shouji01", hit.point, Vector3.zero, 2);
+                        ParticleManager.Instance.ShowWorldParticle("FX_shouji01", hit.point, Vector3.zero, 2);
                         break;
                     case "Boss":
-                        SingletonBase<GameData>.Instance.AttackCount += 1;
+                        GameData.Instance.AttackCount += 1;
                         BossItem bossItem = hit.transform.GetComponent<BossItem>();
                         // Boss and ball hits use the full per-shot damage for each pellet, without
                         // the nine-way split.
                         bossItem.BeAttack(damage);
                         break;
                     case "Ball":
-                        SingletonBase<GameData>.Instance.AttackCount += 1;
+                        GameData.Instance.AttackCount += 1;
                         PoisonBall poisonBall = hit.transform.GetComponent<PoisonBall>();
                         poisonBall.BeAttack(damage);
                         break;
                     case "Wall":
-                        MonoSingletonBase<ParticleManager>.Instance.ShowWorldParticle("FX_shouqiang_zidan01", hit.point, cameraTran.eulerAngles, 2);
-                        MonoSingletonBase<ParticleManager>.Instance.ShowDanKong("dankong", hit.point, 2, 0, hit.normal, null, false);
+                        ParticleManager.Instance.ShowWorldParticle("FX_shouqiang_zidan01", hit.point, cameraTran.eulerAngles, 2);
+                        ParticleManager.Instance.ShowDanKong("dankong", hit.point, 2, 0, hit.normal, null, false);
                         break;
                 }
             }
         }
 
-        MonoSingletonBase<ParticleManager>.Instance.ShowLocalParticle(particleFireName, particleFirePos, Vector3.zero, 2, transform);
+        ParticleManager.Instance.ShowLocalParticle(particleFireName, particleFirePos, Vector3.zero, 2, transform);
         // Cooldown, sound, animation and bullet use happen once per trigger pull, not per pellet.
         coolTimeCount = coolTime;
 
@@ -123,6 +123,6 @@ public class MoreWeapon : OnceWeapon
         animManager.SetSpeed(fireAnimSpeed);
         animManager.Fire();
         BulletCount--;
-        SingletonBase<GameData>.Instance.UseBulletCount += 1;
+        GameData.Instance.UseBulletCount += 1;
     }
 }

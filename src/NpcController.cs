@@ -106,7 +106,7 @@ public class NpcController : MonoBehaviour {
     // Update is called once per frame
     void Update()
     {
-        if (SingletonBase<GameData>.Instance.IsPause || npcState == NpcState.Dead)
+        if (GameData.Instance.IsPause || npcState == NpcState.Dead)
         {
             return;
         }
@@ -175,12 +175,12 @@ public class NpcController : MonoBehaviour {
                 {
                     zombieCollider.ShotBody(damage);
                 }
-                MonoSingletonBase<ParticleManager>.Instance.ShowWorldParticle("FX_shouji01", hit.point, Vector3.zero, 2);
+                ParticleManager.Instance.ShowWorldParticle("FX_shouji01", hit.point, Vector3.zero, 2);
             }
          }
 
         // The muzzle effect and shoot animation play even when the ray misses.
-        MonoSingletonBase<ParticleManager>.Instance.ShowLocalParticle("FX_NPC_zidan01", Vector3.zero, Vector3.zero, 2, transform);
+        ParticleManager.Instance.ShowLocalParticle("FX_NPC_zidan01", Vector3.zero, Vector3.zero, 2, transform);
         switch (npcState)
         {
             case NpcState.Normal:
@@ -235,6 +235,6 @@ public class NpcController : MonoBehaviour {
     {
         npcAnimManager.Dead();
         npcState = NpcState.Dead;
-        MonoSingletonBase<GameManager>.Instance.GameEnd(false);
+        GameManager.Instance.GameEnd(false);
     }
 }

@@ -45,21 +45,21 @@ public class OnceWeapon : WeaponBase
         base.SetData(id);
         this.id = id;
 
-        int[] partsLevel = SingletonBase<PlayerData>.Instance.GetGunPartsLevel(id);
-        coolTime = SingletonBase<GunPartsAddtionData>.Instance.GetGunCurShoootingSpeed(id, partsLevel);
-        originDamage = SingletonBase<GunPartsAddtionData>.Instance.GetGunCurDamage(id, partsLevel);
+        int[] partsLevel = PlayerData.Instance.GetGunPartsLevel(id);
+        coolTime = GunPartsAddtionData.Instance.GetGunCurShoootingSpeed(id, partsLevel);
+        originDamage = GunPartsAddtionData.Instance.GetGunCurDamage(id, partsLevel);
 
-        int currentLevelId = SingletonBase<PlayerData>.Instance.GetCurrentLevelId();
-        int[] gunArr = SingletonBase<UILevelData>.Instance.GetRecommendGunArr(currentLevelId);
+        int currentLevelId = PlayerData.Instance.GetCurrentLevelId();
+        int[] gunArr = UILevelData.Instance.GetRecommendGunArr(currentLevelId);
         System.Collections.Generic.List<int> gunList = new System.Collections.Generic.List<int>();
         for (int i = 0; i < gunArr.Length; i++)
         {
             // Recommended gun ids are compared by type, which is the id divided by 10.
             gunList.Add(gunArr[i] / 10);
         }
-        int recommendFire = SingletonBase<UILevelData>.Instance.GetRecommendFire(currentLevelId);
+        int recommendFire = UILevelData.Instance.GetRecommendFire(currentLevelId);
 
-        int curLv = SingletonBase<PlayerData>.Instance.GetGunLevel(id);
+        int curLv = PlayerData.Instance.GetGunLevel(id);
         float damagePercent = 1;
         damagePercent += PlayerController.Instance.UseAmuletWeaponPropertyAddDamage(id);
 
@@ -82,30 +82,30 @@ public class OnceWeapon : WeaponBase
         // 0.2 = 0.9 times originDamage.
         damage = originDamage * damagePercent;
 
-        isCanHoldToFire = SingletonBase<GunData>.Instance.GetIsCanHoldToFire(id);
-        fireSoundName = SingletonBase<GunData>.Instance.GetFireSoundName(id);
-        reloadSoundName = SingletonBase<GunData>.Instance.GetReloadSoundName(id);
-        reloadSpeed = SingletonBase<GunPartsAddtionData>.Instance.GetGunCurReloadSpeed(id, partsLevel);
-        MaxBulletCount = Mathf.RoundToInt(SingletonBase<GunPartsAddtionData>.Instance.GetGunCurClipSze(id, partsLevel));
-        int ownBulletCount = SingletonBase<PlayerData>.Instance.GetPropCount(PropType.Bullet);
+        isCanHoldToFire = GunData.Instance.GetIsCanHoldToFire(id);
+        fireSoundName = GunData.Instance.GetFireSoundName(id);
+        reloadSoundName = GunData.Instance.GetReloadSoundName(id);
+        reloadSpeed = GunPartsAddtionData.Instance.GetGunCurReloadSpeed(id, partsLevel);
+        MaxBulletCount = Mathf.RoundToInt(GunPartsAddtionData.Instance.GetGunCurClipSze(id, partsLevel));
+        int ownBulletCount = PlayerData.Instance.GetPropCount(PropType.Bullet);
         // The clip is filled from the shared stock, which is reduced by what was loaded; a short
         // stock is emptied into the clip.
         if (ownBulletCount > MaxBulletCount)
         {
             BulletCount = MaxBulletCount;
-            SingletonBase<PlayerData>.Instance.ReducePropCount(PropType.Bullet, BulletCount);
+            PlayerData.Instance.ReducePropCount(PropType.Bullet, BulletCount);
         }
         else
         {
             BulletCount = ownBulletCount;
-            SingletonBase<PlayerData>.Instance.SetPropCount(PropType.Bullet, 0);
+            PlayerData.Instance.SetPropCount(PropType.Bullet, 0);
         }
 
-        fireAnimTime = SingletonBase<GunData>.Instance.GetFireAnimTime(id);
-        reloadAnimTime = SingletonBase<GunData>.Instance.GetReloadAnimTime(id);
-        headshotDamageRate = SingletonBase<GunData>.Instance.GetHeadShotDamageRate(id);
-        stability = SingletonBase<GunPartsAddtionData>.Instance.GetGunCurStability(id, partsLevel);
-        fireDistance = SingletonBase<GunPartsAddtionData>.Instance.GetGunCurShootingDistance(id, partsLevel);
+        fireAnimTime = GunData.Instance.GetFireAnimTime(id);
+        reloadAnimTime = GunData.Instance.GetReloadAnimTime(id);
+        headshotDamageRate = GunData.Instance.GetHeadShotDamageRate(id);
+        stability = GunPartsAddtionData.Instance.GetGunCurStability(id, partsLevel);
+        fireDistance = GunPartsAddtionData.Instance.GetGunCurShootingDistance(id, partsLevel);
 
         // Higher stability gives a smaller spread radius; stability must not be zero.
         maxR = 1 / stability;
@@ -115,15 +115,15 @@ public class OnceWeapon : WeaponBase
 
         coolTimeCount = 0;
 
-        string gunName = SingletonBase<GunData>.Instance.GetGunPrefabName(id);
-        particleFireName = SingletonBase<WeaponData>.Instance.GetFireName(gunName);
-        particleFirePos = SingletonBase<WeaponData>.Instance.GetFirePos(gunName);
+        string gunName = GunData.Instance.GetGunPrefabName(id);
+        particleFireName = WeaponData.Instance.GetFireName(gunName);
+        particleFirePos = WeaponData.Instance.GetFirePos(gunName);
     }
 
     // Update is called once per frame
     void Update()
     {
-        if (SingletonBase<GameData>.Instance.IsPause)
+        if (GameData.Instance.IsPause)
         {
             return;
         }
@@ -180,9 +180,9 @@ public class OnceWeapon : WeaponBase
             percent += PlayerController.Instance.UseAmuletShotHeadPropertyAddDamage();
         }
 
-        if (SingletonBase<GameData>.Instance.isMagicBullet)
+        if (GameData.Instance.isMagicBullet)
         {
-            percent += SingletonBase<GameData>.Instance.magicBulletDamagePercent;
+            percent += GameData.Instance.magicBulletDamagePercent;
         }
         percent += PlayerController.Instance.UseAmuletHpPropertyAddDamage();
         // Bonus percentages add up and apply to originDamage, not to the modified damage.
@@ -229,34 +229,34 @@ public class OnceWeapon : WeaponBase
                     zombieCollider = hit.transform.GetComponent<ZombieCollider>();
                     if (zombieCollider.colliderType == ZombieCollider.ColliderType.Head)
                     {
-                        SingletonBase<GameData>.Instance.PerfectCount += 1;
+                        GameData.Instance.PerfectCount += 1;
                         zombieCollider.ShotHead(GetDamage(hit.point, damage, true));
                     }
                     else if (zombieCollider.colliderType == ZombieCollider.ColliderType.Body)
                     {
-                        SingletonBase<GameData>.Instance.AttackCount += 1;
+                        GameData.Instance.AttackCount += 1;
                         zombieCollider.ShotBody(GetDamage(hit.point, damage, false));
                     }
-                    MonoSingletonBase<ParticleManager>.Instance.ShowWorldParticle("FX_shouji01", hit.point, Vector3.zero, 2);
+                    ParticleManager.Instance.ShowWorldParticle("FX_shouji01", hit.point, Vector3.zero, 2);
                     break;
                 case "Boss":
-                    SingletonBase<GameData>.Instance.AttackCount += 1;
+                    GameData.Instance.AttackCount += 1;
                     BossItem bossItem = hit.transform.GetComponent<BossItem>();
                     bossItem.BeAttack(damage * (1 + PlayerController.Instance.UseAmuletHpPropertyAddDamage()));
                     break;
                 case "Ball":
-                    SingletonBase<GameData>.Instance.AttackCount += 1;
+                    GameData.Instance.AttackCount += 1;
                     PoisonBall poisonBall = hit.transform.GetComponent<PoisonBall>();
                     poisonBall.BeAttack(damage * (1 + PlayerController.Instance.UseAmuletHpPropertyAddDamage()));
                     break;
                 case "Wall":
-                    MonoSingletonBase<ParticleManager>.Instance.ShowWorldParticle("FX_shouqiang_zidan01", hit.point, cameraTran.eulerAngles, 2);
-                    MonoSingletonBase<ParticleManager>.Instance.ShowDanKong("dankong", hit.point, 2, 0, hit.normal, null, false);
+                    ParticleManager.Instance.ShowWorldParticle("FX_shouqiang_zidan01", hit.point, cameraTran.eulerAngles, 2);
+                    ParticleManager.Instance.ShowDanKong("dankong", hit.point, 2, 0, hit.normal, null, false);
                     break;
             }
         }
 
-        MonoSingletonBase<ParticleManager>.Instance.ShowLocalParticle(particleFireName, particleFirePos, Vector3.zero, 2, transform);
+        ParticleManager.Instance.ShowLocalParticle(particleFireName, particleFirePos, Vector3.zero, 2, transform);
         // Cooldown, effects and bullet use happen even if the ray hits nothing.
         coolTimeCount = coolTime;
 
@@ -264,7 +264,7 @@ public class OnceWeapon : WeaponBase
         animManager.SetSpeed(fireAnimSpeed);
         animManager.Fire();
         BulletCount--;
-        SingletonBase<GameData>.Instance.UseBulletCount += 1;
+        GameData.Instance.UseBulletCount += 1;
     }
 
     public override void FireOnUp()
@@ -291,7 +291,7 @@ public class OnceWeapon : WeaponBase
             return;
         }
 
-        int propCount = SingletonBase<PlayerData>.Instance.GetPropCount(PropType.Bullet);
+        int propCount = PlayerData.Instance.GetPropCount(PropType.Bullet);
         // With no bullets left in stock, the purchase box is shown and the game paused, except in
         // the ShenHe version type.
         if (propCount > 0)
@@ -307,7 +307,7 @@ public class OnceWeapon : WeaponBase
             if (MonoSingletonBase<PlatformSetting>.Instance.PayVersionType != PayVersionItemType.ShenHe)
             {
                 PropNotEnoughBox.Instance.Show(PayType.BulletGift, null);
-                SingletonBase<GameData>.Instance.IsPause = true;
+                GameData.Instance.IsPause = true;
             }
         }
     }
@@ -325,19 +325,19 @@ public class OnceWeapon : WeaponBase
         {
             isReloading = false;
             int needCount = MaxBulletCount - BulletCount;
-            int ownCount = SingletonBase<PlayerData>.Instance.GetPropCount(PropType.Bullet);
+            int ownCount = PlayerData.Instance.GetPropCount(PropType.Bullet);
             // With exactly the needed count in stock, the else branch empties the stock and fills
             // the clip to the same total.
             if (ownCount > needCount)
             {
-                SingletonBase<PlayerData>.Instance.ReducePropCount(PropType.Bullet, needCount);
+                PlayerData.Instance.ReducePropCount(PropType.Bullet, needCount);
                 BulletCount = MaxBulletCount;
             }
             else
             {
                 // Example: clip 3, stock 5 and need 10 give BulletCount 8 and an empty stock.
                 needCount = BulletCount + ownCount;
-                SingletonBase<PlayerData>.Instance.SetPropCount(PropType.Bullet, 0);
+                PlayerData.Instance.SetPropCount(PropType.Bullet, 0);
                 BulletCount = needCount;
             }
         }

@@ -27,12 +27,12 @@ public class OpenAwardManager : SingletonBase<OpenAwardManager>
     /// </summary>
     public void Init()
     {
-        var propRowNum = SingletonBase<PropData>.Instance.GetDataRow();
+        var propRowNum = PropData.Instance.GetDataRow();
 
         // Prop ids are 1-based PropData rows. Rare types not listed in the switch are left out.
         for (int i = 1; i <= propRowNum; i++) 
         {
-            switch (SingletonBase<PropData>.Instance.GetPropRareType(i))
+            switch (PropData.Instance.GetPropRareType(i))
             {
                 case PropRareType.Coin:
                     coinTypeList.Add(i);
@@ -78,9 +78,9 @@ public class OpenAwardManager : SingletonBase<OpenAwardManager>
     {
         PropDict.Clear();
 
-        var awardList = SingletonBase<TreasureBoxData>.Instance.GetAwardType(treasureType);
+        var awardList = TreasureBoxData.Instance.GetAwardType(treasureType);
         // awardProCount is read in step with awardList and must be at least as long.
-        var awardProCount = SingletonBase<TreasureBoxData>.Instance.GetAwardPropCount(treasureType);
+        var awardProCount = TreasureBoxData.Instance.GetAwardPropCount(treasureType);
 
         for (int i = 0; i < awardList.Length; i++) 
         {

@@ -23,16 +23,16 @@ public class PackageBox : UIBoxBase
 				switch ( this.curPackageContentType )
 				{
 				case PackageContentType.Gun:
-					CollectInfoEvent.SendEvent( CollectInfoEventType.Ui_Bag_Weapon, new string[] { "Level", SingletonBase<PlayerData>.Instance.GetCurrentLevelId().ToString() } );
+					CollectInfoEvent.SendEvent( CollectInfoEventType.Ui_Bag_Weapon, new string[] { "Level", PlayerData.Instance.GetCurrentLevelId().ToString() } );
 					break;
 				case PackageContentType.Prop:
-					CollectInfoEvent.SendEvent( CollectInfoEventType.Ui_Bag_Prop, new string[] { "Level", SingletonBase<PlayerData>.Instance.GetCurrentLevelId().ToString() } );
+					CollectInfoEvent.SendEvent( CollectInfoEventType.Ui_Bag_Prop, new string[] { "Level", PlayerData.Instance.GetCurrentLevelId().ToString() } );
 					break;
 				case PackageContentType.Part:
-					CollectInfoEvent.SendEvent( CollectInfoEventType.Ui_Bag_Parts, new string[] { "Level", SingletonBase<PlayerData>.Instance.GetCurrentLevelId().ToString() } );
+					CollectInfoEvent.SendEvent( CollectInfoEventType.Ui_Bag_Parts, new string[] { "Level", PlayerData.Instance.GetCurrentLevelId().ToString() } );
 					break;
 				case PackageContentType.Material:
-					CollectInfoEvent.SendEvent( CollectInfoEventType.Ui_Bag_Stuff, new string[] { "Level", SingletonBase<PlayerData>.Instance.GetCurrentLevelId().ToString() } );
+					CollectInfoEvent.SendEvent( CollectInfoEventType.Ui_Bag_Stuff, new string[] { "Level", PlayerData.Instance.GetCurrentLevelId().ToString() } );
 					break;
 				}
 			}

@@ -28,12 +28,12 @@ public class PartBox : UIPackageBase
 		
 		this.itemPool = PathologicalGames.PoolManager.Pools["UIItemPool"];
 		
-		List<Amulet> amuletList = SingletonBase<PlayerData>.Instance.GetAmulet();
+		List<Amulet> amuletList = PlayerData.Instance.GetAmulet();
 		this.InitData( amuletList );
 		
-		SingletonBase<PlayerData>.Instance.AmuletListStateChangeEvent += this.AmuletListStateChange;
-		SingletonBase<PlayerData>.Instance.AmuletEquipStateChangeEvent += this.AmuletEquipStateChange;
-		SingletonBase<PlayerData>.Instance.AmuletEditStateChangeEvent += this.AmuletEditStateChange;
+		PlayerData.Instance.AmuletListStateChangeEvent += this.AmuletListStateChange;
+		PlayerData.Instance.AmuletEquipStateChangeEvent += this.AmuletEquipStateChange;
+		PlayerData.Instance.AmuletEditStateChangeEvent += this.AmuletEditStateChange;
 	}
 	
 	void InitData( List<Amulet> amuletList )
@@ -183,7 +183,7 @@ public class PartBox : UIPackageBase
 	
 	public void SellAmulet()
 	{
-		SingletonBase<PlayerData>.Instance.ReduceAmuletList(amuletIdList);
+		PlayerData.Instance.ReduceAmuletList(amuletIdList);
 	}
 	
 	void SureOnClick()

@@ -21,7 +21,7 @@ public class ParticleManager : MonoSingletonBase<ParticleManager>
         itemPool = PoolManager.Pools["ItemPool"];
 
         // Lets the light effects follow game pause and resume through GamePause.
-        SingletonBase<GameData>.Instance.GamePauseEvent += GamePause;
+        GameData.Instance.GamePauseEvent += GamePause;
     }
 
     /// <summary>

@@ -24,14 +24,14 @@ public class PauseBox : UIBoxBase
     /// </summary>
     private void HomeOnClick()
     {
-        SingletonBase<GameData>.Instance.Clear();
+        GameData.Instance.Clear();
         Global.CurrentSceneName = "UIScene";
         SceneManager.LoadScene("Loading");
         // Set after LoadScene is called; the new scene loads on a later frame, so it can still
         // read this value.
         Global.FirstShowBox = UIBoxType.HomeBox;
         //end level
-        CollectInfoEvent.SendEvent(CollectInfoEventType.Level_End, new string[] { "Level", SingletonBase<PlayerData>.Instance.GetCurrentLevelId().ToString() });
+        CollectInfoEvent.SendEvent(CollectInfoEventType.Level_End, new string[] { "Level", PlayerData.Instance.GetCurrentLevelId().ToString() });
     }
 
     /// <summary>
@@ -39,8 +39,8 @@ public class PauseBox : UIBoxBase
     /// </summary>
     private void ResumeOnClick()
     {
-        SingletonBase<GameData>.Instance.IsPause = false;
-        MonoSingletonBase<GameUIManager>.Instance.Hide(UIBoxType.PauseBox);
-        MonoSingletonBase<GameUIManager>.Instance.Show(UIBoxType.GamePlayerUI);
+        GameData.Instance.IsPause = false;
+        GameUIManager.Instance.Hide(UIBoxType.PauseBox);
+        GameUIManager.Instance.Show(UIBoxType.GamePlayerUI);
     }
 }

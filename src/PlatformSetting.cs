@@ -20,18 +20,18 @@ public class PlatformSetting : MonoSingletonBase<PlatformSetting>
     {
         DontDestroyOnLoad(gameObject);
         PayVersionType = (PayVersionItemType)Enum.Parse(typeof(PayVersionItemType), SingletonBase<PlayerData>.Instance.GetPayVersionType());
-        PlayFingerGuide = SingletonBase<PlayerData>.Instance.GetPlayFingerGuideState();
+        PlayFingerGuide = PlayerData.Instance.GetPlayFingerGuideState();
         ShowAboutInfo = true;
         ShowMoreGame = PayVersionType != PayVersionItemType.ShenHe;
     }
 
     public void AboutInfo()
     {
-        Debug.Log("PlatformSetting: would open the About page of " + SingletonBase<PlayerData>.Instance.GetPlatformType());
+        Debug.Log("PlatformSetting: would open the About page of " + PlayerData.Instance.GetPlatformType());
     }
 
     public void MoreGame()
     {
-        Debug.Log("PlatformSetting: would open the More games page of " + SingletonBase<PlayerData>.Instance.GetPlatformType());
+        Debug.Log("PlatformSetting: would open the More games page of " + PlayerData.Instance.GetPlatformType());
     }
 }

@@ -47,25 +47,25 @@ public class PlayerController : MonoBehaviour {
 
     public void Init()
     {
-        SingletonBase<GameData>.Instance.GamePauseEvent += GamePause;
+        GameData.Instance.GamePauseEvent += GamePause;
         agent = transform.GetComponent<UnityEngine.AI.NavMeshAgent>();
         // A pool named "ItemPool" must already be registered with PoolManager.
         itemPool = PoolManager.Pools["ItemPool"];
         // Weapons hang under the camera's child so they follow the view.
         cameraTran = transform.GetChild(0).GetChild(0);
-        List<int> weaponIdList = SingletonBase<PlayerData>.Instance.GetWeaponEquip();
+        List<int> weaponIdList = PlayerData.Instance.GetWeaponEquip();
         weaponArr = new WeaponBase[weaponIdList.Count];
         weaponTranArr = new Transform[weaponIdList.Count];
         // The weapon list must hold at least one id, since index 0 is used right after the loop.
         for (int i = 0; i < weaponArr.Length; i++)
         {
-            string gunPrefabName = SingletonBase<GunData>.Instance.GetGunPrefabName(weaponIdList[i]);
+            string gunPrefabName = GunData.Instance.GetGunPrefabName(weaponIdList[i]);
             weaponTranArr[i] = itemPool.Spawn(gunPrefabName, cameraTran);
             // All weapons spawn hidden; only the current one is shown.
             weaponTranArr[i].gameObject.SetActive(false);
-            weaponTranArr[i].localPosition = SingletonBase<WeaponData>.Instance.GetPosition(gunPrefabName);
-            weaponTranArr[i].localEulerAngles = SingletonBase<WeaponData>.Instance.GetRotation(gunPrefabName);
-            weaponTranArr[i].localScale = SingletonBase<WeaponData>.Instance.GetScale(gunPrefabName);
+            weaponTranArr[i].localPosition = WeaponData.Instance.GetPosition(gunPrefabName);
+            weaponTranArr[i].localEulerAngles = WeaponData.Instance.GetRotation(gunPrefabName);
+            weaponTranArr[i].localScale = WeaponData.Instance.GetScale(gunPrefabName);
             weaponArr[i] = weaponTranArr[i].GetComponent<WeaponBase>();
             weaponArr[i].Init();
             weaponArr[i].SetData(weaponIdList[i]);
@@ -74,9 +74,9 @@ public class PlayerController : MonoBehaviour {
         curWeapon = weaponArr[curWeaponIndex];
         weaponTranArr[curWeaponIndex].gameObject.SetActive(true);
         // Mirrors the current weapon into GameData for the rest of the game to read.
-        SingletonBase<GameData>.Instance.BulletCount = curWeapon.BulletCount;
-        SingletonBase<GameData>.Instance.CurWeaponId = curWeapon.id;
-        if (SingletonBase<GameData>.Instance.missionType == MissionType.Protect)
+        GameData.Instance.BulletCount = curWeapon.BulletCount;
+        GameData.Instance.CurWeaponId = curWeapon.id;
+        if (GameData.Instance.missionType == MissionType.Protect)
         {
             //设置NPC数据
             NpcController.Instance.SetCurWeapon(curWeapon);
@@ -89,7 +89,7 @@ public class PlayerController : MonoBehaviour {
         // returned or nothing happens.
         if (GetComponent<PlusSkill>() != null)
         {
-            return SingletonMonoBehaviour<PlusSkill>.Instance.UseWeaponAddDamage(weaponId);
+            return PlusSkill.Instance.UseWeaponAddDamage(weaponId);
         }
         return 0;
     }
@@ -97,7 +97,7 @@ public class PlayerController : MonoBehaviour {
     {
         if (GetComponent<PlusSkill>() != null)
         {
-            return SingletonMonoBehaviour<PlusSkill>.Instance.HpAddDamage();
+            return PlusSkill.Instance.HpAddDamage();
         }
         return 0;
     }
@@ -105,7 +105,7 @@ public class PlayerController : MonoBehaviour {
     {
         if (GetComponent<PlusSkill>() != null)
         {
-            return SingletonMonoBehaviour<PlusSkill>.Instance.ShotHeadPlusPercent;
+            return PlusSkill.Instance.ShotHeadPlusPercent;
         }
         return 0;
     }
@@ -113,14 +113,14 @@ public class PlayerController : MonoBehaviour {
     {
         if (GetComponent<RecoverySkill>() != null)
         {
-            SingletonMonoBehaviour<RecoverySkill>.Instance.AddHpByKillZombie();
+            RecoverySkill.Instance.AddHpByKillZombie();
         }
     }
     public void UseAmuletAttackZombiePropptyAddHp()
     {
         if (GetComponent<RecoverySkill>() != null)
         {
-            SingletonMonoBehaviour<RecoverySkill>.Instance.AttackZombieAddHp();
+            RecoverySkill.Instance.AttackZombieAddHp();
         }
     }
 
@@ -161,7 +161,7 @@ public class PlayerController : MonoBehaviour {
             Vector3.Distance(agent.destination, transform.position) <= 2.5f)
         {
             moveFlag = false;
-            MonoSingletonBase<ZombieManager>.Instance.ActiveZombie();
+            ZombieManager.Instance.ActiveZombie();
         }
     }
 
@@ -183,7 +183,7 @@ public class PlayerController : MonoBehaviour {
 
     public void BeAttack(float damage)
     {
-        if (SingletonBase<GameData>.Instance.IsGameEnd)
+        if (GameData.Instance.IsGameEnd)
         {
             return;
         }
@@ -193,30 +193,30 @@ public class PlayerController : MonoBehaviour {
         {
             // Reductions compound: damage 100 with 0.1 permanent gives 90, then 0.2 above 70% HP
             // gives 72.
-            damage -= damage * SingletonMonoBehaviour<ReduceDamageSkill>.Instance.ForeverReduceDamagePercent;
+            damage -= damage * ReduceDamageSkill.Instance.ForeverReduceDamagePercent;
             // Strictly above 70% of MaxHp; exactly 70% uses the below-70 reduction.
-            if (SingletonBase<GameData>.Instance.Hp > (SingletonBase<GameData>.Instance.MaxHp * 0.7f))
+            if (GameData.Instance.Hp > (GameData.Instance.MaxHp * 0.7f))
             {
-                damage -= damage * SingletonMonoBehaviour<ReduceDamageSkill>.Instance.HpMore70ReduceDamagePercent;
+                damage -= damage * ReduceDamageSkill.Instance.HpMore70ReduceDamagePercent;
             }
             else
             {
-                damage -= damage * SingletonMonoBehaviour<ReduceDamageSkill>.Instance.HpLess70ReduceDamagePercent;
+                damage -= damage * ReduceDamageSkill.Instance.HpLess70ReduceDamagePercent;
             }
         }
 
-        SingletonBase<GameData>.Instance.Hp -= damage;//GameData减去生命值
+        GameData.Instance.Hp -= damage;//GameData减去生命值
 
-        if (SingletonBase<GameData>.Instance.Hp > 0)
+        if (GameData.Instance.Hp > 0)
         {
         }
         else
         {
             //游戏结束
-            MonoSingletonBase<GameManager>.Instance.GameEnd(false);
+            GameManager.Instance.GameEnd(false);
         }
         //粒子效果
-        MonoSingletonBase<ParticleManager>.Instance.ShowWorldParticle("FX_BOSS_shouji01", Vector3.zero, Vector3.zero, 2);
+        ParticleManager.Instance.ShowWorldParticle("FX_BOSS_shouji01", Vector3.zero, Vector3.zero, 2);
     }
 
     /// <summary>
@@ -227,29 +227,29 @@ public class PlayerController : MonoBehaviour {
     /// <param name="particleName">血液粒子</param>
     public void BeAttack(float damage, float attackBlend, string particleName)
     {
-        if (SingletonBase<GameData>.Instance.IsGameEnd)
+        if (GameData.Instance.IsGameEnd)
         {
             return;
         }
         // attackBlend 0 means a hit from the left; Dead later reuses this side.
         isLeft = attackBlend == 0;
         //减少生命值
-        SingletonBase<GameData>.Instance.Hp -= damage;
+        GameData.Instance.Hp -= damage;
         RecoverySkill rc = GetComponent<RecoverySkill>();
         if (rc!=null)
         {
             // Any claw hit restarts the three-second wait before regeneration.
             rc.Reset();
         }
-        if (SingletonBase<GameData>.Instance.Hp > 0)
+        if (GameData.Instance.Hp > 0)
         {
-            MonoSingletonBase<EffectManager>.Instance.HurtEffect(isLeft);
+            EffectManager.Instance.HurtEffect(isLeft);
         }
         else
         {
-            MonoSingletonBase<GameManager>.Instance.GameEnd(false);
+            GameManager.Instance.GameEnd(false);
         }
-        MonoSingletonBase<ParticleManager>.Instance.ShowBlood(particleName, isLeft);//添加血条
+        ParticleManager.Instance.ShowBlood(particleName, isLeft);//添加血条
     }
 
     public void Exchange()
@@ -266,9 +266,9 @@ public class PlayerController : MonoBehaviour {
         curWeaponIndex = curWeaponIndex == 0 ? 1 : 0;
         curWeapon = weaponArr[curWeaponIndex];
         weaponTranArr[curWeaponIndex].gameObject.SetActive(true);
-        SingletonBase<GameData>.Instance.BulletCount = curWeapon.BulletCount;
-        SingletonBase<GameData>.Instance.CurWeaponId = curWeapon.id;
-        if (SingletonBase<GameData>.Instance.missionType == MissionType.Protect)
+        GameData.Instance.BulletCount = curWeapon.BulletCount;
+        GameData.Instance.CurWeaponId = curWeapon.id;
+        if (GameData.Instance.missionType == MissionType.Protect)
         {
             //设置NPC数据
             NpcController.Instance.SetCurWeapon(curWeapon);
@@ -293,22 +293,22 @@ public class PlayerController : MonoBehaviour {
     public void Reborn()
     {
         weaponTranArr[curWeaponIndex].gameObject.SetActive(true);
-        MonoSingletonBase<EffectManager>.Instance.Reborn();
+        EffectManager.Instance.Reborn();
         // In Protect missions only the NPC's health is restored; the player's Hp is refilled only
         // in other missions.
-        if (SingletonBase<GameData>.Instance.missionType == MissionType.Protect)
+        if (GameData.Instance.missionType == MissionType.Protect)
         {
             NpcController.Instance.Reborn();
         }
         else
         {
-            SingletonBase<GameData>.Instance.Hp = SingletonBase<GameData>.Instance.MaxHp;
+            GameData.Instance.Hp = GameData.Instance.MaxHp;
         }
     }
     public void Dead()
     {
         weaponTranArr[curWeaponIndex].gameObject.SetActive(false);
-        MonoSingletonBase<EffectManager>.Instance.DeadEffect(isLeft);
+        EffectManager.Instance.DeadEffect(isLeft);
     }
 
     public void GameEnd()
@@ -325,7 +325,7 @@ public class PlayerController : MonoBehaviour {
         {
             leftBulletCount += weaponArr[i].BulletCount;
         }
-        SingletonBase<PlayerData>.Instance.AddPropCount(PropType.Bullet, leftBulletCount);
+        PlayerData.Instance.AddPropCount(PropType.Bullet, leftBulletCount);
     }
 
     private void GamePause(bool isPause)

@@ -263,7 +263,7 @@ public class PlayerData : IJsonData<PlayerData>
             case PropType.Jewel:
                 break;
             default:
-                MonoSingletonBase<AchievementCheckManager>.Instance.Check(AchievementType.Prop_Count,addCount);
+                AchievementCheckManager.Instance.Check(AchievementType.Prop_Count,addCount);
                 break;
         }
         int count = GetPropCount(propType);
@@ -732,7 +732,7 @@ public class PlayerData : IJsonData<PlayerData>
     {
         List<int> gunIdList = GetPlayerHaveGun();
         gunIdList.Add(gunId);
-        MonoSingletonBase<AchievementCheckManager>.Instance.Check(AchievementType.Gun_Count, 1);
+        AchievementCheckManager.Instance.Check(AchievementType.Gun_Count, 1);
         SetPlayerHaveGun(gunIdList);
     }
 
@@ -779,7 +779,7 @@ public class PlayerData : IJsonData<PlayerData>
         SetGunPartsLevel(gunId, gunPartsLevel);
         if (GetGunLevel(gunId) == GetMaxGunLevel(gunId))
         {
-            MonoSingletonBase<AchievementCheckManager>.Instance.Check(AchievementType.FullLevel_Count, 1);
+            AchievementCheckManager.Instance.Check(AchievementType.FullLevel_Count, 1);
         }
         if (GunPartsLevelChangeEvent != null)
         {
@@ -799,7 +799,7 @@ public class PlayerData : IJsonData<PlayerData>
         {
             currentLevel += gunPartsLevel[i];
         }
-        return currentLevel * SingletonBase<GunData>.Instance.GetUpgradeLevel(id) + SingletonBase<GunData>.Instance.GetBaseLevel(id);
+        return currentLevel * GunData.Instance.GetUpgradeLevel(id) + GunData.Instance.GetBaseLevel(id);
     }
 
     /// <summary>
@@ -808,7 +808,7 @@ public class PlayerData : IJsonData<PlayerData>
     /// </summary>
     public int GetMaxGunLevel(int id)
     {
-        return 30 * SingletonBase<GunData>.Instance.GetUpgradeLevel(id) + SingletonBase<GunData>.Instance.GetBaseLevel(id);
+        return 30 * GunData.Instance.GetUpgradeLevel(id) + GunData.Instance.GetBaseLevel(id);
     }
     #endregion
 
@@ -926,7 +926,7 @@ public class PlayerData : IJsonData<PlayerData>
     
     public int GetCurrentId()
     {
-        return SingletonBase<LevelData>.Instance.GetId(GetCurrentLevelId());
+        return LevelData.Instance.GetId(GetCurrentLevelId());
     }
 
     public string GetChapterDifficultyState()
@@ -1087,7 +1087,7 @@ public class PlayerData : IJsonData<PlayerData>
     public void SetAchievementCurrentId(int[] idArr)
     {
         SetProperty("Achievement", "CurrentId", ConvertTool.AnyTypeArrayToString(idArr, "|"));
-        MonoSingletonBase<AchievementCheckManager>.Instance.RefreshCurrentId(idArr);
+        AchievementCheckManager.Instance.RefreshCurrentId(idArr);
     }
 
     /// <summary>
@@ -1164,7 +1164,7 @@ public class PlayerData : IJsonData<PlayerData>
     public void SetAchievementFinishState(int[] stateArr)
     {
         SetProperty("Achievement", "FinishState", ConvertTool.AnyTypeArrayToString(stateArr, "|"));
-        MonoSingletonBase<AchievementCheckManager>.Instance.RefreshFinishState(stateArr);
+        AchievementCheckManager.Instance.RefreshFinishState(stateArr);
     }
 
     public void SetAchievementFinishState(int index, int state)

@@ -211,12 +211,12 @@ public class PlusSkill : SingletonMonoBehaviour<PlusSkill>
     public float HpAddDamage()
     {
         //满血
-        if (SingletonBase<GameData>.Instance.Hp == SingletonBase<GameData>.Instance.MaxHp)
+        if (GameData.Instance.Hp == GameData.Instance.MaxHp)
         {
             return FullHpPlusPercent;
         }
         //70%血量一下
-        else if (SingletonBase<GameData>.Instance.Hp < (SingletonBase<GameData>.Instance.MaxHp * 0.7f))
+        else if (GameData.Instance.Hp < (GameData.Instance.MaxHp * 0.7f))
         {
             return HpLess70PlusPercent;
         }

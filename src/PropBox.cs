@@ -23,7 +23,7 @@ public class PropBox : UIPackageBase
 		
 		for ( int index = 3, length = 28; index <= length; ++index )
 		{
-			int count = SingletonBase<PlayerData>.Instance.GetPropCount( (PropType)index );
+			int count = PlayerData.Instance.GetPropCount( (PropType)index );
 			if ( count > 0 )
 			{
 				Transform propItemT = this.itemPool.Spawn( "PropItem" );
@@ -40,8 +40,8 @@ public class PropBox : UIPackageBase
 		this.sortType = SortType.PropQuality;
 		this.SortPropItem();
 		
-		SingletonBase<PlayerData>.Instance.PropChangeEvent += this.PropCountChange;
-		SingletonBase<PlayerData>.Instance.PropEquipStateChangeEvent += this.PropEquipStateChange;
+		PlayerData.Instance.PropChangeEvent += this.PropCountChange;
+		PlayerData.Instance.PropEquipStateChangeEvent += this.PropEquipStateChange;
 	}
 	
 	void CreatePropItem( PropType propType, int count )

@@ -66,8 +66,8 @@ public class PropNotEnoughBox : UIBoxBase
                 gunIconSpriteArr[0].gameObject.SetActive(true);
                 gunIconSpriteArr[0].transform.localPosition = new Vector3(90f, 0f, 0f);
                 gunIconSpriteArr[1].gameObject.SetActive(false);
-                gunIconSpriteArr[0].SetSprite(SingletonBase<GunData>.Instance.GetIconName(UpgradeBox.Instance.CurGunId));
-                gunNameTextArr[0].text = SingletonBase<GunData>.Instance.GetGunName(UpgradeBox.Instance.CurGunId);
+                gunIconSpriteArr[0].SetSprite(GunData.Instance.GetIconName(UpgradeBox.Instance.CurGunId));
+                gunNameTextArr[0].text = GunData.Instance.GetGunName(UpgradeBox.Instance.CurGunId);
                 break;
             case PayType.NewPlayer:
             case PayType.ThreeStar:
@@ -104,8 +104,8 @@ public class PropNotEnoughBox : UIBoxBase
                 {
                     propIconSpriteArr[i].gameObject.SetActive(true);
                     propIconSpriteArr[i].transform.localPosition = new Vector3(modifyOffsetX + 120 * i, 0f, 0f);
-                    propQuality = SingletonBase<PropData>.Instance.GetPropQualityType(propIdArr[i]);
-                    propIconSpriteArr[i].SetSprite(SingletonBase<PropData>.Instance.GetIconName(propIdArr[i]));
+                    propQuality = PropData.Instance.GetPropQualityType(propIdArr[i]);
+                    propIconSpriteArr[i].SetSprite(PropData.Instance.GetIconName(propIdArr[i]));
                     propBgSpriteArr[i].SetSprite("prop_" + propQuality.ToString().ToLower() + "_bg");
                     propCountTextArr[i].text = "x" + propCountArr[i];
                 }
@@ -129,14 +129,14 @@ public class PropNotEnoughBox : UIBoxBase
                 gunIconSpriteArr[0].transform.localPosition = new Vector3(85f, 0f, 0f);
                 gunIconSpriteArr[1].gameObject.SetActive(true);
                 gunIconSpriteArr[1].transform.localPosition = new Vector3(280f, 0f, 0f);
-                propQuality = SingletonBase<PropData>.Instance.GetPropQualityType(propIdArr[0]);
-                propIconSpriteArr[0].SetSprite(SingletonBase<PropData>.Instance.GetIconName(propIdArr[0]));
+                propQuality = PropData.Instance.GetPropQualityType(propIdArr[0]);
+                propIconSpriteArr[0].SetSprite(PropData.Instance.GetIconName(propIdArr[0]));
                 propBgSpriteArr[0].SetSprite("prop_" + propQuality.ToString().ToLower() + "_bg");
                 propCountTextArr[0].text = "x" + propCountArr[0];
-                gunNameTextArr[0].text = SingletonBase<GunData>.Instance.GetGunName(propIdArr[1]);
-                gunIconSpriteArr[0].SetSprite(SingletonBase<GunData>.Instance.GetIconName(propIdArr[1]));
-                gunNameTextArr[1].text = SingletonBase<GunData>.Instance.GetGunName(propIdArr[2]);
-                gunIconSpriteArr[1].SetSprite(SingletonBase<GunData>.Instance.GetIconName(propIdArr[2]));
+                gunNameTextArr[0].text = GunData.Instance.GetGunName(propIdArr[1]);
+                gunIconSpriteArr[0].SetSprite(GunData.Instance.GetIconName(propIdArr[1]));
+                gunNameTextArr[1].text = GunData.Instance.GetGunName(propIdArr[2]);
+                gunIconSpriteArr[1].SetSprite(GunData.Instance.GetIconName(propIdArr[2]));
                 break;
             case PayType.KuangFeng:
             case PayType.JiaoCha:
@@ -148,8 +148,8 @@ public class PropNotEnoughBox : UIBoxBase
                 {
                     gunIconSpriteArr[i].gameObject.SetActive(true);
                     gunIconSpriteArr[i].transform.localPosition = new Vector3(180 * i, 0f, 0f);
-                    gunNameTextArr[i].text = SingletonBase<GunData>.Instance.GetGunName(propIdArr[i]);
-                    gunIconSpriteArr[i].SetSprite(SingletonBase<GunData>.Instance.GetIconName(propIdArr[i]));
+                    gunNameTextArr[i].text = GunData.Instance.GetGunName(propIdArr[i]);
+                    gunIconSpriteArr[i].SetSprite(GunData.Instance.GetIconName(propIdArr[i]));
                 }
                 break;
         }
@@ -163,8 +163,8 @@ public class PropNotEnoughBox : UIBoxBase
         }
         else
         {
-            MonoSingletonBase<GameUIManager>.Instance.Show(UIBoxType.PropNotEnoughBox);
-            SingletonBase<GameData>.Instance.IsPause = true;
+            GameUIManager.Instance.Show(UIBoxType.PropNotEnoughBox);
+            GameData.Instance.IsPause = true;
         }
 
         //礼包统计
@@ -173,7 +173,7 @@ public class PropNotEnoughBox : UIBoxBase
         // needs a matching CollectInfoEventType member or Enum.Parse throws.
         CollectInfoEvent.SendGiftEvent(eventType, GiftEventType.Show, new string[] { "Level", SingletonBase<PlayerData>.Instance.GetCurrentLevelId().ToString() });
         // The finger-guide particle shows only when the platform setting enables it.
-        buyParticle.SetActive(MonoSingletonBase<PlatformSetting>.Instance.PlayFingerGuide);
+        buyParticle.SetActive(PlatformSetting.Instance.PlayFingerGuide);
     }
 
     //这里也重写一下show 和hide back ,监听配件箱和强化箱的显示与隐藏
@@ -223,19 +223,19 @@ public class PropNotEnoughBox : UIBoxBase
         {
             UIManager.Instance.Hide(UIBoxType.PropNotEnoughBox);
             // Returns the player to the home guide if the guide is still running.
-            if (SingletonBase<PlayerData>.Instance.GetGuideState())
+            if (PlayerData.Instance.GetGuideState())
             {
                 HomeBox.Instance.ShowGuide();
             }
         }
         else
         {
-            MonoSingletonBase<GameUIManager>.Instance.Hide(UIBoxType.PropNotEnoughBox);
+            GameUIManager.Instance.Hide(UIBoxType.PropNotEnoughBox);
             // In gameplay, input and the translucent mask go back to GamePlayerUI before
             // unpausing.
             EventLayerManager.Instance.SetEventLayer(UIBoxType.GamePlayerUI);
             TranslucentUIMaskManager.Instance.Show(UIBoxType.GamePlayerUI, 0.4f);
-            SingletonBase<GameData>.Instance.IsPause = false;
+            GameData.Instance.IsPause = false;
             // For the star packs, closing also tells the game manager to stop waiting for the
             // score box.
             switch (curPayType)
@@ -243,7 +243,7 @@ public class PropNotEnoughBox : UIBoxBase
                 case PayType.ThreeStar:
                 case PayType.FourStar:
                 case PayType.FiveStar:
-                    MonoSingletonBase<GameManager>.Instance.StopWaitForScoreBox();
+                    GameManager.Instance.StopWaitForScoreBox();
                     break;
             }
         }

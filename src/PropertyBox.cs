@@ -33,44 +33,44 @@ public class PropertyBox : UIBoxBase
         base.Init();
         Instance = this;
         // Display values start at the stored counts, so the first tween runs from the real value.
-        bulletCount = SingletonBase<PlayerData>.Instance.GetPropCount(PropType.Bullet);
-        jewelCount = SingletonBase<PlayerData>.Instance.GetPropCount(PropType.Jewel);
-        coinCount = SingletonBase<PlayerData>.Instance.GetPropCount(PropType.Coin);
+        bulletCount = PlayerData.Instance.GetPropCount(PropType.Bullet);
+        jewelCount = PlayerData.Instance.GetPropCount(PropType.Jewel);
+        coinCount = PlayerData.Instance.GetPropCount(PropType.Coin);
 
         bulletCountText.text = bulletCount.ToString();
         jewelCountText.text = jewelCount.ToString();
         coinCountText.text = coinCount.ToString();
         // Each event passes the new total, and its handler tweens the shown number to it.
-        SingletonBase<PlayerData>.Instance.BulletChangeEvent += ChangeBulletCount;
-        SingletonBase<PlayerData>.Instance.JewelChangeEvent += ChangeJewelCount;
-        SingletonBase<PlayerData>.Instance.CoinChangeEvent += ChangeCoinCount;
+        PlayerData.Instance.BulletChangeEvent += ChangeBulletCount;
+        PlayerData.Instance.JewelChangeEvent += ChangeJewelCount;
+        PlayerData.Instance.CoinChangeEvent += ChangeCoinCount;
 
         InitBulletRecover();
     }
 
     private void OnDestroy()
     {
-        SingletonBase<PlayerData>.Instance.BulletChangeEvent -= ChangeBulletCount;
-        SingletonBase<PlayerData>.Instance.JewelChangeEvent -= ChangeJewelCount;
-        SingletonBase<PlayerData>.Instance.CoinChangeEvent -= ChangeCoinCount;
+        PlayerData.Instance.BulletChangeEvent -= ChangeBulletCount;
+        PlayerData.Instance.JewelChangeEvent -= ChangeJewelCount;
+        PlayerData.Instance.CoinChangeEvent -= ChangeCoinCount;
     }
 
     private void InitBulletRecover()
     {
         //初始化玩家子弹恢复开始时间
-        if (SingletonBase<PlayerData>.Instance.GetBulletRecoverLT() < 500)
+        if (PlayerData.Instance.GetBulletRecoverLT() < 500)
         {
             // A stored start below 500 ticks is treated as unset and restarted now.
-            SingletonBase<PlayerData>.Instance.SetBulletRecoverLT(DateTime.Now.Ticks);
+            PlayerData.Instance.SetBulletRecoverLT(DateTime.Now.Ticks);
         }
 
         //玩家记录恢复开始时间到现在
-        long secondCount = SystemTicksToSecond(DateTime.Now.Ticks - SingletonBase<PlayerData>.Instance.GetBulletRecoverLT());
+        long secondCount = SystemTicksToSecond(DateTime.Now.Ticks - PlayerData.Instance.GetBulletRecoverLT());
         if (secondCount <= 0)
         {
             //如果没到一秒，倒计时开始
             countDownTime = recoverTime;
-            SingletonBase<PlayerData>.Instance.SetBulletRecoverLT(DateTime.Now.Ticks);
+            PlayerData.Instance.SetBulletRecoverLT(DateTime.Now.Ticks);
         }
         else if (secondCount > recoverTime)
         {
@@ -80,21 +80,21 @@ public class PropertyBox : UIBoxBase
             // over. The start time is moved back 30 seconds and the countdown is set to 30.
             int second = (int)(secondCount % recoverTime);
             //检查玩家子弹数，如果还可以继续恢复子弹，就增加
-            if (SingletonBase<PlayerData>.Instance.GetPropCount(PropType.Bullet) < strengthRecoverLimit)
+            if (PlayerData.Instance.GetPropCount(PropType.Bullet) < strengthRecoverLimit)
             {
                 // The sum is computed as long, so a long absence cannot overflow int before the
                 // 600 cap applies.
-                if (SingletonBase<PlayerData>.Instance.GetPropCount(PropType.Bullet) + recoverCount * addStrengthEachTime > strengthRecoverLimit)
+                if (PlayerData.Instance.GetPropCount(PropType.Bullet) + recoverCount * addStrengthEachTime > strengthRecoverLimit)
                 {
-                    SingletonBase<PlayerData>.Instance.SetPropCount(PropType.Bullet, strengthRecoverLimit);
+                    PlayerData.Instance.SetPropCount(PropType.Bullet, strengthRecoverLimit);
                 }
                 else
                 {
-                    SingletonBase<PlayerData>.Instance.AddPropCount(PropType.Bullet, (int)(recoverCount * addStrengthEachTime));
+                    PlayerData.Instance.AddPropCount(PropType.Bullet, (int)(recoverCount * addStrengthEachTime));
                 }
             }
             long currentTicks = DateTime.Now.Ticks - SystemSecondToTicks(second);
-            SingletonBase<PlayerData>.Instance.SetBulletRecoverLT(currentTicks);
+            PlayerData.Instance.SetBulletRecoverLT(currentTicks);
             countDownTime = recoverTime - second;
         }
         else
@@ -105,7 +105,7 @@ public class PropertyBox : UIBoxBase
 
         // Ticking stops at the cap and restarts only when this method runs again, on Init or
         // resume. IsInvoking prevents a second repeating invoke.
-        if (SingletonBase<PlayerData>.Instance.GetPropCount(PropType.Bullet) >= strengthRecoverLimit)
+        if (PlayerData.Instance.GetPropCount(PropType.Bullet) >= strengthRecoverLimit)
         {
             CancelInvoke("BulletRecoverCountDown");
         }
@@ -123,12 +123,12 @@ public class PropertyBox : UIBoxBase
         {
             // The check is on the count before adding, so the total can pass 600. For example, 595
             // becomes 605.
-            if (SingletonBase<PlayerData>.Instance.GetPropCount(PropType.Bullet) < strengthRecoverLimit)
+            if (PlayerData.Instance.GetPropCount(PropType.Bullet) < strengthRecoverLimit)
             {
-                SingletonBase<PlayerData>.Instance.AddPropCount(PropType.Bullet, addStrengthEachTime);
+                PlayerData.Instance.AddPropCount(PropType.Bullet, addStrengthEachTime);
             }
             countDownTime = recoverTime;
-            SingletonBase<PlayerData>.Instance.SetBulletRecoverLT(DateTime.Now.Ticks);
+            PlayerData.Instance.SetBulletRecoverLT(DateTime.Now.Ticks);
         }
     }
 

@@ -34,7 +34,7 @@ public class PublicSceneObject : MonoSingletonBase<PublicSceneObject>
         { //暂停的时候把帧数降到0并保存数据
             // Saving here covers a mobile app killed while in the background.
             Application.targetFrameRate = 0;
-            SingletonBase<PlayerData>.Instance.SaveData();
+            PlayerData.Instance.SaveData();
         }
         else
         {//重新开始恢复帧数
@@ -44,7 +44,7 @@ public class PublicSceneObject : MonoSingletonBase<PublicSceneObject>
 
     void OnDisable()
     {   //当游戏退出的时候保存游戏数据
-        SingletonBase<PlayerData>.Instance.SaveData();
+        PlayerData.Instance.SaveData();
     }
 
     private void Update()

@@ -30,8 +30,8 @@ public class RebornBox : UIBoxBase
     public override void Init()
     {
         base.Init();
-        int levelId = SingletonBase<PlayerData>.Instance.GetCurrentLevelId();
-        int[] rewardPropIdArr = SingletonBase<UILevelData>.Instance.GetRewardPropId(levelId);
+        int levelId = PlayerData.Instance.GetCurrentLevelId();
+        int[] rewardPropIdArr = UILevelData.Instance.GetRewardPropId(levelId);
         for (int i = 0; i < rewardPropIdArr.Length; i++)
         {
             // Ids below 4 use a full-size icon on the plain background; ids below 100 use a
@@ -39,14 +39,14 @@ public class RebornBox : UIBoxBase
             if (rewardPropIdArr[i] < 4)
             {
                 rewardSpriteArr[i].scale = Vector3.one;
-                rewardSpriteArr[i].SetSprite(SingletonBase<PropData>.Instance.GetIconName(rewardPropIdArr[i]));
+                rewardSpriteArr[i].SetSprite(PropData.Instance.GetIconName(rewardPropIdArr[i]));
                 rewardBgSpriteArr[i].SetSprite("prop_normal_bg");
             }
             else if (rewardPropIdArr[i] < 100)
             {
                 rewardSpriteArr[i].scale = Vector3.one * 0.5f;
-                rewardSpriteArr[i].SetSprite(SingletonBase<PropData>.Instance.GetIconName(rewardPropIdArr[i]));
-                PropQualityType type = SingletonBase<PropData>.Instance.GetPropQualityType(rewardPropIdArr[i]);
+                rewardSpriteArr[i].SetSprite(PropData.Instance.GetIconName(rewardPropIdArr[i]));
+                PropQualityType type = PropData.Instance.GetPropQualityType(rewardPropIdArr[i]);
                 rewardBgSpriteArr[i].SetSprite("prop_" + type.ToString().ToLower() + "_bg");
             }
             else
@@ -87,8 +87,8 @@ public class RebornBox : UIBoxBase
     public void CloseOnClick()
     {
         AudioManager.Instance.PlaySound(SoundName.Click, 1);
-        MonoSingletonBase<GameUIManager>.Instance.Hide(UIBoxType.RebornBox);
-        MonoSingletonBase<GameUIManager>.Instance.Show(UIBoxType.ScoreBox);
+        GameUIManager.Instance.Hide(UIBoxType.RebornBox);
+        GameUIManager.Instance.Show(UIBoxType.ScoreBox);
     }
 
     /// <summary>

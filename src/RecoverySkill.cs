@@ -75,9 +75,9 @@ public class RecoverySkill : SingletonMonoBehaviour<RecoverySkill>
     {
         checkTempTime = NoHurtTime;
         checkAddHp = false;
-        currentHp = SingletonBase<GameData>.Instance.Hp;
+        currentHp = GameData.Instance.Hp;
         // Raises only the cap, not current Hp; e.g. MaxHp 100 with 0.2 becomes 120.
-        SingletonBase<GameData>.Instance.MaxHp += SingletonBase<GameData>.Instance.MaxHp * addMaxHpPercent;
+        GameData.Instance.MaxHp += GameData.Instance.MaxHp * addMaxHpPercent;
     }
 
     private void Update()
@@ -101,7 +101,7 @@ public class RecoverySkill : SingletonMonoBehaviour<RecoverySkill>
     {
         checkTempTime = NoHurtTime;
         checkAddHp = false;
-        currentHp = SingletonBase<GameData>.Instance.Hp;
+        currentHp = GameData.Instance.Hp;
     }
 
     /// <summary>
@@ -111,7 +111,7 @@ public class RecoverySkill : SingletonMonoBehaviour<RecoverySkill>
     {
         // Scales with current Hp per second, e.g. Hp 50 at 0.02 gains 1 per second; at Hp 0
         // nothing is gained.
-        SingletonBase<GameData>.Instance.Hp += SingletonBase<GameData>.Instance.Hp * addHpPercentOneSecond*deltaTime;
+        GameData.Instance.Hp += GameData.Instance.Hp * addHpPercentOneSecond*deltaTime;
     }
     /// <summary>
     /// 击杀僵尸回血
@@ -119,7 +119,7 @@ public class RecoverySkill : SingletonMonoBehaviour<RecoverySkill>
     public void AddHpByKillZombie()
     {
         // Heals a fraction of current Hp, not of MaxHp.
-        SingletonBase<GameData>.Instance.Hp += SingletonBase<GameData>.Instance.Hp * killZombieaddHpPercent;
+        GameData.Instance.Hp += GameData.Instance.Hp * killZombieaddHpPercent;
     }
 
     /// <summary>
@@ -127,6 +127,6 @@ public class RecoverySkill : SingletonMonoBehaviour<RecoverySkill>
     /// </summary>
     public void AttackZombieAddHp()
     {
-        SingletonBase<GameData>.Instance.Hp += SingletonBase<GameData>.Instance.Hp * AttackZombieaddHpPercent;
+        GameData.Instance.Hp += GameData.Instance.Hp * AttackZombieaddHpPercent;
     }
 }

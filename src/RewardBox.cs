@@ -27,7 +27,7 @@ public class RewardBox : UIBoxBase
         Transform itemTran;
         RewardItem item;
         int startX = 0;
-        switch (SingletonBase<GameData>.Instance.scoreType)
+        switch (GameData.Instance.scoreType)
         {
             case ScoreType.A:
             case ScoreType.S:
@@ -96,6 +96,6 @@ public class RewardBox : UIBoxBase
     private void GetOnClick()
     {
         AudioManager.Instance.PlaySound(SoundName.Click, 1);
-        MonoSingletonBase<GameUIManager>.Instance.Hide(UIBoxType.RewardBox);
+        GameUIManager.Instance.Hide(UIBoxType.RewardBox);
     }
 }

@@ -32,19 +32,19 @@ public class RewardItem : MonoBehaviour
         // A card flipped at an earlier showing can be tapped again.
         transform.GetComponent<BoxCollider>().enabled = true;
 
-        int propId = MonoSingletonBase<RewardManager>.Instance.GetPropId();
-        int count = MonoSingletonBase<RewardManager>.Instance.GetPropCount();
+        int propId = RewardManager.Instance.GetPropId();
+        int count = RewardManager.Instance.GetPropCount();
         if (propId < 100)
         {
             // Ids below 100 are props, one-based against PropType; 100 and above are amulets.
             PropType type = (PropType)(propId - 1);
-            iconSprite.SetSprite(SingletonBase<PropData>.Instance.GetIconName(propId));
-            PropQualityType qualityType = SingletonBase<PropData>.Instance.GetPropQualityType(propId);
+            iconSprite.SetSprite(PropData.Instance.GetIconName(propId));
+            PropQualityType qualityType = PropData.Instance.GetPropQualityType(propId);
             SetTextColor(qualityType);
             bgSprite.SetSprite("prop_" + qualityType.ToString().ToLower() + "_bg");
-            SingletonBase<PlayerData>.Instance.AddPropCount(type, count);
+            PlayerData.Instance.AddPropCount(type, count);
             countText.text = "x" + count;
-            nameText.text = SingletonBase<PropData>.Instance.GetPropName(propId);
+            nameText.text = PropData.Instance.GetPropName(propId);
         }
         else
         {
@@ -54,7 +54,7 @@ public class RewardItem : MonoBehaviour
             PropQualityType type = (PropQualityType)(quality);
             SetTextColor(type);
             bgSprite.SetSprite("prop_" + type.ToString().ToLower() + "_bg");
-            SingletonBase<AmuletManager>.Instance.GeneraterAmulet(propId);
+            AmuletManager.Instance.GeneraterAmulet(propId);
             countText.text = string.Empty;
             nameText.text = "护身符";
         }
@@ -99,7 +99,7 @@ public class RewardItem : MonoBehaviour
     private void ItemOnClick()
     {
         AudioManager.Instance.PlaySound(SoundName.Click, 1);
-        MonoSingletonBase<ParticleManager>.Instance.ShowLocalParticle("UI_kapai01", Vector3.zero, Vector3.zero, 3f, transform);
+        ParticleManager.Instance.ShowLocalParticle("UI_kapai01", Vector3.zero, Vector3.zero, 3f, transform);
         // Flip: the back turns edge-on, then the front turns in; the collider is disabled at the tap
         // so one card counts only once.
         transform.GetComponent<BoxCollider>().enabled = false;

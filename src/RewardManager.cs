@@ -17,13 +17,13 @@ public class RewardManager : MonoSingletonBase<RewardManager>
     /// </summary>
     public override void Init()
     {
-        int tempLevelId = SingletonBase<PlayerData>.Instance.GetCurrentLevelId();
+        int tempLevelId = PlayerData.Instance.GetCurrentLevelId();
 
-        propIdArr = SingletonBase<UILevelData>.Instance.GetRewardPropId(tempLevelId);
-        propCountArr = SingletonBase<UILevelData>.Instance.GetRewardPropCount(tempLevelId);
+        propIdArr = UILevelData.Instance.GetRewardPropId(tempLevelId);
+        propCountArr = UILevelData.Instance.GetRewardPropCount(tempLevelId);
 
-        int tempDifficultyValue = SingletonBase<PlayerData>.Instance.GetCurrentSelectDifficulty();
-        int tempScoreValue = (int)SingletonBase<GameData>.Instance.scoreType;
+        int tempDifficultyValue = PlayerData.Instance.GetCurrentSelectDifficulty();
+        int tempScoreValue = (int)GameData.Instance.scoreType;
 
         StringBuilder sb = new StringBuilder();
         sb.Append(tempDifficultyValue);
@@ -31,9 +31,9 @@ public class RewardManager : MonoSingletonBase<RewardManager>
 
         int tempIdValue = int.Parse(sb.ToString());
 
-        propRateArr[0] = SingletonBase<RewardData>.Instance.GetProp1(tempIdValue);
-        propRateArr[1] = SingletonBase<RewardData>.Instance.GetProp2(tempIdValue);
-        propRateArr[2] = SingletonBase<RewardData>.Instance.GetProp3(tempIdValue);
+        propRateArr[0] = RewardData.Instance.GetProp1(tempIdValue);
+        propRateArr[1] = RewardData.Instance.GetProp2(tempIdValue);
+        propRateArr[2] = RewardData.Instance.GetProp3(tempIdValue);
 
         rateSumValue = 0;
 
@@ -43,7 +43,7 @@ public class RewardManager : MonoSingletonBase<RewardManager>
             rateSumValue += propRateArr[i];
         }
 
-        switch (SingletonBase<GameData>.Instance.scoreType)
+        switch (GameData.Instance.scoreType)
         {
             case ScoreType.D:
                 propCountPercent = 0.5f;

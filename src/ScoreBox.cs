@@ -55,12 +55,12 @@ public class ScoreBox : UIBoxBase
     public override void Init()
     {
         base.Init();
-        curLevel = SingletonBase<PlayerData>.Instance.GetCurrentSelectLevel();
-        curChapter = SingletonBase<PlayerData>.Instance.GetCurrentSelectChapter();
-        curDifficulty = SingletonBase<PlayerData>.Instance.GetCurrentSelectDifficulty();
+        curLevel = PlayerData.Instance.GetCurrentSelectLevel();
+        curChapter = PlayerData.Instance.GetCurrentSelectChapter();
+        curDifficulty = PlayerData.Instance.GetCurrentSelectDifficulty();
         // Level key packs difficulty, chapter and level as digits, e.g. 1, 2, 3 gives 123.
         int tempId = curDifficulty * 100 + curChapter * 10 + curLevel;
-        coinRange = SingletonBase<UILevelData>.Instance.GetCoinRange(tempId);
+        coinRange = UILevelData.Instance.GetCoinRange(tempId);
     }
 
     public override void Show()
@@ -68,17 +68,17 @@ public class ScoreBox : UIBoxBase
         base.Show();
         // Game data is cleared first; the reads below assume Clear keeps IsWin, scoreType and the
         // counters.
-        SingletonBase<GameData>.Instance.Clear();
-        SetGameState(SingletonBase<GameData>.Instance.IsWin);
-        if (SingletonBase<GameData>.Instance.IsWin)
+        GameData.Instance.Clear();
+        SetGameState(GameData.Instance.IsWin);
+        if (GameData.Instance.IsWin)
         {
             // Int Random.Range excludes the max, so the base coins fall in [min, max).
             baseCoinCount = Random.Range(coinRange[0], coinRange[1]);
             // One coin per ten attacks, rounded, e.g. 45 attacks gives 4.
-            attackCoinCount = Mathf.RoundToInt(SingletonBase<GameData>.Instance.AttackCount * 0.1f);
-            perfectCoinCount = SingletonBase<GameData>.Instance.PerfectCount;
+            attackCoinCount = Mathf.RoundToInt(GameData.Instance.AttackCount * 0.1f);
+            perfectCoinCount = GameData.Instance.PerfectCount;
             totalCoinCount = baseCoinCount + attackCoinCount + perfectCoinCount;
-            SingletonBase<PlayerData>.Instance.AddPropCount(PropType.Coin, SingletonBase<PlayerData>.Instance.GetDoubleCoin() ? totalCoinCount * 2 : totalCoinCount);
+            PlayerData.Instance.AddPropCount(PropType.Coin, PlayerData.Instance.GetDoubleCoin() ? totalCoinCount * 2 : totalCoinCount);
             StartCoroutine("IEShowRewardBox");
         }
         else
@@ -88,7 +88,7 @@ public class ScoreBox : UIBoxBase
             perfectCoinCount = 0;
             totalCoinCount = 0;
         }
-        scoreSprite.SetSprite("score_" + SingletonBase<GameData>.Instance.scoreType.ToString());
+        scoreSprite.SetSprite("score_" + GameData.Instance.scoreType.ToString());
         levelText.text = "第" + curLevel + "关";
         baseGiftText.text = baseCoinCount.ToString();
         attackGiftText.text = attackCoinCount.ToString();
@@ -96,7 +96,7 @@ public class ScoreBox : UIBoxBase
         totalGiftText.text = totalCoinCount.ToString();
 
         //end level
-        CollectInfoEvent.SendEvent(CollectInfoEventType.Level_End, new string[] { "Level", SingletonBase<PlayerData>.Instance.GetCurrentLevelId().ToString() });
+        CollectInfoEvent.SendEvent(CollectInfoEventType.Level_End, new string[] { "Level", PlayerData.Instance.GetCurrentLevelId().ToString() });
     }
 
     /// <summary>
@@ -106,8 +106,8 @@ public class ScoreBox : UIBoxBase
     {
         EventLayerManager.Instance.SetEventLayer(EventLayer.Nothing);
         yield return new WaitForSeconds(0.2f);
-        MonoSingletonBase<RewardManager>.Instance.Init();
-        MonoSingletonBase<GameUIManager>.Instance.Show(UIBoxType.RewardBox);
+        RewardManager.Instance.Init();
+        GameUIManager.Instance.Show(UIBoxType.RewardBox);
     }
 
     void SetGameState(bool isWin)
@@ -148,9 +148,9 @@ public class ScoreBox : UIBoxBase
 
     private void RestartOnClick()
     {
-        int curLevelId = SingletonBase<PlayerData>.Instance.GetCurrentLevelId();
-        int levelId = SingletonBase<LevelData>.Instance.GetId(curLevelId);
-        Global.CurrentSceneName = SingletonBase<LevelData>.Instance.GetSceneName(levelId);
+        int curLevelId = PlayerData.Instance.GetCurrentLevelId();
+        int levelId = LevelData.Instance.GetId(curLevelId);
+        Global.CurrentSceneName = LevelData.Instance.GetSceneName(levelId);
         SceneManager.LoadScene("Loading");
     }
 

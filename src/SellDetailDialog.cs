@@ -48,10 +48,10 @@ public class SellDetailDialog : UIBoxBase
         UIManager.Instance.Hide(UIBoxType.SellDetailDialog);
         // InitData must have run first, so partBox and the coin amount are set. Coins are added
         // before the part box sells the parts.
-        SingletonBase<PlayerData>.Instance.AddPropCount(PropType.Coin, addCoinCount);
+        PlayerData.Instance.AddPropCount(PropType.Coin, addCoinCount);
         partBox.SellAmulet();
 
         //出售配件统计
-        CollectInfoEvent.SendEvent(CollectInfoEventType.Parts_Sell, new string[] { "Level", SingletonBase<PlayerData>.Instance.GetCurrentLevelId().ToString() });
+        CollectInfoEvent.SendEvent(CollectInfoEventType.Parts_Sell, new string[] { "Level", PlayerData.Instance.GetCurrentLevelId().ToString() });
     }
 }

@@ -28,30 +28,30 @@ public class SettingBox : UIBoxBase
         base.Init();
         // Saved volumes are applied in Init, so they take effect before this screen is ever
         // opened.
-        AudioManager.Instance.MusicVolume = SingletonBase<PlayerData>.Instance.GetMusic();
-        AudioManager.Instance.SoundVolume = SingletonBase<PlayerData>.Instance.GetSound();
+        AudioManager.Instance.MusicVolume = PlayerData.Instance.GetMusic();
+        AudioManager.Instance.SoundVolume = PlayerData.Instance.GetSound();
 
-        musicScrollbar.Value = SingletonBase<PlayerData>.Instance.GetMusic();
-        soundScrollbar.Value = SingletonBase<PlayerData>.Instance.GetSound();
+        musicScrollbar.Value = PlayerData.Instance.GetMusic();
+        soundScrollbar.Value = PlayerData.Instance.GetSound();
 
         // Sensitivity is stored as a float and edited as an integer in hundredths: 0.5 shows as
         // 50.
-        sensitiveValue = Mathf.RoundToInt(SingletonBase<PlayerData>.Instance.GetSensitive() * 100);
+        sensitiveValue = Mathf.RoundToInt(PlayerData.Instance.GetSensitive() * 100);
         musicText.text = Mathf.RoundToInt(musicScrollbar.Value * 100) + "%";
         soundText.text = Mathf.RoundToInt(soundScrollbar.Value * 100) + "%";
         sensitiveText.text = sensitiveValue.ToString();
 
-        isScreenMode = SingletonBase<PlayerData>.Instance.GetScreenMode();
+        isScreenMode = PlayerData.Instance.GetScreenMode();
         btnMode.localPosition = isScreenMode ? screenModePos : arModePos;
 
-        goMoreButton.SetActive(MonoSingletonBase<PlatformSetting>.Instance.ShowMoreGame);
-        goAboutButton.SetActive(MonoSingletonBase<PlatformSetting>.Instance.ShowAboutInfo);
+        goMoreButton.SetActive(PlatformSetting.Instance.ShowMoreGame);
+        goAboutButton.SetActive(PlatformSetting.Instance.ShowAboutInfo);
 
         // With both buttons shown, "more" sits at x 90 and "about" at x -90. With only one shown,
         // it is centred. The block below sets the same positions for the both-shown case.
-        if (MonoSingletonBase<PlatformSetting>.Instance.ShowMoreGame)
+        if (PlatformSetting.Instance.ShowMoreGame)
         {
-            if (MonoSingletonBase<PlatformSetting>.Instance.ShowAboutInfo)
+            if (PlatformSetting.Instance.ShowAboutInfo)
             {
                 goMoreButton.transform.localPosition = new Vector3(90f, 0f, 0f);
                 goAboutButton.transform.localPosition = new Vector3(-90f, 0f, 0f);
@@ -62,9 +62,9 @@ public class SettingBox : UIBoxBase
             }
         }
 
-        if(MonoSingletonBase<PlatformSetting>.Instance.ShowAboutInfo)
+        if(PlatformSetting.Instance.ShowAboutInfo)
         {
-            if(MonoSingletonBase<PlatformSetting>.Instance.ShowMoreGame)
+            if(PlatformSetting.Instance.ShowMoreGame)
             {
                 goMoreButton.transform.localPosition = new Vector3(90f, 0f, 0f);
                 goAboutButton.transform.localPosition = new Vector3(-90f, 0f, 0f);
@@ -123,10 +123,10 @@ public class SettingBox : UIBoxBase
     {
         isMusicDown = false;
         musicText.text = Mathf.RoundToInt(musicScrollbar.Value * 100) + "%";
-        SingletonBase<PlayerData>.Instance.SetMusic(musicScrollbar.Value);
-        SingletonBase<PlayerData>.Instance.SaveData();
+        PlayerData.Instance.SetMusic(musicScrollbar.Value);
+        PlayerData.Instance.SaveData();
         // The volume is re-read from the saved value after SaveData.
-        AudioManager.Instance.MusicVolume = SingletonBase<PlayerData>.Instance.GetMusic();
+        AudioManager.Instance.MusicVolume = PlayerData.Instance.GetMusic();
     }
 
     private void SoundOnDown()
@@ -138,9 +138,9 @@ public class SettingBox : UIBoxBase
     {
         isSoundDown = false;
         soundText.text = Mathf.RoundToInt(soundScrollbar.Value * 100) + "%";
-        SingletonBase<PlayerData>.Instance.SetSound(soundScrollbar.Value);
-        SingletonBase<PlayerData>.Instance.SaveData();
-        AudioManager.Instance.SoundVolume = SingletonBase<PlayerData>.Instance.GetSound();
+        PlayerData.Instance.SetSound(soundScrollbar.Value);
+        PlayerData.Instance.SaveData();
+        AudioManager.Instance.SoundVolume = PlayerData.Instance.GetSound();
     }
 
     private void SetSensitive(int deltaCount)
@@ -149,8 +149,8 @@ public class SettingBox : UIBoxBase
         // saved immediately.
         sensitiveValue += deltaCount;
         sensitiveText.text = sensitiveValue.ToString();
-        SingletonBase<PlayerData>.Instance.SetSensitive(sensitiveValue / 100.0f);
-        SingletonBase<PlayerData>.Instance.SaveData();
+        PlayerData.Instance.SetSensitive(sensitiveValue / 100.0f);
+        PlayerData.Instance.SaveData();
     }
 
     private void AddSensitiveOnClick()
@@ -172,18 +172,18 @@ public class SettingBox : UIBoxBase
         // position.
         btnMode.DOKill();
         isScreenMode = !isScreenMode;
-        SingletonBase<PlayerData>.Instance.SetScreenMode(isScreenMode);
+        PlayerData.Instance.SetScreenMode(isScreenMode);
         Vector3 endPos = isScreenMode ? screenModePos : arModePos;
         btnMode.DOLocalMove(endPos, 0.15f).SetEase(Ease.OutElastic);
     }
 
     private void AboutOnClick()
     {
-        MonoSingletonBase<PlatformSetting>.Instance.AboutInfo();
+        PlatformSetting.Instance.AboutInfo();
     }
 
     private void MoreGameOnClick()
     {
-        MonoSingletonBase<PlatformSetting>.Instance.MoreGame();
+        PlatformSetting.Instance.MoreGame();
     }
 }

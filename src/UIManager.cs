@@ -56,8 +56,8 @@ public class UIManager : MonoSingletonBase<UIManager>
             boxes[boxType] = box;
         }
 
-        MonoSingletonBase<PublicSceneObject>.Instance.Init();
-        MonoSingletonBase<PublicSceneObject>.Instance.AndroidBackKeyEvent = Back;
+        PublicSceneObject.Instance.Init();
+        PublicSceneObject.Instance.AndroidBackKeyEvent = Back;
 
         bool isHome = Global.FirstShowBox == UIBoxType.HomeBox;
         if (isHome)
@@ -152,7 +152,7 @@ public class UIManager : MonoSingletonBase<UIManager>
 
     private void OnApplicationQuit()
     {
-        SingletonBase<PlayerData>.Instance.Clear();
-        SingletonBase<PlayerData>.Instance.SaveData();
+        PlayerData.Instance.Clear();
+        PlayerData.Instance.SaveData();
     }
 }

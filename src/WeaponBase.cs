@@ -38,7 +38,7 @@ public class WeaponBase : MonoBehaviour
         {
             bulletCount = value;
             // Every change is mirrored into GameData so the displayed count stays current.
-            SingletonBase<GameData>.Instance.BulletCount = value;
+            GameData.Instance.BulletCount = value;
         }
     }
 
